@@ -1,0 +1,7 @@
+namespace zoo
+{
+    public class ChessTypeDef
+    {
+        public static int MaxChessCount = 64;
+    }
+}
