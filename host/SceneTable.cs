@@ -1,0 +1,67 @@
+// The scenes of the build, which the engine would read from its scene files: for each build index a name and
+// its objects, each given as "path:Component,Component" ("!" after the name: starts inactive). Components are
+// named by type; the engine stand-in gives every inspector field that is left empty a blank placeholder.
+using System;
+using System.Linq;
+using UnityEngine;
+
+public static class SceneTable
+{
+    private static readonly string[][] sScenes =
+    {
+        new[] { "Splash", "Splash:Splash" },
+        new[] { "LoginUIScene", "LoginUIScene:LoginUIScene" },
+        new[] { "LoadingScene" },
+        new[] { "MainScene" },
+        new[] { "GameScene" },
+        new[] { "PetScene" },
+        new[] { "ChoosePetScene" },
+    };
+
+    public static void Register()
+    {
+        EngineStandIn.Scenes.Clear();
+        foreach (var scene in sScenes)
+        {
+            var objects = scene.Skip(1).ToArray();
+            EngineStandIn.Scenes.Add(new System.Collections.Generic.KeyValuePair<string, Action>(scene[0], () => Build(objects)));
+        }
+    }
+
+    /// <summary>A type of the game's assembly or of the stand-ins, by name.</summary>
+    public static Type FindType(string name)
+    {
+        return System.Reflection.Assembly.Load("Zoo").GetType(name) ?? typeof(GameObject).Assembly.GetType(name);
+    }
+
+    private static void Build(string[] objects)
+    {
+        foreach (var spec in objects)
+        {
+            var parts = spec.Split(':');
+            var path = parts[0].Split('/');
+            Transform parent = null;
+            foreach (var name in path)
+            {
+                bool inactive = name.EndsWith("!");
+                var clean = inactive ? name.TrimEnd('!') : name;
+                var found = parent == null ? EngineStandIn.Roots().FirstOrDefault(g => g.name == clean)?.transform : parent.Find(clean);
+                if (found == null)
+                {
+                    var go = new GameObject(clean);
+                    if (parent != null) go.transform.SetParent(parent, false);
+                    if (inactive) go.SetActive(false);
+                    found = go.transform;
+                }
+                parent = found;
+            }
+            if (parts.Length < 2) continue;
+            foreach (var typeName in parts[1].Split(','))
+            {
+                var type = FindType(typeName);
+                if (type == null) Debug.LogWarning("Scene component not in the build: " + typeName);
+                else parent.gameObject.AddComponent(type);
+            }
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void SplashLoadsBuildIndexOneAfterHalfASecond()
+    {
+        EngineStandIn.Reset();
+        var host = new GameHost { Paced = false };
+        host.Start();
+        Assert.Equal("Splash", EngineStandIn.LoadedLevelName);
+        host.Wait(0.4f);
+        Assert.Equal("Splash", EngineStandIn.LoadedLevelName);
+        host.Wait(0.2f);
+        Assert.Equal("LoginUIScene", EngineStandIn.LoadedLevelName);
+    }
+}
