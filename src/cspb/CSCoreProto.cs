@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace cspb
 {
     [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ChipInfo")]

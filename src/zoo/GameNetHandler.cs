@@ -347,27 +347,27 @@ namespace zoo
             CSKeyRandomRes response = body.key_random_res;
             if (response.ret == 0)
             {
-                if (response.random_type == (int)KeyRandomType.KEY_RAND_NORMAL)
+                if (response.random_type == (int)KeyRandomType.rCopperKeyPool)
                 {
                     UpdateCopperKeyPool(response.goods_list);
                 }
-                else if (response.random_type == (int)KeyRandomType.KEY_RAND_NORMAL_NEXT)
+                else if (response.random_type == (int)KeyRandomType.rCopperKey)
                 {
                     UpdateCopperKeyPool(response.next_goods_list);
                 }
-                else if (response.random_type == (int)KeyRandomType.KEY_RAND_PREMIUM)
+                else if (response.random_type == (int)KeyRandomType.rGoldKeyPool)
                 {
                     UpdateGoldKeyPool(response.goods_list);
                 }
-                else if (response.random_type == (int)KeyRandomType.KEY_RAND_PREMIUM_NEXT || response.random_type == (int)KeyRandomType.KEY_RAND_PREMIUM_LUXURY_NEXT)
+                else if (response.random_type == (int)KeyRandomType.rGoldKey || response.random_type == (int)KeyRandomType.rGoldKeyBatch)
                 {
                     UpdateGoldKeyPool(response.next_goods_list);
                 }
-                else if (response.random_type == (int)KeyRandomType.KEY_RAND_LUXURY)
+                else if (response.random_type == (int)KeyRandomType.rSilverKeyPool)
                 {
                     UpdateSolverKeyPool(response.goods_list);
                 }
-                else if (response.random_type == (int)KeyRandomType.KEY_RAND_LUXURY_NEXT || response.random_type == (int)KeyRandomType.KEY_RAND_PREMIUM_LUXURY_LUXURY_NEXT)
+                else if (response.random_type == (int)KeyRandomType.rSilverKey || response.random_type == (int)KeyRandomType.rSilverKeyBatch)
                 {
                     UpdateSolverKeyPool(response.next_goods_list);
                 }
