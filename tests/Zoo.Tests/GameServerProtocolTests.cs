@@ -2,6 +2,7 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using cspb;
 using ProtoBuf;
 using Xunit;
@@ -9,7 +10,7 @@ using Xunit;
 public class GameServerProtocolTests
 {
     [Fact]
-    public void RegisterAndPetListAreAnswered()
+    public async Task RegisterAndPetListAreAnswered()
     {
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
@@ -26,8 +27,8 @@ public class GameServerProtocolTests
             Serializer.Serialize(ms, req);
             using (HttpClient http = new HttpClient())
             {
-                HttpResponseMessage answer = http.PostAsync("http://127.0.0.1:" + port + "/", new ByteArrayContent(ms.ToArray())).Result;
-                CSPkgList res = Serializer.Deserialize<CSPkgList>(answer.Content.ReadAsStreamAsync().Result);
+                HttpResponseMessage answer = await http.PostAsync("http://127.0.0.1:" + port + "/", new ByteArrayContent(ms.ToArray()));
+                CSPkgList res = Serializer.Deserialize<CSPkgList>(await answer.Content.ReadAsStreamAsync());
                 Assert.Equal(7, res.seq);
                 Assert.False(string.IsNullOrEmpty(res.s_account));
                 Assert.NotEqual(0, res.uid);
