@@ -276,7 +276,7 @@ public class GameLogicManager
 		{
 			movingChess2.Crush(this.m_Controller.GetDelayType());
 		}
-		else if (state == ChessState.CS_Normal || state == ChessState.CS_Walk)
+		else if (state == ChessState.CS_Stable || state == ChessState.CS_Walk)
 		{
 			if (movingChess2.IsSpecialChess())
 			{

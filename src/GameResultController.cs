@@ -199,7 +199,7 @@ public class GameResultController : CommonAnimationDialog
      */
     void ComputeStars(StageData.ScoreStar scoreStar)
     {
-        if (scoreStar == StageData.ScoreStar.NONE_STAR)
+        if (scoreStar == StageData.ScoreStar.ZERO_STAR)
         {
             Stars[0].SetActive(false);
             Stars[1].SetActive(false);

@@ -476,7 +476,7 @@ public class GameUIController : MonoBehaviour
                 twoStartCount = bonus.TwoStar;
                 threeStarCount = bonus.ThreeStar;
 
-                if (currentStageData.scoreStar == StageData.ScoreStar.NONE_STAR)
+                if (currentStageData.scoreStar == StageData.ScoreStar.ZERO_STAR)
                 {
                     //之前没有通关
                     if (computeScoreStar == StageData.ScoreStar.ONE_STAR)

@@ -525,7 +525,7 @@ namespace zoo
 		/// </summary>
 		public int GetTotalStep() {
 			foreach (StageLevel level in m_PassLevelList) {
-				if(level.type == StageType.Step) {
+				if(level.type == StageType.Stage_Step) {
 					return level.value;
 				}
 			}
@@ -644,7 +644,7 @@ namespace zoo
 			}
 
 			foreach (StageLevel pass in m_PassLevelList) {
-				if (pass.type == StageType.Step) {
+				if (pass.type == StageType.Stage_Step) {
 					// Unlike GetTotalStep, the last Step entry wins if several are configured.
 					stStageConditionData.Step = pass.value;
 				}

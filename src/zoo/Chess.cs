@@ -585,7 +585,7 @@ namespace zoo
         /// named SpecialBuffName. The forced material skips the guard in UpdateChessMat that blocks
         /// shockwave and hurricane pieces.
         /// </summary>
-        public void DisplaySpecial(MovingChessAttr chessAttr, DelayType delayType = DelayType.DELAY0)
+        public void DisplaySpecial(MovingChessAttr chessAttr, DelayType delayType = DelayType.DELAY_NONE)
         {
             mIsSpecial = true;
 

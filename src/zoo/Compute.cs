@@ -779,7 +779,7 @@ namespace zoo
 				}
 			} else if( type == ConditionType.CT_COLLECTANIM ){
 				CollectAnimType chessType = (CollectAnimType)(int)arg1;
-				if ( chessType == CollectAnimType.CAT_TOY ){
+				if ( chessType == CollectAnimType.CAT_Toy ){
 					AddToy( );
 					AddToyScore();
 					EventExtensions.Fire( zooGame.Instance.EventManager.ToyCountChanged, ToyCount );

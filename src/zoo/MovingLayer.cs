@@ -78,16 +78,16 @@ public class MovingLayer : BaseLayer
 					}
 					
 					MovingChessAttr chessAttr = (MovingChessAttr)chessData.val1;
-					// Relies on Chess_0..Chess_5 lining up with the first six MovingChessType
-					// values: Chess_3 maps to type 3.
-					if( chessData.chesstype >= (StageChessType.Chess_0) && chessData.chesstype <= (StageChessType.Chess_5) ) {
+					// Relies on Chess_Red..Chess_Blue lining up with the first six MovingChessType
+					// values: Chess_Brown maps to type 3.
+					if( chessData.chesstype >= (StageChessType.Chess_Red) && chessData.chesstype <= (StageChessType.Chess_Blue) ) {
 						//普通棋子
-						MovingChessType chessType = (MovingChessType)(chessData.chesstype - (StageChessType.Chess_0));
+						MovingChessType chessType = (MovingChessType)(chessData.chesstype - (StageChessType.Chess_Red));
 						SetChessType(i, j, chessType, chessAttr);
 					} else if (chessData.chesstype == StageChessType.Chess_Ghost) {
 						//幽灵大便
 						SetChessType(i, j, MovingChessType.MCT_SpecialGas, MovingChessAttr.CT_SpecialGas);
-					} else if( chessData.chesstype == StageChessType.Chess_Empty && chessData.val1 > 0) {
+					} else if( chessData.chesstype == StageChessType.Chess_Normal && chessData.val1 > 0) {
 						//空格子
 						SetChessType(i, j, MovingChessType.MCT_EMPTY, MovingChessAttr.CT_None);
 					}

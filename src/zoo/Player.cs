@@ -5,7 +5,8 @@ using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Cryptography;
 using UnityEngine;
-using zooConst;
+using static zooConst;
+using Debug = UnityEngine.Debug;
 
 public static class PlayerExtensions
 {

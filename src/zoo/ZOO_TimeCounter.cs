@@ -565,7 +565,7 @@ namespace zoo
                         int pos = row * BoardCol + col;
                         m_CanUsedBlankList.Add(pos);
                     }
-                    else if (bCollectNormal && chessType >= MovingChessType.MCT_ANIMA && chessType <= MovingChessType.MCT_ANIMF)
+                    else if (bCollectNormal && chessType >= MovingChessType.MCT_0 && chessType <= MovingChessType.MCT_5)
                     {
                         int pos = row * BoardCol + col;
                         m_CanUsedBlankList.Add(pos);
@@ -735,7 +735,7 @@ namespace zoo
                     {
                         return true;
                     }
-                    if ((int)chesstype1 >= (int)MovingChessType.MCT_ANIMA && (int)chesstype1 <= (int)MovingChessType.MCT_ANIMF
+                    if ((int)chesstype1 >= (int)MovingChessType.MCT_0 && (int)chesstype1 <= (int)MovingChessType.MCT_5
                         && chessAttr1 == MovingChessAttr.CT_NormalUnit)
                     {
                         return true;
@@ -1131,7 +1131,7 @@ namespace zoo
                     for (int j = iCol - 3; j <= iCol + 3; ++j)
                     {
                         MovingChessType chesstype1 = m_Board.GetMovingChessType(iRow, j);
-                        if ((int)chesstype1 >= (int)MovingChessType.MCT_ANIMA && (int)chesstype1 <= (int)MovingChessType.MCT_ANIMF || j == iCol)
+                        if ((int)chesstype1 >= (int)MovingChessType.MCT_0 && (int)chesstype1 <= (int)MovingChessType.MCT_5 || j == iCol)
                         {
                             int chessCnt = 0;
 
@@ -1171,7 +1171,7 @@ namespace zoo
                     {
                         
                         MovingChessType chesstype1 = m_Board.GetMovingChessType(j, iCol);
-                        if ((int)chesstype1 >= (int)MovingChessType.MCT_ANIMA && (int)chesstype1 <= (int)MovingChessType.MCT_ANIMF || j == iRow)
+                        if ((int)chesstype1 >= (int)MovingChessType.MCT_0 && (int)chesstype1 <= (int)MovingChessType.MCT_5 || j == iRow)
                         {
                             int chessCnt = 0;
 

@@ -10,7 +10,11 @@ namespace UnityEngine
     public class Texture : Object { }
     public class Texture2D : Texture { }
     public class Sprite : Object { }
-    public class AudioClip : Object { }
+    /// <summary>A blank clip lasts one second.</summary>
+    public class AudioClip : Object
+    {
+        public float length { get { return 1f; } }
+    }
 
     public class AssetBundle : Object
     {
@@ -99,10 +103,11 @@ namespace UnityEngine
         public bool mute { get; set; }
         public float pitch { get; set; } = 1;
         public float volume { get; set; } = 1;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = clip != null; }
-        public void Pause() { isPlaying = false; }
-        public void Stop() { isPlaying = false; }
+        private float mEnd = -1;
+        /// <summary>Playing from Play until the clip's length has passed, or until Pause; for ever when looping.</summary>
+        public bool isPlaying { get { return mEnd >= 0 && (loop || Time.time < mEnd); } }
+        public void Play() { mEnd = clip == null ? -1 : Time.time + clip.length; }
+        public void Pause() { mEnd = -1; }
     }
 
     public struct AnimatorStateInfo

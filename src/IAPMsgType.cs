@@ -1,0 +1,7 @@
+/// <summary>
+/// Messages of the in-app purchase kit.
+/// </summary>
+public enum IAPMsgType
+{
+    kIAPPricingDone
+}
