@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZKWCryptoPlayerPrefs;
 using cspb;
 using zoo;
 

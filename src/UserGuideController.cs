@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using zoo;
-using zoo.UI;
 
 /// <summary>
 /// Saved per-player record of whether the guide with this Stage id is finished; board stages and
