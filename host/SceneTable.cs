@@ -7,15 +7,21 @@ using UnityEngine;
 
 public static class SceneTable
 {
+    // The shared dialogs zooGame finds among the UI root's children.
+    private const string Loading = "UI Root/LoadingDialog!:UIWidget,LoadingDialogController";
+    private const string Tips = "UI Root/CommonDialog!:UIWidget,CommonTipsDialog";
+    private const string Store = "UI Root/Store!:UIWidget,StoreUIController";
+    private const string Exit = "UI Root/ExitDialog!:UIWidget,ExitDialogController";
+
     private static readonly string[][] sScenes =
     {
-        new[] { "Splash", "Splash:Splash" },
-        new[] { "LoginUIScene", "LoginUIScene:LoginUIScene" },
-        new[] { "LoadingScene" },
+        new[] { "Splash", "Splash:Splash", "SingletonGameObject:zooGame" },
+        new[] { "LoginUIScene", "LoginUIScene:LoginUIScene", "UI Root:UIRoot", "UI Root/Camera:Camera", Loading, Tips, Store, Exit },
+        new[] { "LoadingScene", "LoadingScene:LoadingSceneController" },
         new[] { "MainScene" },
         new[] { "GameScene" },
         new[] { "PetScene" },
-        new[] { "ChoosePetScene" },
+        new[] { "ChoosePetScene", "UI Root:UIRoot", "UI Root/Camera:Camera", Loading, Tips, Store, Exit },
     };
 
     public static void Register()
@@ -31,7 +37,8 @@ public static class SceneTable
     /// <summary>A type of the game's assembly or of the stand-ins, by name.</summary>
     public static Type FindType(string name)
     {
-        return System.Reflection.Assembly.Load("Zoo").GetType(name) ?? typeof(GameObject).Assembly.GetType(name);
+        return System.Reflection.Assembly.Load("Zoo").GetType(name) ?? typeof(GameObject).Assembly.GetType(name)
+            ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name);
     }
 
     private static void Build(string[] objects)

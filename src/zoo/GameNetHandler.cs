@@ -170,7 +170,7 @@ namespace zoo
 
             m_RequestInfoMap.Add(sdeId, reqInfo);
 
-            m_pkgList.Add(pkgs);
+            lock (m_pkgList) m_pkgList.Add(pkgs);
         }
 
         public void NetWorkCallBack(HTTPRequest req,HTTPResponse res)

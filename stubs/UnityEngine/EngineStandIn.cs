@@ -234,7 +234,8 @@ namespace UnityEngine
             {
                 Action a;
                 lock (sMainThread) { if (sMainThread.Count == 0) break; a = sMainThread.Dequeue(); }
-                a();
+                try { a(); }
+                catch (Exception e) { Debug.LogError(e); }
             }
             var behaviours = ActiveBehaviours();
             foreach (var mb in behaviours)
