@@ -7,7 +7,7 @@ public class StartTests
     public void SplashLoadsBuildIndexOneAfterHalfASecond()
     {
         EngineStandIn.Reset();
-        var host = new GameHost { Paced = false };
+        var host = TestWorld.Host;
         host.Start();
         Assert.Equal("Splash", EngineStandIn.LoadedLevelName);
         host.Wait(0.4f);
