@@ -12,6 +12,10 @@ public static class SceneTable
     private const string Tips = "UI Root/CommonDialog!:UIWidget,CommonTipsDialog";
     private const string Store = "UI Root/Store!:UIWidget,StoreUIController";
     private const string Exit = "UI Root/ExitDialog!:UIWidget,ExitDialogController";
+    // The game scene's UI: its objects are named after the inspector fields they wire.
+    private const string GameUI = "UI Root/GameUI";
+    private const string Goal = GameUI + "/StageCondition/ChessConditions/Chess";
+    private const string Tool = GameUI + "/GameToolList/";
 
     private static readonly string[][] sScenes =
     {
@@ -19,7 +23,23 @@ public static class SceneTable
         new[] { "LoginUIScene", "LoginUIScene:LoginUIScene", "UI Root:UIRoot", "UI Root/Camera:Camera", Loading, Tips, Store, Exit },
         new[] { "LoadingScene", "LoadingScene:LoadingSceneController" },
         new[] { "MainScene" },
-        new[] { "GameScene" },
+        new[] { "GameScene", "GameScene:GameScene", "GameScene/BgMask!:BoxCollider", "GameScene/BoardGridRoot", "GameScene/StaticChessRoot",
+            "GameScene/MovingChessRoot", "GameScene/RayBubbleRoot", "UI Root:UIRoot", "UI Root/Camera:Camera", GameUI + ":GameUIController",
+            GameUI + "/StageCondition:StageConditionDisplayController", GameUI + "/StageCondition/StageConditionCenter",
+            Goal + "0:EachChessCondition", Goal + "1:EachChessCondition", Goal + "2:EachChessCondition", Goal + "3:EachChessCondition",
+            Goal + "4:EachChessCondition", Goal + "5:EachChessCondition",
+            Tool + "DisappearToolItem:UIWidget,GameToolItem", Tool + "DisappearToolItem/Icon:UISprite",
+            Tool + "RearrangeToolItem:UIWidget,GameToolItem", Tool + "RearrangeToolItem/Icon:UISprite",
+            Tool + "ExchangeToolItem:UIWidget,GameToolItem", Tool + "ExchangeToolItem/Icon:UISprite",
+            Tool + "GlassesToolItem:UIWidget,GameToolItem", Tool + "GlassesToolItem/Icon:UISprite",
+            Tool + "Add5StepsToolItem:UIWidget,GameToolItem", Tool + "Add5StepsToolItem/Icon:UISprite",
+            GameUI + "/gameOperationDialog!:UIWidget", GameUI + "/gameSuccessGameObject!:UIWidget,GameResultController",
+            GameUI + "/gameSuccessGameObject/Stars:Animator", GameUI + "/gameSuccessGameObject/Stars/Star1",
+            GameUI + "/gameSuccessGameObject/Stars/Star2", GameUI + "/gameSuccessGameObject/Stars/Star3",
+            GameUI + "/gameSuccessGameObject/DropKeyPrefab:DropKey", GameUI + "/gameFailedOGameObject!:UIWidget,GameResultController",
+            GameUI + "/BuyFiveStepWhenFinishedDialog!:UIWidget,BuyFiveStepController", GameUI + "/BuyToolController!:UIWidget,BuyGameToolController",
+            GameUI + "/GameSuccessTipObject!", GameUI + "/GameFailTipObject!", GameUI + "/RearrageTipGameObject!", GameUI + "/ToolHint!",
+            GameUI + "/DisappearToolAnim!:Animator", Loading, Tips, Store, Exit },
         new[] { "PetScene" },
         new[] { "ChoosePetScene", "UI Root:UIRoot", "UI Root/Camera:Camera", Loading, Tips, Store, Exit },
     };

@@ -1,17 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// One goal of the stage's condition bar: an animal kind with the count still to collect.
+/// One goal of the stage's condition bar: the count still to reach, or a line of text.
 /// </summary>
 public class EachChessCondition : MonoBehaviour
 {
-    public UISprite ChessSprite;
-
     public UILabel CountLabel;
 
-    public void Init(int chessType)
+    public void Init(int count)
     {
-        ChessSprite.spriteName = "chess" + chessType;
+        CountLabel.text = count.ToString();
     }
 
     public void UpdateCount(int count)

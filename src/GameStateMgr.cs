@@ -2,7 +2,7 @@ using zoo;
 
 /// <summary>
 /// Where a stage's board is: stable, swapping, crushing or dropping, and which end phase the stage
-/// has reached. Once complete, the stage stays complete; the end phases follow one another.
+/// has reached: its result decided, the last pang, the step reward, complete.
 /// </summary>
 public class GameStateMgr
 {
@@ -60,7 +60,7 @@ public class GameStateMgr
 
     public bool IsComplete()
     {
-        return mPhase != Phase.Playing;
+        return mPhase == Phase.Complete;
     }
 
     public bool IsLastPang()

@@ -2,7 +2,8 @@ using UnityEngine;
 using zoo;
 
 /// <summary>
-/// A tool button of the game scene: its count, and whether it can be used.
+/// A tool button of the game scene: its count, and whether it can be used. A disabled item stays
+/// greyed.
 /// </summary>
 public class GameToolItem : MonoBehaviour
 {
@@ -16,6 +17,9 @@ public class GameToolItem : MonoBehaviour
         CountLabel.text = zooGame.Instance.CurrentPlayer.GetToolCount(toolType).ToString();
     }
 
+    /// <summary>
+    /// The count shown adds the uses given for this stage alone to the player's own.
+    /// </summary>
     public void UpdateOnceToolInfo(ChessToolType toolType, int count)
     {
         CountLabel.text = (zooGame.Instance.CurrentPlayer.GetToolCount(toolType) + count).ToString();
@@ -28,9 +32,15 @@ public class GameToolItem : MonoBehaviour
 
     public void MarkEnable()
     {
-        ZooUtils.MarkEnable(Icon);
+        if (!Disable)
+        {
+            ZooUtils.MarkEnable(Icon);
+        }
     }
 
+    /// <summary>
+    /// The used tool's effect is art alone, which this build does not have.
+    /// </summary>
     public void PlayEffect()
     {
     }

@@ -72,17 +72,18 @@ public static class zooConst
     }
 
     /// <summary>
-    /// Depths (z) of the board's layers: a smaller z is nearer the camera.
+    /// Depths (z) of the board's layers: a smaller z is nearer the camera. The tool mask lies behind
+    /// the pieces, so a tap on a piece reaches it and a tap beside the board reaches the mask.
     /// </summary>
     public static class SortingOrders
     {
-        public const float BoardGrid = 2f;
+        public const float BoardGrid = 3f;
+        public const float BgMask = 2f;
         public const float Ice = 1f;
         public const float Chess = 0f;
         public const float Box = -1f;
-        public const float BgMask = -2f;
-        public const float AboveSpecial = -3f;
-        public const float AboveAll = -4f;
+        public const float AboveSpecial = -2f;
+        public const float AboveAll = -3f;
     }
 
     public static class AnimNames

@@ -5,22 +5,22 @@ using UnityEngine;
 namespace zoo
 {
     /// <summary>
-    /// Board geometry and position lists. Cells are one unit wide; the board's 9 x 9 area is centred on
-    /// its root, row 0 at the top.
+    /// Board geometry and position lists. Cells are one unit wide on the board's root: column c at
+    /// x = c, row r at y = 7 - r, so row 0 is at the top of the 8 x 8 board and rows above it (new
+    /// pieces waiting to drop) have y above 7.
     /// </summary>
     public static class BoardUtil
     {
-        private const float CELL = 1f;
-        private const int HALF = 4;
+        private const int TOP_Y = 7;
 
         public static Vector3 GetChessPos(int row, int col)
         {
-            return new Vector3((col - HALF) * CELL, (HALF - row) * CELL, 0);
+            return new Vector3(col, TOP_Y - row, 0);
         }
 
         public static BoardPos GetBoardPos(Vector3 localPos)
         {
-            return new BoardPos((int)Math.Round(HALF - localPos.y / CELL), (int)Math.Round(localPos.x / CELL + HALF));
+            return new BoardPos((int)Math.Round(TOP_Y - localPos.y), (int)Math.Round(localPos.x));
         }
 
         public static BoardPos GetBoardPos(GameObject go)
@@ -29,12 +29,12 @@ namespace zoo
         }
 
         /// <summary>
-        /// The cell whose top edge is at or above the object: the cell it is entering while it falls.
+        /// The cell at or above the object: the cell it is leaving while it falls.
         /// </summary>
         public static BoardPos GetCeilingBoardPos(GameObject go)
         {
             Vector3 pos = go.transform.localPosition;
-            return new BoardPos((int)Math.Ceiling(HALF - pos.y / CELL - 0.5f), (int)Math.Round(pos.x / CELL + HALF));
+            return new BoardPos((int)Math.Floor(TOP_Y - pos.y), (int)Math.Round(pos.x));
         }
 
         public static int CountItem(List<BoardPos> list, BoardPos pos)

@@ -693,7 +693,7 @@ namespace zoo
 		
 		/// <summary>
 		/// Shows the pack score at the average cell of its special pieces. Normal pieces are left
-		/// out of the average.
+		/// out of the average unless the pack holds nothing else.
 		/// </summary>
 		private void ShowScore(List<ResolveData> resolveDatas, UInt32 curPackScore)
 		{
@@ -703,20 +703,18 @@ namespace zoo
             int row = 0;
             int col = 0;
             int count = 0;
+            bool allNormal = resolveDatas.TrueForAll(node => node.m_Type == ComputeType.NormalUnit);
             
             foreach (ResolveData node in resolveDatas) {
-                if (node.m_Type == ComputeType.NormalUnit) {
+                if (node.m_Type == ComputeType.NormalUnit && !allNormal) {
                     continue;
                 }
                 
-                // Row and column are summed only for non-normal nodes.
                 row += node.m_Row;
                 col += node.m_Col;
                 count++;
             }
             						
-			// If every node is NormalUnit, count stays 0 and this integer division throws
-			// DivideByZeroException.
 			EventExtensions.Fire (zooGame.Instance.EventManager.ShowHud, (int)curPackScore, row / count, col / count);
         }
 		

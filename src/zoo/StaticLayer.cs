@@ -500,15 +500,15 @@ namespace zoo
                     {
                         if ((staticChess.GetType == StaticChessType.SCT_ICE || staticChess.GetType == StaticChessType.SCT_DEEPICE)) 
                         {
-                            // Ice under the moving piece's current cell is taken here, and
-                            // continue stops the same piece being added a second time below.
+                            // Ice is taken only under the moving piece's own cell; crushed boxes
+                            // and cages are taken wherever they are.
                             if (staticChess.Row == chess.GetCurGrid().m_Row && staticChess.Col == chess.GetCurGrid().m_Col) 
                             {
                                 chessList.Add( staticChess );
                                 continue;
                             }
                         } 
-                        if ( staticChess.GetType != StaticChessType.SCT_ICE || staticChess.GetType != StaticChessType.SCT_DEEPICE ) 
+                        if ( staticChess.GetType != StaticChessType.SCT_ICE && staticChess.GetType != StaticChessType.SCT_DEEPICE ) 
                         {
                             chessList.Add( staticChess );
                         }

@@ -1113,7 +1113,7 @@ namespace zoo
         {
             StageBlockInfo blockInfo = new StageBlockInfo();
             blockInfo.blockSize = 1;
-            blockInfo.blockIndex = 3;
+            blockInfo.blockIndex = index;
             blockInfo.blockMovePos = -1;
             for (int i = 0; i < m_CanUsedBlankList.Count; ++i)
             {

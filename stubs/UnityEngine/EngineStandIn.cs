@@ -320,8 +320,9 @@ namespace UnityEngine
             return go;
         }
 
-        /// <summary>Inspector fields (public or [SerializeField]) of engine object types that nothing wired get a
-        /// blank object: a child placeholder for objects and components, a blank asset for the rest.</summary>
+        /// <summary>Inspector fields (public or [SerializeField]) of engine object types are wired, as a scene file
+        /// would, to the child named after the field (for an array, that child's children); those that nothing wired
+        /// get a blank object: a child placeholder for objects and components, a blank asset for the rest.</summary>
         internal static void FillFields(Component c, int depth)
         {
             if (depth > 2 || c.gameObject == null) return;
@@ -332,9 +333,16 @@ namespace UnityEngine
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     var ft = f.FieldType;
                     object value = f.GetValue(c);
+                    var named = value == null ? c.transform.mChildren.FirstOrDefault(ch => ch.gameObject.name == f.Name) : null;
                     if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
                     {
-                        if (value == null) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                        var items = named == null ? new List<object>() : named.mChildren.Select(ch => ft.GetElementType() == typeof(GameObject) ? (object)ch.gameObject : ch.gameObject.GetComponent(ft.GetElementType())).ToList();
+                        if (value == null) { var array = Array.CreateInstance(ft.GetElementType(), items.Count); for (int i = 0; i < items.Count; i++) array.SetValue(items[i], i); f.SetValue(c, array); }
+                        continue;
+                    }
+                    if (named != null && (ft == typeof(GameObject) || named.gameObject.GetComponent(ft) != null))
+                    {
+                        f.SetValue(c, ft == typeof(GameObject) ? (object)named.gameObject : named.gameObject.GetComponent(ft));
                         continue;
                     }
                     if (!typeof(Object).IsAssignableFrom(ft) || ft.IsAbstract || (value is Object o && o)) continue;
@@ -345,9 +353,12 @@ namespace UnityEngine
                         else if (ft == typeof(Transform)) f.SetValue(c, go.transform);
                         else
                         {
+                            // The new component wakes once its own fields are filled.
+                            go.mActiveSelf = false;
                             var added = go.AddComponent(ft);
                             f.SetValue(c, added);
                             FillFields(added, depth + 1);
+                            go.SetActive(true);
                         }
                     }
                     else if (ft.GetConstructor(Type.EmptyTypes) != null)
