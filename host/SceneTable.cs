@@ -14,7 +14,7 @@ public static class SceneTable
     private const string Exit = "UI Root/ExitDialog!:UIWidget,ExitDialogController";
     // The game scene's UI: its objects are named after the inspector fields they wire.
     private const string GameUI = "UI Root/GameUI";
-    private const string Goal = GameUI + "/StageCondition/ChessConditions/Chess";
+    private const string Goal = GameUI + "/StageCondition/ChessCountsGameObject/ChessConditions/Chess";
     private const string Tool = GameUI + "/GameToolList/";
 
     private static readonly string[][] sScenes =

@@ -101,7 +101,7 @@ public class GameScene : MonoBehaviour
     /// <summary>
     /// The art is not in this build: the pieces' prefabs get the child with the Chess component and
     /// the collider the touch code rays at, the glasses chooser its two choices, the mask a collider
-    /// over the whole screen, and the guide's prefab its guide.
+    /// over the whole screen, and the guides' prefabs their guides.
     /// </summary>
     private void PrepareArt()
     {
@@ -117,6 +117,7 @@ public class GameScene : MonoBehaviour
         glassManager.VRenderer = PrepareGlass(glasses, "V/VGlasses");
         BgMask.GetComponent<BoxCollider>().size = new Vector3(Screen.width * 2, Screen.height * 2, 1);
         Resources.Load<GameObject>("Prefabs/UserGuide/GameUserGuide").GetComponent<GameUserGuide>();
+        Resources.Load<GameObject>("Prefabs/UserGuide/UIUserGuide").GetComponent<UIUserGuide>();
     }
 
     private static MeshRenderer PrepareGlass(GameObject glasses, string path)

@@ -320,8 +320,21 @@ namespace UnityEngine
             return go;
         }
 
+        /// <summary>The nearest descendant with the name, children first.</summary>
+        private static Transform Named(Transform root, string name)
+        {
+            var level = root.mChildren;
+            while (level.Count > 0)
+            {
+                var found = level.FirstOrDefault(t => t.gameObject.name == name);
+                if (found != null) return found;
+                level = level.SelectMany(t => t.mChildren).ToList();
+            }
+            return null;
+        }
+
         /// <summary>Inspector fields (public or [SerializeField]) of engine object types are wired, as a scene file
-        /// would, to the child named after the field (for an array, that child's children); those that nothing wired
+        /// would, to the descendant named after the field (for an array, its children); those that nothing wired
         /// get a blank object: a child placeholder for objects and components, a blank asset for the rest.</summary>
         internal static void FillFields(Component c, int depth)
         {
@@ -333,7 +346,7 @@ namespace UnityEngine
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     var ft = f.FieldType;
                     object value = f.GetValue(c);
-                    var named = value == null ? c.transform.mChildren.FirstOrDefault(ch => ch.gameObject.name == f.Name) : null;
+                    var named = value == null ? Named(c.transform, f.Name) : null;
                     if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
                     {
                         var items = named == null ? new List<object>() : named.mChildren.Select(ch => ft.GetElementType() == typeof(GameObject) ? (object)ch.gameObject : ch.gameObject.GetComponent(ft.GetElementType())).ToList();

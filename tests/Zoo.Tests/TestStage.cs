@@ -1,0 +1,108 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using zoo;
+
+/// <summary>
+/// A stage a test lays out itself: its level file is written into a copy of the tables, and the game
+/// scene is loaded on it as the map would load it, its guide already done unless the test wants it.
+/// </summary>
+public static class TestStage
+{
+    private static string sFolder;
+
+    /// <summary>
+    /// rows: eight rows of eight cells, each 0-5 (that animal), . (a random one) or a cell in the level
+    /// file's own notation such as (C,1,0,0)(2,0,0,0); the top row's cells are drop points. records: a
+    /// keyword and its data, split by |, e.g. "PASS|(5,1000)".
+    /// </summary>
+    public static GameScene Play(int stage, string[] rows, params string[] records)
+    {
+        return Play(stage, false, rows, records);
+    }
+
+    public static GameScene Play(int stage, bool guide, string[] rows, params string[] records)
+    {
+        TestWorld.Start();
+        // What an earlier test's stage still has queued happens on that stage.
+        TestWorld.Host.Wait(5);
+        if (sFolder == null)
+        {
+            sFolder = Path.Combine(Path.GetTempPath(), "zoo-levels-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(sFolder);
+            foreach (string file in Directory.GetFiles(Resources.Folder))
+            {
+                File.Copy(file, Path.Combine(sFolder, Path.GetFileName(file)));
+            }
+            Resources.Folder = sFolder;
+        }
+        using (BinaryWriter writer = new BinaryWriter(File.Create(Path.Combine(sFolder, "Level" + stage.ToString("0000") + ".bytes"))))
+        {
+            var all = records.Concat(new[] { "ANIMALCOUNT|5", "LEVEL|0|20", "SCORE|1000|2000|3000", "PASS|(5,100000)" }.Where(d => !records.Any(r => r.Split('|')[0] == d.Split('|')[0])));
+            all = all.Concat(rows.Select((row, r) => "ROW" + (r + 1) + "|" + string.Join("|", row.Split(' ').Select(cell => Cell(cell) + (r == 0 ? "(F,0,0,0)" : "")))));
+            foreach (string record in all)
+            {
+                writer.Write(0);
+                string[] slots = record.Split('|');
+                for (int i = 0; i < 9; i++)
+                {
+                    byte[] slot = new byte[256];
+                    Encoding.UTF8.GetBytes(i < slots.Length ? slots[i] : "").CopyTo(slot, 0);
+                    writer.Write(slot);
+                }
+            }
+        }
+        zooGame.CurrentStage = stage;
+        if (guide)
+        {
+            zooGame.Instance.CurrentPlayer.UserGuideList.RemoveAll(status => status.Stage == stage);
+        }
+        else
+        {
+            zooGame.Instance.CurrentPlayer.FinishUserGuide(stage);
+        }
+        TestWorld.Load("GameScene");
+        TestWorld.Host.Wait(0.5f);
+        return zooGame.Instance.CurrentGameScene;
+    }
+
+    private static string Cell(string cell)
+    {
+        return cell == "." ? "(A,0,0,0)" : cell.Length == 1 ? "(" + cell + ",0,0,0)" : cell;
+    }
+
+    /// <summary>Runs the game until the condition holds, for at most the given seconds of game time.</summary>
+    public static bool WaitUntil(Func<bool> condition, float seconds = 30)
+    {
+        for (float t = 0; t < seconds && !condition(); t += 0.1f)
+        {
+            TestWorld.Host.Wait(0.1f);
+        }
+        return condition();
+    }
+
+    /// <summary>Runs the game until the board is still and the player may swap again.</summary>
+    public static void Settle()
+    {
+        TestWorld.Host.Wait(0.5f);
+        WaitUntil(() => zooGame.Instance.CurrentGameScene.CanUserSwap);
+    }
+
+    /// <summary>A drag from one cell to another, in board rows and columns.</summary>
+    public static void Drag(int row, int col, int toRow, int toCol)
+    {
+        TestWorld.Host.Execute("drag " + col + " " + (7 - row) + " " + toCol + " " + (7 - toRow));
+    }
+
+    public static void Touch(int row, int col)
+    {
+        TestWorld.Host.Execute("touch " + col + " " + (7 - row));
+    }
+
+    public static MovingChess Piece(int row, int col)
+    {
+        return zooGame.Instance.CurrentGameScene.GameLogicManager.GetMovingChess(row, col);
+    }
+}
