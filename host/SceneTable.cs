@@ -1,7 +1,11 @@
 // The scenes of the build, which the engine would read from its scene files: for each build index a name and
 // its objects, each given as "path:Component,Component" ("!" after the name: starts inactive). Components are
 // named by type; the engine stand-in gives every inspector field that is left empty a blank placeholder.
+// "path>Field=path,path" wires an inspector field of a component on that object, as the editor does: a list or
+// array gets every object named, any other field the first. Prefabs the code loads from Resources are given
+// the same way, their paths relative to the prefab.
 using System;
+using System.Collections;
 using System.Linq;
 using UnityEngine;
 
@@ -21,8 +25,25 @@ public static class SceneTable
         new[] { "MainScene" },
         new[] { "GameScene" },
         new[] { "PetScene" },
-        new[] { "ChoosePetScene", "UI Root:UIRoot", "UI Root/Camera:Camera", Loading, Tips, Store, Exit },
+        new[] { "ChoosePetScene", "UI Root:UIRoot", "UI Root/Camera:Camera", Loading, Tips, Store, Exit,
+            "UI Root/ChoosePet:UIWidget,ChoosePetSceneController" }
+            .Concat(Each(4, "UI Root/ChoosePet/Pet{0}:UIWidget,HatchPetItem"))
+            .Concat(new[] { "UI Root/ChoosePet>HatchPetItemList=" + Names(4, "UI Root/ChoosePet/Pet{0}") }).ToArray(),
     };
+
+    // Prefabs that are more than a blank object: the path ("!": saved inactive), then its objects.
+    private static readonly string[][] sPrefabs =
+    {
+    };
+
+    private static bool sPrefabsBuilt;
+
+    private static string[] Each(int count, params string[] formats)
+    {
+        return Enumerable.Range(1, count).SelectMany(i => formats.Select(f => string.Format(f, i))).ToArray();
+    }
+
+    private static string Names(int count, string format) { return string.Join(",", Each(count, format)); }
 
     public static void Register()
     {
@@ -31,6 +52,14 @@ public static class SceneTable
         {
             var objects = scene.Skip(1).ToArray();
             EngineStandIn.Scenes.Add(new System.Collections.Generic.KeyValuePair<string, Action>(scene[0], () => Build(objects)));
+        }
+        if (sPrefabsBuilt) return;
+        sPrefabsBuilt = true;
+        foreach (var prefab in sPrefabs)
+        {
+            var root = Resources.Load<GameObject>(prefab[0].TrimEnd('!'));
+            root.SetActive(!prefab[0].EndsWith("!"));
+            Build(prefab.Skip(1).ToArray(), root.transform);
         }
     }
 
@@ -41,34 +70,72 @@ public static class SceneTable
             ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name);
     }
 
-    private static void Build(string[] objects)
+    /// <summary>Builds a scene's objects, or a prefab's under its root (a placeholder, which makes the children
+    /// it is asked for and adds the components it lacks).</summary>
+    private static void Build(string[] objects, Transform root = null)
     {
         foreach (var spec in objects)
         {
-            var parts = spec.Split(':');
-            var path = parts[0].Split('/');
-            Transform parent = null;
-            foreach (var name in path)
+            int eq = spec.IndexOf('=');
+            if (eq > 0)
             {
-                bool inactive = name.EndsWith("!");
-                var clean = inactive ? name.TrimEnd('!') : name;
-                var found = parent == null ? EngineStandIn.Roots().FirstOrDefault(g => g.name == clean)?.transform : parent.Find(clean);
-                if (found == null)
-                {
-                    var go = new GameObject(clean);
-                    if (parent != null) go.transform.SetParent(parent, false);
-                    if (inactive) go.SetActive(false);
-                    found = go.transform;
-                }
-                parent = found;
+                Wire(spec.Substring(0, eq), spec.Substring(eq + 1).Split(','), root);
+                continue;
             }
+            var parts = spec.Split(':');
+            var parent = Find(parts[0], root);
             if (parts.Length < 2) continue;
             foreach (var typeName in parts[1].Split(','))
             {
                 var type = FindType(typeName);
                 if (type == null) Debug.LogWarning("Scene component not in the build: " + typeName);
+                else if (root != null) parent.gameObject.GetComponent(type);
                 else parent.gameObject.AddComponent(type);
             }
         }
+    }
+
+    private static Transform Find(string path, Transform root)
+    {
+        Transform parent = root;
+        foreach (var name in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+        {
+            bool inactive = name.EndsWith("!");
+            var clean = inactive ? name.TrimEnd('!') : name;
+            var found = parent == null ? EngineStandIn.Roots().FirstOrDefault(g => g.name == clean)?.transform : parent.Find(clean);
+            if (found == null)
+            {
+                var go = new GameObject(clean);
+                if (parent != null) go.transform.SetParent(parent, false);
+                found = go.transform;
+            }
+            if (inactive) found.gameObject.SetActive(false);
+            parent = found;
+        }
+        return parent;
+    }
+
+    private static void Wire(string owner, string[] targets, Transform root)
+    {
+        int gt = owner.LastIndexOf('>');
+        var go = Find(owner.Substring(0, gt), root).gameObject;
+        foreach (var c in go.GetComponents<Component>())
+        {
+            var field = c.GetType().GetField(owner.Substring(gt + 1));
+            if (field == null) continue;
+            var type = field.FieldType;
+            var element = type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : type;
+            var values = targets.Select(t => Find(t, root).gameObject).Select(t => element == typeof(GameObject) ? t : (object)t.GetComponent(element)).ToArray();
+            if (type.IsArray)
+            {
+                var array = Array.CreateInstance(element, values.Length);
+                Array.Copy(values, array, values.Length);
+                field.SetValue(c, array);
+            }
+            else if (field.GetValue(c) is IList list) foreach (var v in values) list.Add(v);
+            else field.SetValue(c, values[0]);
+            return;
+        }
+        Debug.LogWarning("No inspector field " + owner);
     }
 }
