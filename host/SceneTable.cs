@@ -34,6 +34,17 @@ public static class SceneTable
     // Prefabs that are more than a blank object: the path ("!": saved inactive), then its objects.
     private static readonly string[][] sPrefabs =
     {
+        // The pet screens the map's pet button opens: the hub and its pages.
+        new[] { "Prefabs/Main/PetContainer!", ":UIWidget,PetMainController", "PlayPet:UIWidget,PlayerPetController", "PlayPet/Fruit:UIWidget",
+            "PetNest!:UIWidget,PetNestUIController", "PetNest/Grid:UIGrid,UICenterOnChild", "PetNest/Data:UIWidget", "PetNest/Data/Level:UILabel",
+            "PetNest/Data/Stars:StarLevelController" }
+            .Concat(Each(4, "PetNest/Grid/Pet{0}:UIWidget,PetChooseItem", "PetNest/Grid/Pet{0}/Container", "PetNest/Data/Stars/Star{0}:UISprite"))
+            .Concat(new[] { ">PlayPetGameObject=PlayPet", ">PetPackGameObject=PetNest",
+            "PlayPet>PetPackGameObject=PetNest", "PlayPet>FruitContainerList=PlayPet/Fruit",
+            "PetNest>UiGrid=PetNest/Grid", "PetNest>UiCenterOnChild=PetNest/Grid", "PetNest>mChildList=" + Names(4, "PetNest/Grid/Pet{0}"),
+            "PetNest>PetItemContainerList=" + Names(4, "PetNest/Grid/Pet{0}/Container"), "PetNest>PetDataContainer=PetNest/Data",
+            "PetNest>PetLevel=PetNest/Data/Level", "PetNest>PetStarLevel=PetNest/Data/Stars",
+            "PetNest/Data/Stars>Stars=" + Names(4, "PetNest/Data/Stars/Star{0}") }).ToArray(),
     };
 
     private static bool sPrefabsBuilt;

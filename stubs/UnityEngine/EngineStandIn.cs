@@ -114,7 +114,7 @@ namespace UnityEngine
 
         internal static void ActivationChanged(GameObject go, bool nowActive)
         {
-            foreach (var g in go.SelfAndChildren(false).ToArray())
+            foreach (var g in go.SelfAndChildren(!nowActive).ToArray())
                 foreach (var c in g.mComponents.ToArray())
                 {
                     var mb = c as MonoBehaviour;

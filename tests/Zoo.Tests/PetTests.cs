@@ -14,25 +14,36 @@ public class PetTests
 
     private static zoo.Player Player { get { return zooGame.Instance.CurrentPlayer; } }
 
-    /// <summary>The server stand-in on 127.0.0.1:9001, unless one already answers there.</summary>
-    private static void EnsureServer()
+    /// <summary>The game started, the server stand-in on 127.0.0.1:9001 (unless one already answers there) and the
+    /// player's account on it: the first replies name the account, then it stays.</summary>
+    private static void StartWithServer()
     {
-        if (sServer != null) return;
-        sServer = new GameServer();
-        try { sServer.Start(9001); }
-        catch (HttpListenerException) { }
+        if (sServer == null)
+        {
+            sServer = new GameServer();
+            try { sServer.Start(9001); }
+            catch (HttpListenerException) { }
+        }
+        TestWorld.Start();
+        if (Player.Id_Server.Length == 0)
+        {
+            zoo.GameNetHandler.Instance.ReqServerTime();
+            Assert.True(RunUntil(() => Player.Id_Server.Length > 0));
+            RunUntil(() => false, 1500);
+        }
     }
 
-    /// <summary>Runs frames until the condition holds (network replies arrive on the frame loop).</summary>
-    private static void WaitFor(Func<bool> done)
+    /// <summary>Runs frames in real time until the condition holds or the time is up (requests leave once a
+    /// second; replies arrive on the frame loop).</summary>
+    private static bool RunUntil(Func<bool> done, int milliseconds = 8000)
     {
         var clock = Stopwatch.StartNew();
-        while (!done() && clock.ElapsedMilliseconds < 8000)
+        while (!done() && clock.ElapsedMilliseconds < milliseconds)
         {
             TestWorld.Host.Step();
             System.Threading.Thread.Sleep(10);
         }
-        Assert.True(done());
+        return done();
     }
 
     private static void GivePets(params int[] petIds)
@@ -40,6 +51,58 @@ public class PetTests
         Player.PetList.Clear();
         foreach (int id in petIds) Player.AddToPetList(new Pet(id, 0));
         Player.CurrentPetId = petIds.Length > 0 ? petIds[0] : 0;
+    }
+
+    /// <summary>The pet container as the map makes it (MainSenceUI.LaterLoadPanels) and opens it (its pet button).</summary>
+    private static PetMainController OpenPetContainer()
+    {
+        var host = TestWorld.Load("LoginUIScene");
+        var container = ZooUtils.GetInstance("Prefabs/Main/PetContainer");
+        container.transform.parent = UnityEngine.Object.FindObjectOfType<UIRoot>().transform;
+        container.SetActive(true);
+        host.Wait(0.5f);
+        return container.GetComponent<PetMainController>();
+    }
+
+    [Fact]
+    public void HubShowsTheFightingPetAndTheFruit()
+    {
+        TestWorld.Start();
+        GivePets(1, 3);
+        Player.CurrentPetId = 3;
+        var hub = OpenPetContainer().PlayPetGameObject.GetComponent<PlayerPetController>();
+        Assert.Equal("小猴", hub.PetName.text);
+        Assert.Equal("LV.1", hub.PetLeve.text);
+        Assert.Equal("pet3", hub.PetSprite.spriteName);
+        int kind = (int)FruitConfigDataLoader.GetInstance().GetCurrentFruitData().dwLevel2;
+        Assert.Equal(kind + "(Clone)", hub.FruitContainerList[0].transform.GetChild(0).name);
+    }
+
+    [Fact]
+    public void NestUnlocksAPetWithDiamondsReportsItAndSetsItToFight()
+    {
+        StartWithServer();
+        GivePets(1);
+        Player.DiamondNumber = 50;
+        var main = OpenPetContainer();
+        main.GotoPetPack();
+        TestWorld.Host.Wait(0.1f);
+        var nest = main.PetPackGameObject.GetComponent<PetNestUIController>();
+        TestWorld.Host.Execute("drag 300 100 100 100");
+        Assert.Equal("小兔", nest.CurrentPetName.text);
+        Assert.True(nest.UnLockGameObject.activeSelf);
+        Assert.Equal("40", nest.UnLockDiamondNumber.text);
+        nest.UnlockPet();
+        Assert.Equal(10, Player.DiamondNumber);
+        Assert.True(nest.SureGameObject.activeSelf);
+        nest.SubmitFightPet();
+        Assert.Equal(2, Player.CurrentPetId);
+        Assert.Equal("小兔", main.PlayPetGameObject.GetComponent<PlayerPetController>().PetName.text);
+        // The server knows the pet: a fresh pet list from it holds pet 2.
+        RunUntil(() => false, 2000);
+        Player.PetList.Clear();
+        zoo.GameNetHandler.Instance.ReqGetPetList();
+        Assert.True(RunUntil(() => Player.PetList.Exists(p => p.PetId == 2)));
     }
 
     [Fact]

@@ -110,7 +110,7 @@ int[] unlockStage = { 0, 0, 3, 6, 12 };
 for (int pet = 1; pet <= 4; pet++)
 {
     pets.items.Add(new PET { PetId = pet, Name = petNames[pet], Version = "1.0", Order = pet, StartStarLevel = 1, MaxStarLevel = 4,
-        UnlockDiamond = 60 * (pet - 1), UnlockStage = unlockStage[pet] });
+        UnlockDiamond = 40 * (pet - 1), UnlockStage = unlockStage[pet] });
     for (int star = 1; star <= 4; star++)
     {
         stars.items.Add(new STAR { PetId = pet, Name = petNames[pet], StarLevel = star, LevelLimitUp = 5 * star, BaseHurt = 10 + 5 * pet + 10 * (star - 1),
