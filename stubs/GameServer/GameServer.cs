@@ -153,7 +153,7 @@ public class GameServer
                     int reported = q.report_pet_req.pet_id;
                     if (!a.Pets.Exists(p => p.pet_id == reported))
                     {
-                        a.Pets.Add(new PetInfo { pet_id = reported, pet_level = 1 });
+                        a.Pets.Add(new PetInfo { pet_id = reported, pet_level = 1, pet_star_level = 1 });
                     }
                     Add(res, Command.kReportPetRes).report_pet_res = new CSReportPetRes();
                     break;

@@ -35,9 +35,12 @@ public class UIProgressBar : UIWidgetContainer
 
 public class UISlider : UIProgressBar { }
 
+/// <summary>A tap flips it, before the object's later components get their OnClick.</summary>
 public class UIToggle : UIWidgetContainer
 {
     public bool value { get; set; }
+
+    void OnClick() { value = !value; }
 }
 
 public class UITable : UIWidgetContainer

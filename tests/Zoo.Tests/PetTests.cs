@@ -105,6 +105,49 @@ public class PetTests
         Assert.True(RunUntil(() => Player.PetList.Exists(p => p.PetId == 2)));
     }
 
+    /// <summary>The player's pets, on the server too (reported).</summary>
+    private static void GiveReportedPets(params int[] petIds)
+    {
+        GivePets(petIds);
+        foreach (int id in petIds) zoo.GameNetHandler.Instance.ReqReportPet(id);
+        RunUntil(() => false, 1500);
+    }
+
+    private static void GiveCards(params int[] chipIds)
+    {
+        Player.PetChipList.Clear();
+        foreach (int id in chipIds)
+        {
+            var chip = Player.PetChipList.Find(c => c.ChipId == id);
+            if (chip == null) Player.PetChipList.Add(chip = new zoo.PetChip { ChipId = id, ChipType = (int)cspb.PetChipType.PET_CHIP_TYPE_EXP_CARD });
+            chip.ChipNum++;
+        }
+    }
+
+    [Fact]
+    public void DetailLevelsThePetUpWithTheCardsChosen()
+    {
+        StartWithServer();
+        GiveReportedPets(1);
+        GiveCards(101, 101, 102);
+        var main = OpenPetContainer();
+        main.PlayPetGameObject.GetComponent<PlayerPetController>().OnPetDetailClick();
+        var host = TestWorld.Host;
+        host.Wait(0.1f);
+        host.Click("Card1");
+        host.Click("Chip1");
+        host.Click("Chip3");
+        main.PetChipGameObject.GetComponent<PetChipUIController>().OnSureClick();
+        var detail = main.PetDetailGameObject.GetComponent<PetDetailUIController>();
+        Assert.Equal("expcard102", detail.ExperienceCardList[1].CardSprite.spriteName);
+        detail.OnUpgradePet();
+        var pet = Pet.GetCurrentPet();
+        Assert.True(RunUntil(() => pet.CurrentLevel > 1));
+        host.Wait(0.1f);
+        Assert.Equal("LV." + pet.CurrentLevel, detail.PetLevel.text);
+        Assert.Empty(main.PetUpgradeDataList);
+    }
+
     [Fact]
     public void NewPlayerChoosesFirstPetAndGoesToTheMap()
     {
