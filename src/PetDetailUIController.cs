@@ -83,7 +83,7 @@ public class PetDetailUIController : CommonAnimationDialog
         var success = (bool) arg1;
         if (success)
         {
-            zooGame.Instance.ShowCommonDialog(new CommonTipsData("提示", "小伙伴升级成功~"));
+            zooGame.Instance.ShowCommonDialog(new CommonTipsData("提示", "小伙伴升星成功~"));
             CurrentPet = Pet.GetCurrentPet();
         }
         else

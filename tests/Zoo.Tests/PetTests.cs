@@ -105,12 +105,14 @@ public class PetTests
         Assert.True(RunUntil(() => Player.PetList.Exists(p => p.PetId == 2)));
     }
 
-    /// <summary>The player's pets, on the server too (reported).</summary>
+    /// <summary>The player's pets, reported to the server, then as the server has them.</summary>
     private static void GiveReportedPets(params int[] petIds)
     {
         GivePets(petIds);
         foreach (int id in petIds) zoo.GameNetHandler.Instance.ReqReportPet(id);
-        RunUntil(() => false, 1500);
+        RunUntil(() => false, 1200);
+        zoo.GameNetHandler.Instance.ReqGetPetList();
+        RunUntil(() => false, 1200);
     }
 
     private static void GiveCards(params int[] chipIds)
@@ -142,10 +144,29 @@ public class PetTests
         Assert.Equal("expcard102", detail.ExperienceCardList[1].CardSprite.spriteName);
         detail.OnUpgradePet();
         var pet = Pet.GetCurrentPet();
-        Assert.True(RunUntil(() => pet.CurrentLevel > 1));
+        int level = pet.CurrentLevel;
+        Assert.True(RunUntil(() => pet.CurrentLevel == level + 1));
         host.Wait(0.1f);
         Assert.Equal("LV." + pet.CurrentLevel, detail.PetLevel.text);
         Assert.Empty(main.PetUpgradeDataList);
+    }
+
+    [Fact]
+    public void StarUpShowsTheNewStarAndSaysSo()
+    {
+        StartWithServer();
+        GiveReportedPets(1);
+        var main = OpenPetContainer();
+        main.PlayPetGameObject.GetComponent<PlayerPetController>().OnPetDetailClick();
+        TestWorld.Host.Wait(0.1f);
+        var detail = main.PetDetailGameObject.GetComponent<PetDetailUIController>();
+        var pet = Pet.GetCurrentPet();
+        int star = pet.StarLevel;
+        detail.OnPetStarUpgradeClick();
+        Assert.True(RunUntil(() => pet.StarLevel == star + 1));
+        TestWorld.Host.Wait(0.1f);
+        Assert.Equal(pet.StarLevel, detail.PetStarLevelList.FindAll(s => s.activeSelf).Count);
+        Assert.Equal("小伙伴升星成功~", UnityEngine.Object.FindObjectOfType<CommonTipsDialog>().ContentLabel.text);
     }
 
     [Fact]
