@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -17,8 +19,13 @@ public static class TestWorld
 
     public static GameHost Start()
     {
-        if (UnityEngine.Object.FindObjectOfType<zooGame>() == null)
+        // A test that reset the engine destroyed the game, or restarted it with the table loaders already filled:
+        // their Init throws on rows they hold, which cuts the game's Awake short. The loaders start empty.
+        if (UnityEngine.Object.FindObjectOfType<zooGame>() == null || zooGame.Instance.PoolManager == null)
         {
+            foreach (object loader in new object[] { FruitConfigDataLoader.GetInstance(), StageBossDataLoader.GetInstance(), ToolsConfigData.GetInstance() })
+                foreach (var field in loader.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
+                    (field.GetValue(loader) as IDictionary)?.Clear();
             EngineStandIn.Reset();
             Host.Start();
             Host.Wait(0.6f);
