@@ -37,13 +37,19 @@ public static class SceneTable
         // The pet screens the map's pet button opens: the hub and its pages.
         new[] { "Prefabs/Main/PetContainer!", ":UIWidget,PetMainController", "PlayPet:UIWidget,PlayerPetController", "PlayPet/Fruit:UIWidget",
             "PetNest!:UIWidget,PetNestUIController", "PetNest/Grid:UIGrid,UICenterOnChild", "PetNest/Data:UIWidget", "PetNest/Data/Level:UILabel",
-            "PetNest/Data/Stars:StarLevelController", "PetDetail!:UIWidget,PetDetailUIController", "PetDetail/Stars:UITable", "PetChip!:UIWidget,PetChipUIController" }
+            "PetNest/Data/Stars:StarLevelController", "PetDetail!:UIWidget,PetDetailUIController", "PetDetail/Stars:UITable", "PetChip!:UIWidget,PetChipUIController",
+            "FruitDetail!:UIWidget,PetUIController", "FruitDetail/Next:UIWidget", "FruitDetail/Next/Level:UILabel", "FruitDetail/Next/Hurt:UILabel",
+            "FruitDetail/Next/Coin:UILabel", "FruitDetail/Top!:UIWidget" }
             .Concat(Each(4, "PetNest/Grid/Pet{0}:UIWidget,PetChooseItem", "PetNest/Grid/Pet{0}/Container", "PetNest/Data/Stars/Star{0}:UISprite",
                 "PetDetail/Stars/Star{0}:UISprite"))
             .Concat(Each(3, "PetDetail/Card{0}:spec.UpgradeExpCard"))
             .Concat(Each(6, "PetChip/Chip{0}:UIToggle,ExpChipItemController", "PetChip/Chip{0}>ChipToggle=PetChip/Chip{0}"))
             .Concat(new[] { ">PlayPetGameObject=PlayPet", ">PetPackGameObject=PetNest", ">PetDetailGameObject=PetDetail", ">PetChipGameObject=PetChip",
-            "PlayPet>PetPackGameObject=PetNest", "PlayPet>PetDetailGameObject=PetDetail", "PlayPet>FruitContainerList=PlayPet/Fruit",
+            ">FruitDetailGameObject=FruitDetail", "PlayPet>PetPackGameObject=PetNest", "PlayPet>PetDetailGameObject=PetDetail",
+            "PlayPet>FruitDetailGameObject=FruitDetail", "PlayPet>FruitContainerList=PlayPet/Fruit",
+            "FruitDetail>NextLevelContainer=FruitDetail/Next", "FruitDetail>NextLevelPetLevel=FruitDetail/Next/Level",
+            "FruitDetail>NextLevelPetHurt=FruitDetail/Next/Hurt", "FruitDetail>UpgradNextLevelCoin=FruitDetail/Next/Coin",
+            "FruitDetail>TopLevelContainer=FruitDetail/Top",
             "PetDetail>PetStartTable=PetDetail/Stars", "PetDetail>PetStarLevelList=" + Names(4, "PetDetail/Stars/Star{0}"),
             "PetDetail>ExperienceCardList=" + Names(3, "PetDetail/Card{0}"), "PetChip>ChipItemList=" + Names(6, "PetChip/Chip{0}"),
             "PetNest>UiGrid=PetNest/Grid", "PetNest>UiCenterOnChild=PetNest/Grid", "PetNest>mChildList=" + Names(4, "PetNest/Grid/Pet{0}"),

@@ -169,6 +169,33 @@ public class PetTests
         Assert.Equal("小伙伴升星成功~", UnityEngine.Object.FindObjectOfType<CommonTipsDialog>().ContentLabel.text);
     }
 
+    private static PetUIController OpenFruitPage()
+    {
+        var main = OpenPetContainer();
+        main.PlayPetGameObject.GetComponent<PlayerPetController>().OnFruitDetailClick();
+        TestWorld.Host.Wait(0.1f);
+        return main.FruitDetailGameObject.GetComponent<PetUIController>();
+    }
+
+    [Fact]
+    public void FruitUpgradeSpendsCoinsAndTooFewOpenTheStore()
+    {
+        TestWorld.Start();
+        GivePets(1);
+        Player.FruitLevel = 1;
+        Player.CoinNumber = 400;
+        var fruit = OpenFruitPage();
+        fruit.OnUpgradFruit();
+        Assert.Equal(2, Player.FruitLevel);
+        Assert.Equal(100, Player.CoinNumber);
+        Assert.Equal("2", fruit.CurrentPetLevel.text);
+        Assert.Equal("600", fruit.UpgradNextLevelCoin.text);
+        fruit.OnUpgradFruit();
+        TestWorld.Host.Step();
+        Assert.Equal(2, Player.FruitLevel);
+        Assert.Equal(ConsumeType.COIN, UnityEngine.Object.FindObjectOfType<StoreUIController>().ConsumeType);
+    }
+
     [Fact]
     public void NewPlayerChoosesFirstPetAndGoesToTheMap()
     {
