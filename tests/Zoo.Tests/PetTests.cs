@@ -56,7 +56,13 @@ public class PetTests
     /// <summary>The pet container as the map makes it (MainSenceUI.LaterLoadPanels) and opens it (its pet button).</summary>
     private static PetMainController OpenPetContainer()
     {
-        var host = TestWorld.Load("LoginUIScene");
+        TestWorld.Load("LoginUIScene");
+        return ShowPetContainer();
+    }
+
+    private static PetMainController ShowPetContainer()
+    {
+        var host = TestWorld.Host;
         var container = ZooUtils.GetInstance("Prefabs/Main/PetContainer");
         container.transform.parent = UnityEngine.Object.FindObjectOfType<UIRoot>().transform;
         container.SetActive(true);
@@ -196,15 +202,50 @@ public class PetTests
         Assert.Equal(ConsumeType.COIN, UnityEngine.Object.FindObjectOfType<StoreUIController>().ConsumeType);
     }
 
+    private static string GuideText()
+    {
+        return UnityEngine.Object.FindObjectOfType<UIUserGuide>().GuideTextLabel.text;
+    }
+
+    [Fact]
+    public void MenuGuideLeadsThroughThePetSteps()
+    {
+        TestWorld.Start();
+        GivePets(1);
+        Player.UserGuideList.RemoveAll(g => g.Stage >= zooConst.UIUserGuide.ClickPet && g.Stage <= zooConst.UIUserGuide.ClosePlayerPet);
+        var host = TestWorld.Load("LoginUIScene");
+        var guide = zooGame.Instance.UserGuideController;
+        // The map's pet button under its guide (MainSenceUI.CheckStage2UserGuide, OnPetButtonClick).
+        guide.InitUIGuide(zooConst.UIUserGuide.ClickPet, new GameObject("PetButton"));
+        guide.ShowLastUIGuide();
+        Assert.Equal("点击进入石屋，寻找我刚获得的小伙伴", GuideText());
+        guide.FinishUIGuide(zooConst.UIUserGuide.ClickPet);
+        var main = ShowPetContainer();
+        Assert.Equal("点击更换伙伴", GuideText());
+        main.GotoPetPack();
+        host.Wait(0.3f);
+        Assert.Equal("点击确定选择皓皓", GuideText());
+        main.PetPackGameObject.GetComponent<PetNestUIController>().OnSureButtoClick();
+        Assert.True(Player.UserGuideList.Exists(g => g.Stage == zooConst.UIUserGuide.ClosePlayerPet && g.Finished));
+        host.Wait(0.5f);
+        Assert.Equal("点击关闭石屋", GuideText());
+        main.ExitPetPage();
+        host.Wait(0.5f);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<UIUserGuide>());
+        Assert.False(main.gameObject.activeSelf);
+    }
+
     [Fact]
     public void NewPlayerChoosesFirstPetAndGoesToTheMap()
     {
         TestWorld.Start();
         GivePets();
+        Player.UserGuideList.RemoveAll(g => g.Stage == zooConst.UIUserGuide.ChooseFirstPet);
         var host = TestWorld.Load("ChoosePetScene");
-        host.Click("Pet2");
-        Assert.Equal(2, Player.CurrentPetId);
-        Assert.Equal(2, Pet.GetCurrentPet().PetId);
+        Assert.Equal("选择皓皓", GuideText());
+        host.Click("Pet1(Clone)");
+        Assert.Equal(Pet.DEFAULT_FREE_PET, Player.CurrentPetId);
+        Assert.Equal(Pet.DEFAULT_FREE_PET, Pet.GetCurrentPet().PetId);
         host.Wait(0.2f);
         Assert.Equal("MainScene", EngineStandIn.LoadedLevelName);
     }
