@@ -236,6 +236,61 @@ public class PetTests
     }
 
     [Fact]
+    public void UnlockNeedsThePriceInDiamondsAndAFreePetIsNotSold()
+    {
+        TestWorld.Start();
+        GivePets(2);
+        var main = OpenPetContainer();
+        main.GotoPetPack();
+        TestWorld.Host.Wait(0.1f);
+        var nest = main.PetPackGameObject.GetComponent<PetNestUIController>();
+        nest.Next();
+        int price = new Pet(3, 0).GetUnlockDiamondNumber();
+        Player.DiamondNumber = price - 1;
+        nest.UnlockPet();
+        TestWorld.Host.Step();
+        Assert.False(new Pet(3, 0).IsActived());
+        Assert.Equal(price - 1, Player.DiamondNumber);
+        Assert.Equal(ConsumeType.DIAMOND, UnityEngine.Object.FindObjectOfType<StoreUIController>().ConsumeType);
+        nest.Pre();
+        nest.Pre();
+        Assert.Equal(0, new Pet(1, 0).GetUnlockDiamondNumber());
+        nest.UnlockPet();
+        Assert.False(new Pet(1, 0).IsActived());
+        Assert.Equal(price - 1, Player.DiamondNumber);
+    }
+
+    [Fact]
+    public void LevelUpSendsEachChipOnceWithItsCount()
+    {
+        TestWorld.Start();
+        GivePets(1);
+        var main = OpenPetContainer();
+        foreach (int id in new[] { 101, 102, 101, 101 })
+            main.PetUpgradeDataList.Add(new PetUpgradeData(new zoo.PetChip { ChipId = id }));
+        var grouped = (System.Collections.Generic.List<cspb.PetLevelUpChipInfo>)typeof(PetDetailUIController)
+            .GetMethod("GetPetLevelUpChipList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .Invoke(main.PetDetailGameObject.GetComponent<PetDetailUIController>(), null);
+        Assert.Equal(new[] { "101x3", "102x1" }, grouped.ConvertAll(c => c.chip_id + "x" + c.chip_num));
+    }
+
+    [Fact]
+    public void FruitAtTheTopLevelShowsNoNextLevel()
+    {
+        TestWorld.Start();
+        int top = FruitConfigDataLoader.GetInstance().GetFruitConfigCount();
+        Player.FruitLevel = top - 1;
+        Player.CoinNumber = 100000;
+        var fruit = OpenFruitPage();
+        Assert.False(fruit.TopLevelContainer.gameObject.activeSelf);
+        fruit.OnUpgradFruit();
+        Assert.Equal(top, Player.FruitLevel);
+        Assert.True(FruitConfigDataLoader.GetInstance().IsMaxLevel(top));
+        Assert.True(fruit.TopLevelContainer.gameObject.activeSelf);
+        Assert.False(fruit.NextLevelContainer.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void NewPlayerChoosesFirstPetAndGoesToTheMap()
     {
         TestWorld.Start();
