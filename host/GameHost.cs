@@ -79,12 +79,15 @@ public class GameHost
 
     private static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-    /// <summary>A tap on the named active object: its components get OnClick, as NGUI sends it.</summary>
+    /// <summary>A tap on the named active object: its components get OnClick, as NGUI sends it, then its
+    /// UIEventListener's onClick runs.</summary>
     public void Click(string name)
     {
         var go = GameObject.Find(name);
         if (go == null) { Console.WriteLine("No active object named " + name); return; }
         EngineStandIn.SendMessage(go, "OnClick");
+        foreach (var l in go.GetComponents<UIEventListener>())
+            if (l.onClick != null) l.onClick(go);
         Step();
     }
 
@@ -124,6 +127,6 @@ public class GameHost
 
     private static string Widget(Component c)
     {
-        return null;
+        return c is UILabel label ? label.text : c is UISprite sprite ? "sprite " + sprite.spriteName : null;
     }
 }

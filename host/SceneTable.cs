@@ -1,7 +1,11 @@
 // The scenes of the build, which the engine would read from its scene files: for each build index a name and
 // its objects, each given as "path:Component,Component" ("!" after the name: starts inactive). Components are
 // named by type; the engine stand-in gives every inspector field that is left empty a blank placeholder.
+// "path>Field=path,path" wires an inspector field of a component on that object, as the editor does: a list or
+// array gets every object named, any other field the first. Prefabs the code loads from Resources are given
+// the same way, their paths relative to the prefab.
 using System;
+using System.Collections;
 using System.Linq;
 using UnityEngine;
 
@@ -13,16 +17,80 @@ public static class SceneTable
     private const string Store = "UI Root/Store!:UIWidget,StoreUIController";
     private const string Exit = "UI Root/ExitDialog!:UIWidget,ExitDialogController";
 
+    // The map's stage buttons are the children of Prefabs/Main/StageContainer, named by stage number.
+    private const int MapStages = 80;
+
     private static readonly string[][] sScenes =
     {
         new[] { "Splash", "Splash:Splash", "SingletonGameObject:zooGame" },
         new[] { "LoginUIScene", "LoginUIScene:LoginUIScene", "UI Root:UIRoot", "UI Root/Camera:Camera", Loading, Tips, Store, Exit },
         new[] { "LoadingScene", "LoadingScene:LoadingSceneController" },
-        new[] { "MainScene" },
+        new[] { "MainScene", "UI Root:UIRoot", "UI Root/Camera:Camera", Loading, Tips, Store, Exit,
+            "MapCamera:Camera,FitCamera,DragObject", "MapCamera>currentCamera=MapCamera",
+            "Map/StageContainer", "Map/StarContainer", "Map/Lock21", "Map/Lock41", "Map/Lock61",
+            "UI Root/ConsumeBar:ConsumeUIController",
+            "UI Root/PassCondition!:UIWidget,PassConditionController", "UI Root/PassCondition/Stars:ScoreStarUIController",
+            "UI Root/PassCondition>mScoreStarUiController=UI Root/PassCondition/Stars" }
+            .Concat(Each(3, "UI Root/PassCondition/Stars/Star{0}:UISprite", "UI Root/PassCondition/Stars/NoStar{0}:UISprite",
+                "UI Root/PassCondition/Condition{0}/Container:UIWidget"))
+            .Concat(new[] {
+            "UI Root/PassCondition/Stars>ScoreSpriteList=" + Names(3, "UI Root/PassCondition/Stars/Star{0}"),
+            "UI Root/PassCondition/Stars>UnScoreSpriteList=" + Names(3, "UI Root/PassCondition/Stars/NoStar{0}"),
+            "UI Root/PassCondition>passConditionContainer=" + Names(3, "UI Root/PassCondition/Condition{0}/Container"),
+            "UI Root/ItemsChoosed!:UIWidget,ItemsChoosedController" })
+            .Concat(Each(6, "UI Root/ItemsChoosed/Tool{0}:UIWidget,ItemChoosedItem"))
+            .Concat(new[] {
+            "UI Root/ItemsChoosed>ToolItemList=" + Names(6, "UI Root/ItemsChoosed/Tool{0}"),
+            "UI Root/Setting!:UIWidget", "UI Root/TipsDialog!:UIWidget,CommonTipsDialogWithoutButton",
+            "UI Root/AboutDialog!:UIWidget,AboutController", "UI Root/UnlockBigStage!:UIWidget,UnlockBigStageController",
+            "UI Root/PurchaseKey!:UIWidget,PurchaseKeyController", "UI Root/ZToolTip:UIWidget,ZToolTip",
+            "UI Root/MainSenceUI:MainSenceUI", "UI Root/MainSenceUI/About!", "UI Root/MainSenceUI/MoreGame!",
+            "UI Root/MainSenceUI>AboutGameObject=UI Root/MainSenceUI/About", "UI Root/MainSenceUI>MoreGameObject=UI Root/MainSenceUI/MoreGame",
+            "UI Root/MainSenceUI>BigStageUnlockList=Map/Lock21,Map/Lock41,Map/Lock61",
+            "UI Root/MainSenceUI>BuyConsumeGameObject=UI Root/ConsumeBar",
+            "UI Root/MainSenceUI>passStageConditionGameObject=UI Root/PassCondition",
+            "UI Root/MainSenceUI>itemChoosedGameobject=UI Root/ItemsChoosed",
+            "UI Root/MainSenceUI>settingGameObject=UI Root/Setting",
+            "UI Root/MainSenceUI>tipsDialogGameObject=UI Root/TipsDialog",
+            "UI Root/MainSenceUI>AboutDialog=UI Root/AboutDialog",
+            "UI Root/MainSenceUI>UnlockBigStageDialog=UI Root/UnlockBigStage",
+            "UI Root/MainSenceUI>PurchaseKeyDialog=UI Root/PurchaseKey" }).ToArray(),
         new[] { "GameScene" },
         new[] { "PetScene" },
         new[] { "ChoosePetScene", "UI Root:UIRoot", "UI Root/Camera:Camera", Loading, Tips, Store, Exit },
     };
+
+    // Prefabs that are more than a blank object: the path ("!": saved inactive), then its objects.
+    private static readonly string[][] sPrefabs =
+    {
+        new[] { "Prefabs/Main/StageContainer", "Player", "Player/Logo:UISprite" }.Concat(Each(MapStages, "{0}:UIWidget,StageItem")).ToArray(),
+        new[] { "Prefabs/Main/Store!", ":UIWidget,StoreUIController" },
+        new[] { "Prefabs/Main/PetContainer!" },
+        new[] { "Prefabs/Main/DailyLoginDialog!", ":UIWidget,DailyLoginController" }
+            .Concat(Each(30, "Days/Day{0}:UIWidget,DailyLoginItem")).Concat(new[] { ">DayDailyLoginItemList=" + Names(30, "Days/Day{0}") }).ToArray(),
+        new[] { "Prefabs/Main/Pack!", ":UIWidget,PackUIController", "Pages/Page1:PackPage", "Toggles/Page1:UIToggle" }
+            .Concat(Each(12, "Pages/Page1/Slot{0}:UIWidget,PackItemController", "Pages/Page1/Slot{0}/Content:UIWidget",
+                "Pages/Page1/Slot{0}/Content/Number:UILabel", "Pages/Page1/Slot{0}>ContentWidget=Pages/Page1/Slot{0}/Content",
+                "Pages/Page1/Slot{0}>ChipNumber=Pages/Page1/Slot{0}/Content/Number", "Pages/Page1/Slot{0}>ChipContainer=Pages/Page1/Slot{0}/Content"))
+            .Concat(new[] { "Pages/Page1>PackItemList=" + Names(12, "Pages/Page1/Slot{0}"), ">PackPageList=Pages/Page1", ">PageNumberToggleList=Toggles/Page1" })
+            .ToArray(),
+        new[] { "Prefabs/Main/ExchangeTool!", ":UIWidget,ExchangeToolController", "Mask!", "Result!:UIWidget", "Result/Single", "Result/Single/Item", "Result/Six" }
+            .Concat(Each(16, "Tools/Item{0}:UIWidget,ExchangeToolItem"))
+            .Concat(Each(6, "Result/Six/Slot{0}!", "Result/Six/Slot{0}/Item", "Result/Six/Slot{0}/Number:UILabel"))
+            .Concat(new[] { ">ToolItemList=" + Names(16, "Tools/Item{0}"), ">MaskGameObject=Mask", ">ExchangedResultContainer=Result",
+                ">SingleExchangeResultContainer=Result/Single", ">SingleExchangedResult=Result/Single/Item", ">ExchangeSixResultContainer=Result/Six",
+                ">SixExchangedResultContainer=" + Names(6, "Result/Six/Slot{0}"), ">SixExchangedResulList=" + Names(6, "Result/Six/Slot{0}/Item"),
+                ">SixExchangedResultNumberList=" + Names(6, "Result/Six/Slot{0}/Number") }).ToArray(),
+    };
+
+    private static bool sPrefabsBuilt;
+
+    private static string[] Each(int count, params string[] formats)
+    {
+        return Enumerable.Range(1, count).SelectMany(i => formats.Select(f => string.Format(f, i))).ToArray();
+    }
+
+    private static string Names(int count, string format) { return string.Join(",", Each(count, format)); }
 
     public static void Register()
     {
@@ -31,6 +99,14 @@ public static class SceneTable
         {
             var objects = scene.Skip(1).ToArray();
             EngineStandIn.Scenes.Add(new System.Collections.Generic.KeyValuePair<string, Action>(scene[0], () => Build(objects)));
+        }
+        if (sPrefabsBuilt) return;
+        sPrefabsBuilt = true;
+        foreach (var prefab in sPrefabs)
+        {
+            var root = Resources.Load<GameObject>(prefab[0].TrimEnd('!'));
+            root.SetActive(!prefab[0].EndsWith("!"));
+            Build(prefab.Skip(1).ToArray(), root.transform);
         }
     }
 
@@ -41,34 +117,72 @@ public static class SceneTable
             ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name);
     }
 
-    private static void Build(string[] objects)
+    /// <summary>Builds a scene's objects, or a prefab's under its root (a placeholder, which makes the children
+    /// it is asked for and adds the components it lacks).</summary>
+    private static void Build(string[] objects, Transform root = null)
     {
         foreach (var spec in objects)
         {
-            var parts = spec.Split(':');
-            var path = parts[0].Split('/');
-            Transform parent = null;
-            foreach (var name in path)
+            int eq = spec.IndexOf('=');
+            if (eq > 0)
             {
-                bool inactive = name.EndsWith("!");
-                var clean = inactive ? name.TrimEnd('!') : name;
-                var found = parent == null ? EngineStandIn.Roots().FirstOrDefault(g => g.name == clean)?.transform : parent.Find(clean);
-                if (found == null)
-                {
-                    var go = new GameObject(clean);
-                    if (parent != null) go.transform.SetParent(parent, false);
-                    if (inactive) go.SetActive(false);
-                    found = go.transform;
-                }
-                parent = found;
+                Wire(spec.Substring(0, eq), spec.Substring(eq + 1).Split(','), root);
+                continue;
             }
+            var parts = spec.Split(':');
+            var parent = Find(parts[0], root);
             if (parts.Length < 2) continue;
             foreach (var typeName in parts[1].Split(','))
             {
                 var type = FindType(typeName);
                 if (type == null) Debug.LogWarning("Scene component not in the build: " + typeName);
+                else if (root != null) parent.gameObject.GetComponent(type);
                 else parent.gameObject.AddComponent(type);
             }
         }
+    }
+
+    private static Transform Find(string path, Transform root)
+    {
+        Transform parent = root;
+        foreach (var name in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+        {
+            bool inactive = name.EndsWith("!");
+            var clean = inactive ? name.TrimEnd('!') : name;
+            var found = parent == null ? EngineStandIn.Roots().FirstOrDefault(g => g.name == clean)?.transform : parent.Find(clean);
+            if (found == null)
+            {
+                var go = new GameObject(clean);
+                if (parent != null) go.transform.SetParent(parent, false);
+                found = go.transform;
+            }
+            if (inactive) found.gameObject.SetActive(false);
+            parent = found;
+        }
+        return parent;
+    }
+
+    private static void Wire(string owner, string[] targets, Transform root)
+    {
+        int gt = owner.LastIndexOf('>');
+        var go = Find(owner.Substring(0, gt), root).gameObject;
+        foreach (var c in go.GetComponents<Component>())
+        {
+            var field = c.GetType().GetField(owner.Substring(gt + 1));
+            if (field == null) continue;
+            var type = field.FieldType;
+            var element = type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : type;
+            var values = targets.Select(t => Find(t, root).gameObject).Select(t => element == typeof(GameObject) ? t : (object)t.GetComponent(element)).ToArray();
+            if (type.IsArray)
+            {
+                var array = Array.CreateInstance(element, values.Length);
+                Array.Copy(values, array, values.Length);
+                field.SetValue(c, array);
+            }
+            else if (field.GetValue(c) is IList list) foreach (var v in values) list.Add(v);
+            else field.SetValue(c, values[0]);
+            return;
+        }
+        Debug.LogWarning("No inspector field " + owner);
     }
 }

@@ -39,9 +39,8 @@ public class DragObject : MonoBehaviour
     /// </summary>
 	void Update ()
     {
-        // Any MainSenceUI in the scene turns dragging off completely, and touch state is reset
-        // every frame.
-        if (mainSenceUI != null)
+        // While a dialog shows over the map, dragging is off and touch state is reset every frame.
+        if (mainSenceUI != null && mainSenceUI.IsDialogShowing())
         {
             //处理进入掩体状态时情况
             isTouchStarted = false;

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A stage button on the map: its number, and its stars once its data is set.
+/// A stage button on the map: its number, and its stars once passed, open when it is the stage to play,
+/// locked otherwise.
 /// </summary>
 public class StageItem : MonoBehaviour
 {
@@ -20,7 +21,7 @@ public class StageItem : MonoBehaviour
         {
             mStageItemData = value;
             StageLabel.text = StageId.ToString();
-            StarSprite.spriteName = value.mIsLighted ? "star" + (int)value.mScoreStar : "lock";
+            StarSprite.spriteName = value.mIsLighted ? "star" + (int)value.mScoreStar : value.mIsEnabled ? "open" : "lock";
         }
     }
 }

@@ -97,8 +97,7 @@ public class UnlockBigStageController : CommonAnimationDialog {
 		if(currentBearCount < stageUnLock.BearPaw){
 			int diffCount = stageUnLock.BearPaw - currentBearCount;
 			int diamondNeed = diffCount * BEAR_TO_DIAMOND;
-			// Strict comparison, so a balance exactly equal to the cost opens the store.
-			if(player.DiamondNumber > diamondNeed){
+			if(player.DiamondNumber >= diamondNeed){
                 player.DiamondNumber = player.DiamondNumber - diamondNeed;
 				UseBearPaw(stageUnLock.StageId, currentBearCount);
                 zooGame.Instance.EventManager.UserConsumeGoodChanged.Fire(ConsumeType.DIAMOND, player.DiamondNumber);

@@ -123,9 +123,11 @@ namespace UnityEngine
         {
             foreach (var c in mComponents)
                 if (type.IsInstanceOfType(c) && !c.mDestroyed) return c;
-            if (IsPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
-                return AddComponent(type);
-            return null;
+            if (!IsPlaceholder || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract) return null;
+            // As on its prefab, the new component's inspector fields are filled before it wakes.
+            Component added = null;
+            EngineStandIn.BuildObjects(() => added = AddComponent(type));
+            return added;
         }
 
         public T[] GetComponents<T>() { return mComponents.Where(c => !c.mDestroyed).OfType<T>().ToArray(); }

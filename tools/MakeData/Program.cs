@@ -159,6 +159,26 @@ Goods(rDiamond, 0, 20, "钻石", 1, 2, 5);
 Goods(rFlower, 0, 5, "小红花", 15, 10, 5);
 Pb("randomgoods", goods);
 
+// Chips drawn with keys: a pet's chip has the pet's id (type 1), experience cards are 101-103 (type 0).
+CHIP_ARRAY chips = new CHIP_ARRAY();
+for (int pet = 1; pet <= 4; pet++)
+{
+    chips.items.Add(new CHIP { ChipId = pet, Name = petNames[pet] + "碎片", ChipType = 1, Version = "1.0", Image = pet });
+}
+for (int card = 101; card <= 103; card++)
+{
+    chips.items.Add(new CHIP { ChipId = card, Name = "经验碎片", ChipType = 0, Version = "1.0", ProvideExp = 50 * (card - 100), Image = card });
+}
+Pb("chip", chips);
+
+// Chapters 2-4 of the map (stages 21, 41, 61) open with bear paws.
+BIGSTAGEUNLOCK_ARRAY bigStages = new BIGSTAGEUNLOCK_ARRAY();
+for (int chapter = 1; chapter <= 3; chapter++)
+{
+    bigStages.items.Add(new BIGSTAGEUNLOCK { StageId = 20 * chapter + 1, BearPaw = 20 * chapter });
+}
+Pb("bigstageunlock", bigStages);
+
 RANDOMITEM_ARRAY items = new RANDOMITEM_ARRAY();
 for (int index = 1; index <= 5; index++)
 {
