@@ -70,8 +70,9 @@ public static class SceneTable
             .Concat(Each(30, "Days/Day{0}:UIWidget,DailyLoginItem")).Concat(new[] { ">DayDailyLoginItemList=" + Names(30, "Days/Day{0}") }).ToArray(),
         new[] { "Prefabs/Main/Pack!", ":UIWidget,PackUIController", "Pages/Page1:PackPage", "Toggles/Page1:UIToggle" }
             .Concat(Each(12, "Pages/Page1/Slot{0}:UIWidget,PackItemController", "Pages/Page1/Slot{0}/Content:UIWidget",
-                "Pages/Page1/Slot{0}/Content/Number:UILabel", "Pages/Page1/Slot{0}>ContentWidget=Pages/Page1/Slot{0}/Content",
-                "Pages/Page1/Slot{0}>ChipNumber=Pages/Page1/Slot{0}/Content/Number", "Pages/Page1/Slot{0}>ChipContainer=Pages/Page1/Slot{0}/Content"))
+                "Pages/Page1/Slot{0}/Content/Number:UILabel", "Pages/Page1/Slot{0}/Content/Chip:UIWidget",
+                "Pages/Page1/Slot{0}>ContentWidget=Pages/Page1/Slot{0}/Content", "Pages/Page1/Slot{0}>ChipNumber=Pages/Page1/Slot{0}/Content/Number",
+                "Pages/Page1/Slot{0}>ChipContainer=Pages/Page1/Slot{0}/Content/Chip"))
             .Concat(new[] { "Pages/Page1>PackItemList=" + Names(12, "Pages/Page1/Slot{0}"), ">PackPageList=Pages/Page1", ">PageNumberToggleList=Toggles/Page1" })
             .ToArray(),
         new[] { "Prefabs/Main/ExchangeTool!", ":UIWidget,ExchangeToolController", "Mask!", "Result!:UIWidget", "Result/Single", "Result/Single/Item", "Result/Six" }
