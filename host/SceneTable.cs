@@ -17,12 +17,44 @@ public static class SceneTable
     private const string Store = "UI Root/Store!:UIWidget,StoreUIController";
     private const string Exit = "UI Root/ExitDialog!:UIWidget,ExitDialogController";
 
+    // The map's stage buttons are the children of Prefabs/Main/StageContainer, named by stage number.
+    private const int MapStages = 80;
+
     private static readonly string[][] sScenes =
     {
         new[] { "Splash", "Splash:Splash", "SingletonGameObject:zooGame" },
         new[] { "LoginUIScene", "LoginUIScene:LoginUIScene", "UI Root:UIRoot", "UI Root/Camera:Camera", Loading, Tips, Store, Exit },
         new[] { "LoadingScene", "LoadingScene:LoadingSceneController" },
-        new[] { "MainScene" },
+        new[] { "MainScene", "UI Root:UIRoot", "UI Root/Camera:Camera", Loading, Tips, Store, Exit,
+            "MapCamera:Camera,FitCamera,DragObject", "MapCamera>currentCamera=MapCamera",
+            "Map/StageContainer", "Map/StarContainer", "Map/Lock21", "Map/Lock41", "Map/Lock61",
+            "UI Root/ConsumeBar:ConsumeUIController",
+            "UI Root/PassCondition!:UIWidget,PassConditionController", "UI Root/PassCondition/Stars:ScoreStarUIController",
+            "UI Root/PassCondition>mScoreStarUiController=UI Root/PassCondition/Stars" }
+            .Concat(Each(3, "UI Root/PassCondition/Stars/Star{0}:UISprite", "UI Root/PassCondition/Stars/NoStar{0}:UISprite",
+                "UI Root/PassCondition/Condition{0}/Container:UIWidget"))
+            .Concat(new[] {
+            "UI Root/PassCondition/Stars>ScoreSpriteList=" + Names(3, "UI Root/PassCondition/Stars/Star{0}"),
+            "UI Root/PassCondition/Stars>UnScoreSpriteList=" + Names(3, "UI Root/PassCondition/Stars/NoStar{0}"),
+            "UI Root/PassCondition>passConditionContainer=" + Names(3, "UI Root/PassCondition/Condition{0}/Container"),
+            "UI Root/ItemsChoosed!:UIWidget,ItemsChoosedController" })
+            .Concat(Each(6, "UI Root/ItemsChoosed/Tool{0}:UIWidget,ItemChoosedItem"))
+            .Concat(new[] {
+            "UI Root/ItemsChoosed>ToolItemList=" + Names(6, "UI Root/ItemsChoosed/Tool{0}"),
+            "UI Root/Setting!:UIWidget", "UI Root/TipsDialog!:UIWidget,CommonTipsDialogWithoutButton",
+            "UI Root/AboutDialog!:UIWidget,AboutController", "UI Root/UnlockBigStage!:UIWidget,UnlockBigStageController",
+            "UI Root/PurchaseKey!:UIWidget,PurchaseKeyController", "UI Root/ZToolTip:UIWidget,ZToolTip",
+            "UI Root/MainSenceUI:MainSenceUI", "UI Root/MainSenceUI/About!", "UI Root/MainSenceUI/MoreGame!",
+            "UI Root/MainSenceUI>AboutGameObject=UI Root/MainSenceUI/About", "UI Root/MainSenceUI>MoreGameObject=UI Root/MainSenceUI/MoreGame",
+            "UI Root/MainSenceUI>BigStageUnlockList=Map/Lock21,Map/Lock41,Map/Lock61",
+            "UI Root/MainSenceUI>BuyConsumeGameObject=UI Root/ConsumeBar",
+            "UI Root/MainSenceUI>passStageConditionGameObject=UI Root/PassCondition",
+            "UI Root/MainSenceUI>itemChoosedGameobject=UI Root/ItemsChoosed",
+            "UI Root/MainSenceUI>settingGameObject=UI Root/Setting",
+            "UI Root/MainSenceUI>tipsDialogGameObject=UI Root/TipsDialog",
+            "UI Root/MainSenceUI>AboutDialog=UI Root/AboutDialog",
+            "UI Root/MainSenceUI>UnlockBigStageDialog=UI Root/UnlockBigStage",
+            "UI Root/MainSenceUI>PurchaseKeyDialog=UI Root/PurchaseKey" }).ToArray(),
         new[] { "GameScene" },
         new[] { "PetScene" },
         new[] { "ChoosePetScene", "UI Root:UIRoot", "UI Root/Camera:Camera", Loading, Tips, Store, Exit,
@@ -34,6 +66,8 @@ public static class SceneTable
     // Prefabs that are more than a blank object: the path ("!": saved inactive), then its objects.
     private static readonly string[][] sPrefabs =
     {
+        new[] { "Prefabs/Main/StageContainer", "Player", "Player/Logo:UISprite" }.Concat(Each(MapStages, "{0}:UIWidget,StageItem")).ToArray(),
+        new[] { "Prefabs/Main/Store!", ":UIWidget,StoreUIController" },
         // The pet screens the map's pet button opens: the hub and its pages.
         new[] { "Prefabs/Main/PetContainer!", ":UIWidget,PetMainController", "PlayPet:UIWidget,PlayerPetController", "PlayPet/Fruit:UIWidget",
             "PetNest!:UIWidget,PetNestUIController", "PetNest/Grid:UIGrid,UICenterOnChild", "PetNest/Data:UIWidget", "PetNest/Data/Level:UILabel",
@@ -56,6 +90,22 @@ public static class SceneTable
             "PetNest>PetItemContainerList=" + Names(4, "PetNest/Grid/Pet{0}/Container"), "PetNest>PetDataContainer=PetNest/Data",
             "PetNest>PetLevel=PetNest/Data/Level", "PetNest>PetStarLevel=PetNest/Data/Stars",
             "PetNest/Data/Stars>Stars=" + Names(4, "PetNest/Data/Stars/Star{0}") }).ToArray(),
+        new[] { "Prefabs/Main/DailyLoginDialog!", ":UIWidget,DailyLoginController" }
+            .Concat(Each(30, "Days/Day{0}:UIWidget,DailyLoginItem")).Concat(new[] { ">DayDailyLoginItemList=" + Names(30, "Days/Day{0}") }).ToArray(),
+        new[] { "Prefabs/Main/Pack!", ":UIWidget,PackUIController", "Pages/Page1:PackPage", "Toggles/Page1:UIToggle" }
+            .Concat(Each(12, "Pages/Page1/Slot{0}:UIWidget,PackItemController", "Pages/Page1/Slot{0}/Content:UIWidget",
+                "Pages/Page1/Slot{0}/Content/Number:UILabel", "Pages/Page1/Slot{0}/Content/Chip:UIWidget",
+                "Pages/Page1/Slot{0}>ContentWidget=Pages/Page1/Slot{0}/Content", "Pages/Page1/Slot{0}>ChipNumber=Pages/Page1/Slot{0}/Content/Number",
+                "Pages/Page1/Slot{0}>ChipContainer=Pages/Page1/Slot{0}/Content/Chip"))
+            .Concat(new[] { "Pages/Page1>PackItemList=" + Names(12, "Pages/Page1/Slot{0}"), ">PackPageList=Pages/Page1", ">PageNumberToggleList=Toggles/Page1" })
+            .ToArray(),
+        new[] { "Prefabs/Main/ExchangeTool!", ":UIWidget,ExchangeToolController", "Mask!", "Result!:UIWidget", "Result/Single", "Result/Single/Item", "Result/Six" }
+            .Concat(Each(16, "Tools/Item{0}:UIWidget,ExchangeToolItem"))
+            .Concat(Each(6, "Result/Six/Slot{0}!", "Result/Six/Slot{0}/Item", "Result/Six/Slot{0}/Number:UILabel"))
+            .Concat(new[] { ">ToolItemList=" + Names(16, "Tools/Item{0}"), ">MaskGameObject=Mask", ">ExchangedResultContainer=Result",
+                ">SingleExchangeResultContainer=Result/Single", ">SingleExchangedResult=Result/Single/Item", ">ExchangeSixResultContainer=Result/Six",
+                ">SixExchangedResultContainer=" + Names(6, "Result/Six/Slot{0}"), ">SixExchangedResulList=" + Names(6, "Result/Six/Slot{0}/Item"),
+                ">SixExchangedResultNumberList=" + Names(6, "Result/Six/Slot{0}/Number") }).ToArray(),
     };
 
     private static bool sPrefabsBuilt;

@@ -1,35 +1,45 @@
 using System;
 using System.Diagnostics;
 using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// The pet screens: the first pet of a new player, and the pet container the map opens (hub, nest, detail,
-/// chip picker, fruit page), with the server stand-in answering on the iplist address.
+/// chip picker, fruit page); the server stand-in, when a test needs it, on a loopback port of its own.
 /// </summary>
-public class PetTests
+public class PetTests : IDisposable
 {
-    private static GameServer sServer;
+    private GameServer mServer;
+    private Uri mConfigured;
 
     private static zoo.Player Player { get { return zooGame.Instance.CurrentPlayer; } }
 
-    /// <summary>The game started, the server stand-in on 127.0.0.1:9001 (unless one already answers there) and the
-    /// player's account on it: the first replies name the account, then it stays.</summary>
-    private static void StartWithServer()
+    public void Dispose()
     {
-        if (sServer == null)
-        {
-            sServer = new GameServer();
-            try { sServer.Start(9001); }
-            catch (HttpListenerException) { }
-        }
+        if (mServer == null) return;
+        mServer.Stop();
+        zoo.GameNetHandler.Instance.m_uri = mConfigured;
+    }
+
+    /// <summary>The game started and the client talking to a server stand-in of this test's own; the first
+    /// reply names the player's account when it has none yet.</summary>
+    private void StartWithServer()
+    {
         TestWorld.Start();
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        mServer = new GameServer();
+        mServer.Start(port);
+        mConfigured = zoo.GameNetHandler.Instance.m_uri;
+        zoo.GameNetHandler.Instance.m_uri = new Uri("http://127.0.0.1:" + port + "/");
         if (Player.Id_Server.Length == 0)
         {
             zoo.GameNetHandler.Instance.ReqServerTime();
             Assert.True(RunUntil(() => Player.Id_Server.Length > 0));
-            RunUntil(() => false, 1500);
         }
     }
 
