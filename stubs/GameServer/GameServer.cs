@@ -211,6 +211,9 @@ public class GameServer
         Account a = new Account();
         a.Uid = ++mLastUid;
         a.Name = string.IsNullOrEmpty(name) ? "s" + a.Uid : name;
+        // A new player's first chips: experience cards for a pet level-up, the free pet's chips for a star-up.
+        a.Chips.Add(new ChipInfo { chip_id = 101, chip_type = 0, chip_num = 3, change_type = (int)ChangeType.Total });
+        a.Chips.Add(new ChipInfo { chip_id = 1, chip_type = 1, chip_num = 10, change_type = (int)ChangeType.Total });
         mAccounts[a.Name] = a;
         return a;
     }
