@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
@@ -278,7 +279,7 @@ public class PetTests : IDisposable
         var main = OpenPetContainer();
         foreach (int id in new[] { 101, 102, 101, 101 })
             main.PetUpgradeDataList.Add(new PetUpgradeData(new zoo.PetChip { ChipId = id }));
-        var grouped = (System.Collections.Generic.List<cspb.PetLevelUpChipInfo>)typeof(PetDetailUIController)
+        var grouped = (List<cspb.PetLevelUpChipInfo>)typeof(PetDetailUIController)
             .GetMethod("GetPetLevelUpChipList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
             .Invoke(main.PetDetailGameObject.GetComponent<PetDetailUIController>(), null);
         Assert.Equal(new[] { "101x3", "102x1" }, grouped.ConvertAll(c => c.chip_id + "x" + c.chip_num));
@@ -303,7 +304,7 @@ public class PetTests : IDisposable
     [Fact]
     public void NewPlayerChoosesFirstPetAndGoesToTheMap()
     {
-        TestWorld.Start();
+        StartWithServer();
         GivePets();
         Player.UserGuideList.RemoveAll(g => g.Stage == zooConst.UIUserGuide.ChooseFirstPet);
         var host = TestWorld.Load("ChoosePetScene");
@@ -313,5 +314,10 @@ public class PetTests : IDisposable
         Assert.Equal(Pet.DEFAULT_FREE_PET, Pet.GetCurrentPet().PetId);
         host.Wait(0.2f);
         Assert.Equal("MainScene", EngineStandIn.LoadedLevelName);
+        // The server knows the pet: a fresh pet list from it holds it.
+        RunUntil(() => false, 2000);
+        Player.PetList.Clear();
+        zoo.GameNetHandler.Instance.ReqGetPetList();
+        Assert.True(RunUntil(() => Player.PetList.Exists(p => p.PetId == Pet.DEFAULT_FREE_PET)));
     }
 }
