@@ -57,7 +57,10 @@ public static class SceneTable
             "UI Root/MainSenceUI>PurchaseKeyDialog=UI Root/PurchaseKey" }).ToArray(),
         new[] { "GameScene" },
         new[] { "PetScene" },
-        new[] { "ChoosePetScene", "UI Root:UIRoot", "UI Root/Camera:Camera", Loading, Tips, Store, Exit },
+        new[] { "ChoosePetScene", "UI Root:UIRoot", "UI Root/Camera:Camera", Loading, Tips, Store, Exit,
+            "UI Root/ChoosePet:UIWidget,ChoosePetSceneController" }
+            .Concat(Each(4, "UI Root/ChoosePet/Pet{0}:UIWidget,HatchPetItem"))
+            .Concat(new[] { "UI Root/ChoosePet>HatchPetItemList=" + Names(4, "UI Root/ChoosePet/Pet{0}") }).ToArray(),
     };
 
     // Prefabs that are more than a blank object: the path ("!": saved inactive), then its objects.
@@ -65,7 +68,6 @@ public static class SceneTable
     {
         new[] { "Prefabs/Main/StageContainer", "Player", "Player/Logo:UISprite" }.Concat(Each(MapStages, "{0}:UIWidget,StageItem")).ToArray(),
         new[] { "Prefabs/Main/Store!", ":UIWidget,StoreUIController" },
-        new[] { "Prefabs/Main/PetContainer!" },
         new[] { "Prefabs/Main/DailyLoginDialog!", ":UIWidget,DailyLoginController" }
             .Concat(Each(30, "Days/Day{0}:UIWidget,DailyLoginItem")).Concat(new[] { ">DayDailyLoginItemList=" + Names(30, "Days/Day{0}") }).ToArray(),
         new[] { "Prefabs/Main/Pack!", ":UIWidget,PackUIController", "Pages/Page1:PackPage", "Toggles/Page1:UIToggle" }
@@ -82,6 +84,28 @@ public static class SceneTable
                 ">SingleExchangeResultContainer=Result/Single", ">SingleExchangedResult=Result/Single/Item", ">ExchangeSixResultContainer=Result/Six",
                 ">SixExchangedResultContainer=" + Names(6, "Result/Six/Slot{0}"), ">SixExchangedResulList=" + Names(6, "Result/Six/Slot{0}/Item"),
                 ">SixExchangedResultNumberList=" + Names(6, "Result/Six/Slot{0}/Number") }).ToArray(),
+        // The pet screens the map's pet button opens: the hub and its pages.
+        new[] { "Prefabs/Main/PetContainer!", ":UIWidget,PetMainController", "PlayPet:UIWidget,PlayerPetController", "PlayPet/Fruit:UIWidget",
+            "PetNest!:UIWidget,PetNestUIController", "PetNest/Grid:UIGrid,UICenterOnChild", "PetNest/Data:UIWidget", "PetNest/Data/Level:UILabel",
+            "PetNest/Data/Stars:StarLevelController", "PetDetail!:UIWidget,PetDetailUIController", "PetDetail/Stars:UITable", "PetChip!:UIWidget,PetChipUIController",
+            "FruitDetail!:UIWidget,PetUIController", "FruitDetail/Next:UIWidget", "FruitDetail/Next/Level:UILabel", "FruitDetail/Next/Hurt:UILabel",
+            "FruitDetail/Next/Coin:UILabel", "FruitDetail/Top!:UIWidget" }
+            .Concat(Each(4, "PetNest/Grid/Pet{0}:UIWidget,PetChooseItem", "PetNest/Grid/Pet{0}/Container", "PetNest/Data/Stars/Star{0}:UISprite",
+                "PetDetail/Stars/Star{0}:UISprite"))
+            .Concat(Each(3, "PetDetail/Card{0}:spec.UpgradeExpCard"))
+            .Concat(Each(6, "PetChip/Chip{0}:UIToggle,ExpChipItemController", "PetChip/Chip{0}>ChipToggle=PetChip/Chip{0}"))
+            .Concat(new[] { ">PlayPetGameObject=PlayPet", ">PetPackGameObject=PetNest", ">PetDetailGameObject=PetDetail", ">PetChipGameObject=PetChip",
+            ">FruitDetailGameObject=FruitDetail", "PlayPet>PetPackGameObject=PetNest", "PlayPet>PetDetailGameObject=PetDetail",
+            "PlayPet>FruitDetailGameObject=FruitDetail", "PlayPet>FruitContainerList=PlayPet/Fruit",
+            "FruitDetail>NextLevelContainer=FruitDetail/Next", "FruitDetail>NextLevelPetLevel=FruitDetail/Next/Level",
+            "FruitDetail>NextLevelPetHurt=FruitDetail/Next/Hurt", "FruitDetail>UpgradNextLevelCoin=FruitDetail/Next/Coin",
+            "FruitDetail>TopLevelContainer=FruitDetail/Top",
+            "PetDetail>PetStartTable=PetDetail/Stars", "PetDetail>PetStarLevelList=" + Names(4, "PetDetail/Stars/Star{0}"),
+            "PetDetail>ExperienceCardList=" + Names(3, "PetDetail/Card{0}"), "PetChip>ChipItemList=" + Names(6, "PetChip/Chip{0}"),
+            "PetNest>UiGrid=PetNest/Grid", "PetNest>UiCenterOnChild=PetNest/Grid", "PetNest>mChildList=" + Names(4, "PetNest/Grid/Pet{0}"),
+            "PetNest>PetItemContainerList=" + Names(4, "PetNest/Grid/Pet{0}/Container"), "PetNest>PetDataContainer=PetNest/Data",
+            "PetNest>PetLevel=PetNest/Data/Level", "PetNest>PetStarLevel=PetNest/Data/Stars",
+            "PetNest/Data/Stars>Stars=" + Names(4, "PetNest/Data/Stars/Star{0}") }).ToArray(),
     };
 
     private static bool sPrefabsBuilt;
