@@ -50,15 +50,15 @@ namespace zoo
 
 		//关卡过关关键字
 		public string[] m_PassTypeKeyword = { 
-			"5", //SPT_Monster,
+			"5", //SPT_Score,
 			"6", //SPT_Ice,
 			"7", //SPT_Box,
 			"8", //SPT_Collect,
-			"9", //SPT_Animal,
-			"10", //SPT_Toy,
+			"9", //SPT_Monster,
+			"10", //SPT_Step,
 
-			"11", //TT_ChocolateBox,
-			"12", //TT_Vine,
+			"11", //SPT_Animal,
+			"12", //SPT_Toy,
 		};
 
 		//关卡界面最大行列数
@@ -115,9 +115,9 @@ namespace zoo
 				for (int i = 0; i < m_PassTypeKeyword.Length; ++i)
 				{
 					string key = m_PassTypeKeyword[i];
-					// Same rule for pass types: keyword i maps to SPT_Monster + i, so
+					// Same rule for pass types: keyword i maps to SPT_Score + i, so
 					// m_PassTypeKeyword and StagePassType must stay in step.
-					int value = (int)StagePassType.SPT_Monster + i;
+					int value = (int)StagePassType.SPT_Score + i;
 					m_PassTypeKeywordMap[key] = (StagePassType)value;
 				}
 
@@ -525,7 +525,7 @@ namespace zoo
 		/// </summary>
 		public int GetTotalStep() {
 			foreach (StageLevel level in m_PassLevelList) {
-				if(level.type == StageType.Step) {
+				if(level.type == StageType.Stage_Step) {
 					return level.value;
 				}
 			}
@@ -644,7 +644,7 @@ namespace zoo
 			}
 
 			foreach (StageLevel pass in m_PassLevelList) {
-				if (pass.type == StageType.Step) {
+				if (pass.type == StageType.Stage_Step) {
 					// Unlike GetTotalStep, the last Step entry wins if several are configured.
 					stStageConditionData.Step = pass.value;
 				}

@@ -2,6 +2,7 @@
 // (little-endian, fixed string slots), protobuf tables as one *_ARRAY message each.
 // Run from the repository root: dotnet run --project tools/MakeData
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using deploy;
@@ -99,11 +100,63 @@ Tdr("ToolConfig", dest =>
     }
 });
 
+// Level cells, one character each, written as the keyword nodes BoardData.ParseChess reads (keyword i is
+// StageChessType value i): . piece, # no cell, v drop point (new pieces enter there), i ice, x box, b balloon,
+// o balloon exit, 0 and 1 fixed colours (red, yellow), V and H striped pieces (vertical, horizontal), g ghost.
+// The fixed pieces lay out the tutorial moves that GameUserGuide shows on stages 1-4, 6 and 8.
+const string cellCodes = ".#vixbo01VHg";
+string[] cellNodes = { "(A)", "(B)", "(F)", "(C,1)", "(E)", "(12)", "(J)", "(0)", "(1)", "(0,1)", "(1,2)", "(11)" };
+
+// LEVEL is (0 = StageType.Stage_Step, steps); SCORE the one-, two- and three-star scores; PASS always asks for
+// the one-star score (keyword 5) before the level's own goals (6 ice, 7 box, 8 collect, 9 boss).
+void Level(int stage, int colours, int steps, string scores, string pass, string board, params string[][] more)
+{
+    string[] score = scores.Split(' ');
+    List<string[]> rows = new List<string[]> { new[] { "ANIMALCOUNT", colours.ToString() }, new[] { "LEVEL", "0", steps.ToString() },
+        new[] { "SCORE", score[0], score[1], score[2] }, new[] { "PASS", "(5," + score[0] + ")" + pass } };
+    rows.AddRange(more);
+    string[] lines = board.Split(' ');
+    for (int row = 0; row < 8; row++)
+    {
+        string[] cells = new string[9];
+        cells[0] = "ROW" + (row + 1);
+        for (int col = 0; col < 8; col++)
+        {
+            cells[col + 1] = cellNodes[cellCodes.IndexOf(lines[row][col])];
+        }
+        rows.Add(cells);
+    }
+    Tdr("Level" + stage.ToString("D4"), dest =>
+    {
+        for (int id = 1; id <= rows.Count; id++)
+        {
+            Ok(dest.writeInt32(id));
+            for (int slot = 0; slot < 9; slot++)
+            {
+                Slot(dest, slot < rows[id - 1].Length ? rows[id - 1][slot] : "", 256);
+            }
+        }
+    });
+}
+
+const string fullBoard = "vvvvvvvv ........ ........ ........ ........ ........ ........ ........";
+Level(1, 4, 20, "15000 30000 45000", "", "vvvvvvv# .......# .......# ....0..# ....100# .......# .......# ########");
+Level(2, 4, 20, "8000 20000 30000", "(6,12)", "vvvvvvvv ..iiii.. ..iiii.. ..iiii.. ....0... ..0010.. ........ ........");
+Level(3, 5, 25, "8000 20000 30000", "(7,10)", "vvvvvvvv ........ ........ ....0... ..00100. ........ x......x xxxxxxxx");
+Level(4, 4, 25, "10000 90000 100000", "(8,0,3)", "vvvvvvvv ........ ....0.b. ..b.100. ....0... ....0... ........ oooooooo",
+    new[] { "COLLECTDROPTRIGGER", "(2,2)" });
+Level(5, 5, 25, "12000 24000 36000", "(9,1)", fullBoard, new[] { "BOSSID", "2" });
+Level(6, 5, 20, "12000 24000 36000", "", "##vvvv## vv....vv ........ ...VH... ........ ........ ........ ........");
+Level(7, 5, 20, "12000 24000 36000", "", "vvvvvvvv ........ ........ ........ ........ ........ ........ ########");
+Level(8, 5, 20, "11000 22000 33000", "", "vvvvvvvv ......g. ........ ........ ........ ........ #......# ##....##");
+Level(12, 5, 25, "16000 32000 48000", "", fullBoard);
+
 IPLIST_ARRAY iplist = new IPLIST_ARRAY();
 iplist.items.Add(new IPLIST { ServerId = 3, ServerIp = "127.0.0.1", ServerPort = 9001, ServerName = "local" });
 Pb("iplist", iplist);
 
 PET_ARRAY pets = new PET_ARRAY();
+CHIP_ARRAY chips = new CHIP_ARRAY();
 STAR_ARRAY stars = new STAR_ARRAY();
 PETDIALOG_ARRAY dialogs = new PETDIALOG_ARRAY();
 int[] unlockStage = { 0, 0, 3, 6, 12 };
@@ -111,6 +164,7 @@ for (int pet = 1; pet <= 4; pet++)
 {
     pets.items.Add(new PET { PetId = pet, Name = petNames[pet], Version = "1.0", Order = pet, StartStarLevel = 1, MaxStarLevel = 4,
         UnlockDiamond = 60 * (pet - 1), UnlockStage = unlockStage[pet] });
+    chips.items.Add(new CHIP { ChipId = pet, Name = petNames[pet] + "碎片", ChipType = 1, Version = "1.0" });
     for (int star = 1; star <= 4; star++)
     {
         stars.items.Add(new STAR { PetId = pet, Name = petNames[pet], StarLevel = star, LevelLimitUp = 5 * star, BaseHurt = 10 + 5 * pet + 10 * (star - 1),
@@ -118,7 +172,13 @@ for (int pet = 1; pet <= 4; pet++)
     }
     dialogs.items.Add(new PETDIALOG { PetId = pet, Name = petNames[pet], Dialog1 = "一起加油吧！", Dialog2 = "再消几个就过关了！", Dialog3 = "看我的厉害！" });
 }
+// Chip type 0 is PetChipType.PET_CHIP_TYPE_EXP_CARD, an experience card; any other type is a pet's chip.
+for (int chip = 101; chip <= 103; chip++)
+{
+    chips.items.Add(new CHIP { ChipId = chip, Name = "经验碎片", ChipType = 0, Version = "1.0", ProvideExp = 100 * (chip - 100) });
+}
 Pb("pet", pets);
+Pb("chip", chips);
 Pb("star", stars);
 Pb("petdialog", dialogs);
 
@@ -187,6 +247,25 @@ foreach (int stage in stages)
 Pb("stagekeydrop", keyDrops);
 Pb("stagebase", stageBase);
 Pb("firstpass", firstPass);
+
+// MainSenceUI locks chapters at main stages 21, 41 and 61 (its lock table); each costs bear paws, which
+// stagebase gives one per star of every clear.
+BIGSTAGEUNLOCK_ARRAY bigStages = new BIGSTAGEUNLOCK_ARRAY();
+for (int chapter = 1; chapter <= 3; chapter++)
+{
+    bigStages.items.Add(new BIGSTAGEUNLOCK { StageId = 20 * chapter + 1, BearPaw = 20 + 10 * chapter });
+}
+Pb("bigstageunlock", bigStages);
+
+// Side stages 21001 and 21002 (BigStageId * 1000 + StageId) beside main stage 21; Index is the 1-based place
+// on the map.
+BRANCHSTAGEUNLOCK_ARRAY branches = new BRANCHSTAGEUNLOCK_ARRAY();
+for (int branch = 1; branch <= 2; branch++)
+{
+    branches.items.Add(new BRANCHSTAGEUNLOCK { Index = branch, StageId = branch, BigStageId = 21, PetId = 1, PetStar = 1, PetLevel = 5 * branch,
+        StageName = "支线" + branch });
+}
+Pb("branchstageunlock", branches);
 
 // Goods types as DailyLoginItemData.DailyItemType: 1 diamond, 2 coin, 3 flower, 4 item (SubType is the tool id).
 DAILYLOGIN_ARRAY daily = new DAILYLOGIN_ARRAY();
