@@ -68,6 +68,22 @@ public static class SceneTable
     {
         new[] { "Prefabs/Main/StageContainer", "Player", "Player/Logo:UISprite" }.Concat(Each(MapStages, "{0}:UIWidget,StageItem")).ToArray(),
         new[] { "Prefabs/Main/Store!", ":UIWidget,StoreUIController" },
+        new[] { "Prefabs/Main/DailyLoginDialog!", ":UIWidget,DailyLoginController" }
+            .Concat(Each(30, "Days/Day{0}:UIWidget,DailyLoginItem")).Concat(new[] { ">DayDailyLoginItemList=" + Names(30, "Days/Day{0}") }).ToArray(),
+        new[] { "Prefabs/Main/Pack!", ":UIWidget,PackUIController", "Pages/Page1:PackPage", "Toggles/Page1:UIToggle" }
+            .Concat(Each(12, "Pages/Page1/Slot{0}:UIWidget,PackItemController", "Pages/Page1/Slot{0}/Content:UIWidget",
+                "Pages/Page1/Slot{0}/Content/Number:UILabel", "Pages/Page1/Slot{0}/Content/Chip:UIWidget",
+                "Pages/Page1/Slot{0}>ContentWidget=Pages/Page1/Slot{0}/Content", "Pages/Page1/Slot{0}>ChipNumber=Pages/Page1/Slot{0}/Content/Number",
+                "Pages/Page1/Slot{0}>ChipContainer=Pages/Page1/Slot{0}/Content/Chip"))
+            .Concat(new[] { "Pages/Page1>PackItemList=" + Names(12, "Pages/Page1/Slot{0}"), ">PackPageList=Pages/Page1", ">PageNumberToggleList=Toggles/Page1" })
+            .ToArray(),
+        new[] { "Prefabs/Main/ExchangeTool!", ":UIWidget,ExchangeToolController", "Mask!", "Result!:UIWidget", "Result/Single", "Result/Single/Item", "Result/Six" }
+            .Concat(Each(16, "Tools/Item{0}:UIWidget,ExchangeToolItem"))
+            .Concat(Each(6, "Result/Six/Slot{0}!", "Result/Six/Slot{0}/Item", "Result/Six/Slot{0}/Number:UILabel"))
+            .Concat(new[] { ">ToolItemList=" + Names(16, "Tools/Item{0}"), ">MaskGameObject=Mask", ">ExchangedResultContainer=Result",
+                ">SingleExchangeResultContainer=Result/Single", ">SingleExchangedResult=Result/Single/Item", ">ExchangeSixResultContainer=Result/Six",
+                ">SixExchangedResultContainer=" + Names(6, "Result/Six/Slot{0}"), ">SixExchangedResulList=" + Names(6, "Result/Six/Slot{0}/Item"),
+                ">SixExchangedResultNumberList=" + Names(6, "Result/Six/Slot{0}/Number") }).ToArray(),
         // The pet screens the map's pet button opens: the hub and its pages.
         new[] { "Prefabs/Main/PetContainer!", ":UIWidget,PetMainController", "PlayPet:UIWidget,PlayerPetController", "PlayPet/Fruit:UIWidget",
             "PetNest!:UIWidget,PetNestUIController", "PetNest/Grid:UIGrid,UICenterOnChild", "PetNest/Data:UIWidget", "PetNest/Data/Level:UILabel",
@@ -89,27 +105,12 @@ public static class SceneTable
             "PetNest/Data/Stars>Stars=" + Names(4, "PetNest/Data/Stars/Star{0}"), "PetNest>UnLockConditionContainer=PetNest/Unlock",
             "PetNest>PetChipNeedCondition=PetNest/Unlock/Need", "PetNest>PetChipNumber=PetNest/Unlock/Number",
             "PetNest>DiamondUnlockCondition=PetNest/Unlock/Diamond", "PetNest>UnLockDiamondNumber=PetNest/Unlock/Diamond/Number",
-            "PetDetail>PetStartTable=PetDetail/Stars", "PetDetail>PetUpgradeEffectObject=PetDetail/Effect", "PetDetail>PetStarLevelList=" + Names(4, "PetDetail/Stars/Star{0}"),
-            "PetDetail>ExperienceCardList=" + Names(3, "PetDetail/Card{0}"), "PetChip>ChipItemList=" + Names(6, "PetChip/Chip{0}"),
+            "PetDetail>PetStartTable=PetDetail/Stars", "PetDetail>PetUpgradeEffectObject=PetDetail/Effect",
+            "PetDetail>PetStarLevelList=" + Names(4, "PetDetail/Stars/Star{0}"), "PetDetail>ExperienceCardList=" + Names(3, "PetDetail/Card{0}"),
+            "PetChip>ChipItemList=" + Names(6, "PetChip/Chip{0}"),
             "FruitDetail>NextLevelContainer=FruitDetail/Next", "FruitDetail>NextLevelPetLevel=FruitDetail/Next/Level",
             "FruitDetail>NextLevelPetHurt=FruitDetail/Next/Hurt", "FruitDetail>UpgradNextLevelCoin=FruitDetail/Next/Coin",
             "FruitDetail>TopLevelContainer=FruitDetail/Top" }).ToArray(),
-        new[] { "Prefabs/Main/DailyLoginDialog!", ":UIWidget,DailyLoginController" }
-            .Concat(Each(30, "Days/Day{0}:UIWidget,DailyLoginItem")).Concat(new[] { ">DayDailyLoginItemList=" + Names(30, "Days/Day{0}") }).ToArray(),
-        new[] { "Prefabs/Main/Pack!", ":UIWidget,PackUIController", "Pages/Page1:PackPage", "Toggles/Page1:UIToggle" }
-            .Concat(Each(12, "Pages/Page1/Slot{0}:UIWidget,PackItemController", "Pages/Page1/Slot{0}/Content:UIWidget",
-                "Pages/Page1/Slot{0}/Content/Number:UILabel", "Pages/Page1/Slot{0}/Content/Chip:UIWidget",
-                "Pages/Page1/Slot{0}>ContentWidget=Pages/Page1/Slot{0}/Content", "Pages/Page1/Slot{0}>ChipNumber=Pages/Page1/Slot{0}/Content/Number",
-                "Pages/Page1/Slot{0}>ChipContainer=Pages/Page1/Slot{0}/Content/Chip"))
-            .Concat(new[] { "Pages/Page1>PackItemList=" + Names(12, "Pages/Page1/Slot{0}"), ">PackPageList=Pages/Page1", ">PageNumberToggleList=Toggles/Page1" })
-            .ToArray(),
-        new[] { "Prefabs/Main/ExchangeTool!", ":UIWidget,ExchangeToolController", "Mask!", "Result!:UIWidget", "Result/Single", "Result/Single/Item", "Result/Six" }
-            .Concat(Each(16, "Tools/Item{0}:UIWidget,ExchangeToolItem"))
-            .Concat(Each(6, "Result/Six/Slot{0}!", "Result/Six/Slot{0}/Item", "Result/Six/Slot{0}/Number:UILabel"))
-            .Concat(new[] { ">ToolItemList=" + Names(16, "Tools/Item{0}"), ">MaskGameObject=Mask", ">ExchangedResultContainer=Result",
-                ">SingleExchangeResultContainer=Result/Single", ">SingleExchangedResult=Result/Single/Item", ">ExchangeSixResultContainer=Result/Six",
-                ">SixExchangedResultContainer=" + Names(6, "Result/Six/Slot{0}"), ">SixExchangedResulList=" + Names(6, "Result/Six/Slot{0}/Item"),
-                ">SixExchangedResultNumberList=" + Names(6, "Result/Six/Slot{0}/Number") }).ToArray(),
     };
 
     private static bool sPrefabsBuilt;
