@@ -99,33 +99,15 @@ public class GameScene : MonoBehaviour
     }
 
     /// <summary>
-    /// The art is not in this build: the pieces' prefabs get the child with the Chess component and
-    /// the collider the touch code rays at, the glasses chooser its two choices, the mask a collider
-    /// over the whole screen, and the guides' prefabs their guides.
+    /// The art's sizes and depths are not in this build: the mask covers the whole screen, and the
+    /// glasses chooser's two choices lie above the mask it raises.
     /// </summary>
     private void PrepareArt()
     {
-        foreach (string path in new[] { "Game/chess0", "Game/chess1", "Game/chess2", "Game/chess3", "Game/chess4", "Game/chess5", "Game/ballon", "Game/gas" })
-        {
-            GameObject chess = Resources.Load<GameObject>(path).transform.Find("Chess").gameObject;
-            chess.GetComponent<Chess>();
-            chess.GetComponent<BoxCollider>();
-        }
-        GameObject glasses = Resources.Load<GameObject>("Chess/AddGlasses");
-        AddGlassManager glassManager = glasses.GetComponent<AddGlassManager>();
-        glassManager.HRenderer = PrepareGlass(glasses, "H/HGlasses");
-        glassManager.VRenderer = PrepareGlass(glasses, "V/VGlasses");
         BgMask.GetComponent<BoxCollider>().size = new Vector3(Screen.width * 2, Screen.height * 2, 1);
-        Resources.Load<GameObject>("Prefabs/UserGuide/GameUserGuide").GetComponent<GameUserGuide>();
-        Resources.Load<GameObject>("Prefabs/UserGuide/UIUserGuide").GetComponent<UIUserGuide>();
-    }
-
-    private static MeshRenderer PrepareGlass(GameObject glasses, string path)
-    {
-        Transform glass = glasses.transform.Find(path);
-        glass.GetComponent<BoxCollider>();
-        glass.localPosition = new Vector3(0, 0, zooConst.SortingOrders.AboveAll);
-        return glass.GetComponent<MeshRenderer>();
+        Transform glasses = Resources.Load<GameObject>("Chess/AddGlasses").transform;
+        glasses.Find("H/HGlasses").localPosition = new Vector3(0, 0, zooConst.SortingOrders.AboveAll);
+        glasses.Find("V/VGlasses").localPosition = new Vector3(0, 0, zooConst.SortingOrders.AboveAll);
     }
 
     void Update()

@@ -114,7 +114,7 @@ namespace UnityEngine
 
         internal static void ActivationChanged(GameObject go, bool nowActive)
         {
-            foreach (var g in go.SelfAndChildren(false).ToArray())
+            foreach (var g in go.SelfAndChildren(!nowActive).ToArray())
                 foreach (var c in g.mComponents.ToArray())
                 {
                     var mb = c as MonoBehaviour;
@@ -320,22 +320,8 @@ namespace UnityEngine
             return go;
         }
 
-        /// <summary>The nearest descendant with the name, children first.</summary>
-        private static Transform Named(Transform root, string name)
-        {
-            var level = root.mChildren;
-            while (level.Count > 0)
-            {
-                var found = level.FirstOrDefault(t => t.gameObject.name == name);
-                if (found != null) return found;
-                level = level.SelectMany(t => t.mChildren).ToList();
-            }
-            return null;
-        }
-
-        /// <summary>Inspector fields (public or [SerializeField]) of engine object types are wired, as a scene file
-        /// would, to the descendant named after the field (for an array, its children); those that nothing wired
-        /// get a blank object: a child placeholder for objects and components, a blank asset for the rest.</summary>
+        /// <summary>Inspector fields (public or [SerializeField]) of engine object types that nothing wired get a
+        /// blank object: a child placeholder for objects and components, a blank asset for the rest.</summary>
         internal static void FillFields(Component c, int depth)
         {
             if (depth > 2 || c.gameObject == null) return;
@@ -346,16 +332,9 @@ namespace UnityEngine
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     var ft = f.FieldType;
                     object value = f.GetValue(c);
-                    var named = value == null ? Named(c.transform, f.Name) : null;
                     if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
                     {
-                        var items = named == null ? new List<object>() : named.mChildren.Select(ch => ft.GetElementType() == typeof(GameObject) ? (object)ch.gameObject : ch.gameObject.GetComponent(ft.GetElementType())).ToList();
-                        if (value == null) { var array = Array.CreateInstance(ft.GetElementType(), items.Count); for (int i = 0; i < items.Count; i++) array.SetValue(items[i], i); f.SetValue(c, array); }
-                        continue;
-                    }
-                    if (named != null && (ft == typeof(GameObject) || named.gameObject.GetComponent(ft) != null))
-                    {
-                        f.SetValue(c, ft == typeof(GameObject) ? (object)named.gameObject : named.gameObject.GetComponent(ft));
+                        if (value == null) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
                         continue;
                     }
                     if (!typeof(Object).IsAssignableFrom(ft) || ft.IsAbstract || (value is Object o && o)) continue;
