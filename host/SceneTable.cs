@@ -69,16 +69,17 @@ public static class SceneTable
             .Concat(Each(6, GameUI + "/StageCondition/Animals/Animal{0}:EachChessCondition"))
             .Concat(GameTools.SelectMany(t => new[] { GameUI + "/Tools/" + t + ":UIWidget,GameToolItem", GameUI + "/Tools/" + t + "/Icon:UISprite",
                 GameUI + "/Tools/" + t + ">Icon=" + GameUI + "/Tools/" + t + "/Icon" }))
-            .Concat(Each(3, GameUI + "/Success/Stars/Star{0}", GameUI + "/Success/StarBar/Star{0}:UISprite", GameUI + "/Success/StarBar/NoStar{0}:UISprite"))
+            .Concat(Each(3, GameUI + "/Success/Stars/Star{0}"))
+            .Concat(new[] { "/Success", "/Fail" }.SelectMany(d => Each(3, GameUI + d + "/StarBar/Star{0}:UISprite", GameUI + d + "/StarBar/NoStar{0}:UISprite")
+                .Concat(new[] { GameUI + d + "/StarBar:ScoreStarUIController", GameUI + d + ">mScoreStarUiController=" + GameUI + d + "/StarBar",
+                GameUI + d + "/StarBar>ScoreSpriteList=" + Names(3, GameUI + d + "/StarBar/Star{0}"),
+                GameUI + d + "/StarBar>UnScoreSpriteList=" + Names(3, GameUI + d + "/StarBar/NoStar{0}") })))
             .Concat(new[] {
             GameUI + "/StageCondition>ChessConditions=" + Names(6, GameUI + "/StageCondition/Animals/Animal{0}"),
             GameUI + ">GameToolList=" + string.Join(",", GameTools.Select(t => GameUI + "/Tools/" + t)),
             GameUI + "/Operation!:UIWidget", GameUI + ">gameOperationDialog=" + GameUI + "/Operation",
             GameUI + "/Success!:UIWidget,GameResultController", GameUI + ">gameSuccessGameObject=" + GameUI + "/Success",
             GameUI + "/Success/Stars:Animator", GameUI + "/Success>Stars=" + Names(3, GameUI + "/Success/Stars/Star{0}"),
-            GameUI + "/Success/StarBar:ScoreStarUIController", GameUI + "/Success>mScoreStarUiController=" + GameUI + "/Success/StarBar",
-            GameUI + "/Success/StarBar>ScoreSpriteList=" + Names(3, GameUI + "/Success/StarBar/Star{0}"),
-            GameUI + "/Success/StarBar>UnScoreSpriteList=" + Names(3, GameUI + "/Success/StarBar/NoStar{0}"),
             GameUI + "/Success/DropKey:DropKey", GameUI + "/Success>DropKeyPrefab=" + GameUI + "/Success/DropKey",
             GameUI + "/Fail!:UIWidget,GameResultController", GameUI + ">gameFailedOGameObject=" + GameUI + "/Fail",
             GameUI + "/BuyFiveSteps!:UIWidget,BuyFiveStepController", GameUI + ">BuyFiveStepWhenFinishedDialog=" + GameUI + "/BuyFiveSteps",

@@ -26,8 +26,16 @@ public static class TestStage
     public static GameScene Play(int stage, bool guide, string[] rows, params string[] records)
     {
         TestWorld.Start();
-        // What an earlier test's stage still has queued happens on that stage.
-        TestWorld.Host.Wait(5);
+        GameScene earlier = zooGame.Instance.CurrentGameScene;
+        if (earlier != null)
+        {
+            // An earlier test's stage plays on to its end or to the player's next move, so what it
+            // has queued happens on that stage.
+            GameUIController ui = earlier.GameUiController;
+            WaitUntil(() => earlier.CanUserSwap || ui.gameSuccessGameObject.activeSelf || ui.gameFailedOGameObject.activeSelf
+                || ui.BuyFiveStepWhenFinishedDialog.activeSelf);
+            TestWorld.Host.Wait(5);
+        }
         if (sFolder == null)
         {
             sFolder = Path.Combine(Path.GetTempPath(), "zoo-levels-" + Guid.NewGuid().ToString("N"));
