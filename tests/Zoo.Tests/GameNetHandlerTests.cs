@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 using zoo;
@@ -10,45 +9,11 @@ using zoo;
 /// <summary>
 /// The client's requests against the game server stand-in, started here on a loopback port.
 /// </summary>
-public class GameNetHandlerTests : IDisposable
+public class GameNetHandlerTests
 {
-    private readonly GameServer mServer = new GameServer();
-    private readonly Uri mConfigured;
-
     public GameNetHandlerTests()
     {
-        TestWorld.Start();
-        mConfigured = GameNetHandler.Instance.m_uri;
-        int port = FreePort();
-        mServer.Start(port);
-        GameNetHandler.Instance.m_uri = new Uri("http://127.0.0.1:" + port + "/");
-    }
-
-    public void Dispose()
-    {
-        mServer.Stop();
-        GameNetHandler.Instance.m_uri = mConfigured;
-    }
-
-    private static int FreePort()
-    {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        return port;
-    }
-
-    /// <summary>Runs frames until the condition holds, for at most the given seconds of the clock.</summary>
-    private static bool Until(Func<bool> done, double seconds)
-    {
-        Stopwatch clock = Stopwatch.StartNew();
-        while (!done() && clock.Elapsed.TotalSeconds < seconds)
-        {
-            TestWorld.Host.Step();
-            Thread.Sleep(10);
-        }
-        return done();
+        TestWorld.StartWithServer();
     }
 
     [Fact]
@@ -57,7 +22,7 @@ public class GameNetHandlerTests : IDisposable
         Player player = zooGame.Instance.CurrentPlayer;
         player.Id_Server = string.Empty;
         GameNetHandler.Instance.ReqRegister();
-        Assert.True(Until(() => player.Id_Server.Length > 0, 5));
+        Assert.True(TestWorld.Until(() => player.Id_Server.Length > 0, 5));
         Assert.Equal(player.Id_Server, Player.Init().Id_Server);
     }
 
@@ -67,7 +32,7 @@ public class GameNetHandlerTests : IDisposable
         Player player = zooGame.Instance.CurrentPlayer;
         player.dailylogin.SetDailyInfo(0, 0, 0, 0);
         GameNetHandler.Instance.ReqDailyLogin(0);
-        Assert.True(Until(() => player.dailylogin.CurDay > 0, 5));
+        Assert.True(TestWorld.Until(() => player.dailylogin.CurDay > 0, 5));
     }
 
     [Fact]
@@ -75,7 +40,7 @@ public class GameNetHandlerTests : IDisposable
     {
         PlayerPrefs.DeleteKey(zooConst.PlayerKey.ServerTimeDiff);
         GameNetHandler.Instance.ReqServerTime();
-        Assert.True(Until(() => PlayerPrefs.HasKey(zooConst.PlayerKey.ServerTimeDiff), 5));
+        Assert.True(TestWorld.Until(() => PlayerPrefs.HasKey(zooConst.PlayerKey.ServerTimeDiff), 5));
         Assert.InRange(zooGame.Instance.GetCurrentTime() - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -2, 2);
     }
 
@@ -95,7 +60,7 @@ public class GameNetHandlerTests : IDisposable
             GameObject dialog = GameObject.Find("LoadingDialog");
             Stopwatch clock = Stopwatch.StartNew();
             GameNetHandler.Instance.ReqServerTime();
-            Assert.True(Until(() => timedOut != 0, 13));
+            Assert.True(TestWorld.Until(() => timedOut != 0, 13));
             Assert.InRange(clock.Elapsed.TotalSeconds, 9.5, 13);
             Assert.Equal((int)cspb.Command.kServerTimeReq, timedOut);
             Assert.False(dialog.activeSelf);
@@ -104,6 +69,7 @@ public class GameNetHandlerTests : IDisposable
         {
             zooGame.Instance.EventManager.NetTimeOutHandler -= onTimeOut;
             silent.Stop();
+            TestWorld.StartWithServer();
         }
     }
 }

@@ -1,9 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 using zoo;
@@ -15,15 +11,9 @@ using Object = UnityEngine.Object;
 /// </summary>
 public class MapTests
 {
-    static MapTests()
+    public MapTests()
     {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        new GameServer().Start(port);
-        TestWorld.Start();
-        GameNetHandler.Instance.m_uri = new Uri("http://127.0.0.1:" + port + "/");
+        TestWorld.StartWithServer();
     }
 
     private static Player Player { get { TestWorld.Start(); return zooGame.Instance.CurrentPlayer; } }
@@ -38,13 +28,7 @@ public class MapTests
     /// <summary>Frames until the server's answer has done its work.</summary>
     private static void Until(Func<bool> done)
     {
-        Stopwatch clock = Stopwatch.StartNew();
-        while (!done() && clock.Elapsed.TotalSeconds < 15)
-        {
-            TestWorld.Host.Step();
-            Thread.Sleep(10);
-        }
-        Assert.True(done());
+        Assert.True(TestWorld.Until(done, 15));
     }
 
     private static string Text(GameObject parent, string name)

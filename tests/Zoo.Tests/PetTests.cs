@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -10,51 +7,20 @@ using Xunit;
 /// The pet screens: the first pet of a new player, and the pet container the map opens (hub, nest, detail,
 /// chip picker, fruit page); the server stand-in, when a test needs it, on a loopback port of its own.
 /// </summary>
-public class PetTests : IDisposable
+public class PetTests
 {
-    private GameServer mServer;
-    private Uri mConfigured;
-
     private static zoo.Player Player { get { return zooGame.Instance.CurrentPlayer; } }
-
-    public void Dispose()
-    {
-        if (mServer == null) return;
-        mServer.Stop();
-        zoo.GameNetHandler.Instance.m_uri = mConfigured;
-    }
 
     /// <summary>The game started and the client talking to a server stand-in of this test's own; the first
     /// reply names the player's account when it has none yet.</summary>
     private void StartWithServer()
     {
-        TestWorld.Start();
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        mServer = new GameServer();
-        mServer.Start(port);
-        mConfigured = zoo.GameNetHandler.Instance.m_uri;
-        zoo.GameNetHandler.Instance.m_uri = new Uri("http://127.0.0.1:" + port + "/");
+        TestWorld.StartWithServer();
         if (Player.Id_Server.Length == 0)
         {
             zoo.GameNetHandler.Instance.ReqServerTime();
-            Assert.True(RunUntil(() => Player.Id_Server.Length > 0));
+            Assert.True(TestWorld.Until(() => Player.Id_Server.Length > 0));
         }
-    }
-
-    /// <summary>Runs frames in real time until the condition holds or the time is up (requests leave once a
-    /// second; replies arrive on the frame loop).</summary>
-    private static bool RunUntil(Func<bool> done, int milliseconds = 8000)
-    {
-        var clock = Stopwatch.StartNew();
-        while (!done() && clock.ElapsedMilliseconds < milliseconds)
-        {
-            TestWorld.Host.Step();
-            System.Threading.Thread.Sleep(10);
-        }
-        return done();
     }
 
     private static void GivePets(params int[] petIds)
@@ -116,10 +82,10 @@ public class PetTests : IDisposable
         Assert.Equal(2, Player.CurrentPetId);
         Assert.Equal("小兔", main.PlayPetGameObject.GetComponent<PlayerPetController>().PetName.text);
         // The server knows the pet: a fresh pet list from it holds pet 2.
-        RunUntil(() => false, 2000);
+        TestWorld.Until(() => false, 2);
         Player.PetList.Clear();
         zoo.GameNetHandler.Instance.ReqGetPetList();
-        Assert.True(RunUntil(() => Player.PetList.Exists(p => p.PetId == 2)));
+        Assert.True(TestWorld.Until(() => Player.PetList.Exists(p => p.PetId == 2)));
     }
 
     /// <summary>The player's pets, reported to the server, then as the server has them.</summary>
@@ -127,9 +93,9 @@ public class PetTests : IDisposable
     {
         GivePets(petIds);
         foreach (int id in petIds) zoo.GameNetHandler.Instance.ReqReportPet(id);
-        RunUntil(() => false, 1200);
+        TestWorld.Until(() => false, 1.2);
         zoo.GameNetHandler.Instance.ReqGetPetList();
-        RunUntil(() => false, 1200);
+        TestWorld.Until(() => false, 1.2);
     }
 
     private static void GiveCards(params int[] chipIds)
@@ -162,7 +128,7 @@ public class PetTests : IDisposable
         detail.OnUpgradePet();
         var pet = Pet.GetCurrentPet();
         int level = pet.CurrentLevel;
-        Assert.True(RunUntil(() => pet.CurrentLevel == level + 1));
+        Assert.True(TestWorld.Until(() => pet.CurrentLevel == level + 1));
         host.Wait(0.1f);
         Assert.Equal("LV." + pet.CurrentLevel, detail.PetLevel.text);
         Assert.Empty(main.PetUpgradeDataList);
@@ -180,7 +146,7 @@ public class PetTests : IDisposable
         var pet = Pet.GetCurrentPet();
         int star = pet.StarLevel;
         detail.OnPetStarUpgradeClick();
-        Assert.True(RunUntil(() => pet.StarLevel == star + 1));
+        Assert.True(TestWorld.Until(() => pet.StarLevel == star + 1));
         TestWorld.Host.Wait(0.1f);
         Assert.Equal(pet.StarLevel, detail.PetStarLevelList.FindAll(s => s.activeSelf).Count);
         Assert.Equal("小伙伴升星成功~", UnityEngine.Object.FindObjectOfType<CommonTipsDialog>().ContentLabel.text);
@@ -315,9 +281,9 @@ public class PetTests : IDisposable
         host.Wait(0.2f);
         Assert.Equal("MainScene", EngineStandIn.LoadedLevelName);
         // The server knows the pet: a fresh pet list from it holds it.
-        RunUntil(() => false, 2000);
+        TestWorld.Until(() => false, 2);
         Player.PetList.Clear();
         zoo.GameNetHandler.Instance.ReqGetPetList();
-        Assert.True(RunUntil(() => Player.PetList.Exists(p => p.PetId == Pet.DEFAULT_FREE_PET)));
+        Assert.True(TestWorld.Until(() => Player.PetList.Exists(p => p.PetId == Pet.DEFAULT_FREE_PET)));
     }
 }

@@ -33,6 +33,38 @@ public static class TestWorld
         return Host;
     }
 
+    private static Uri sServer;
+
+    /// <summary>The game started, its requests going to a server stand-in of the run's own on a loopback port.</summary>
+    public static GameHost StartWithServer()
+    {
+        Start();
+        if (sServer == null)
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            new GameServer().Start(port);
+            sServer = new Uri("http://127.0.0.1:" + port + "/");
+        }
+        zoo.GameNetHandler.Instance.m_uri = sServer;
+        return Host;
+    }
+
+    /// <summary>Runs frames in real time until the condition holds or the time is up (requests leave once a
+    /// second; replies arrive on the frame loop).</summary>
+    public static bool Until(Func<bool> done, double seconds = 8)
+    {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        while (!done() && clock.Elapsed.TotalSeconds < seconds)
+        {
+            Host.Step();
+            System.Threading.Thread.Sleep(10);
+        }
+        return done();
+    }
+
     /// <summary>Loads a scene of the build as the loading scene would, and runs its first frame.</summary>
     public static GameHost Load(string scene)
     {
