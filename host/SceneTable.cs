@@ -17,6 +17,12 @@ public static class SceneTable
     private const string Store = "UI Root/Store!:UIWidget,StoreUIController";
     private const string Exit = "UI Root/ExitDialog!:UIWidget,ExitDialogController";
 
+    // The game scene's UI and its tool buttons, in the order GameUIController maps the tools.
+    private const string GameUI = "UI Root/GameUI";
+    private static readonly string[] GameTools = { "DisappearToolItem", "RearrangeToolItem", "ExchangeToolItem", "GlassesToolItem", "Add5StepsToolItem" };
+    // A piece: the child the board finds its Chess on, with the collider a touch rays at.
+    private const string Piece = "Chess:zoo.Chess,BoxCollider";
+
     // The map's stage buttons are the children of Prefabs/Main/StageContainer, named by stage number.
     private const int MapStages = 80;
 
@@ -55,7 +61,33 @@ public static class SceneTable
             "UI Root/MainSenceUI>AboutDialog=UI Root/AboutDialog",
             "UI Root/MainSenceUI>UnlockBigStageDialog=UI Root/UnlockBigStage",
             "UI Root/MainSenceUI>PurchaseKeyDialog=UI Root/PurchaseKey" }).ToArray(),
-        new[] { "GameScene" },
+        new[] { "GameScene", "GameScene:GameScene", "GameScene/BgMask!:BoxCollider", "GameScene>BgMask=GameScene/BgMask",
+            "GameScene/BoardGridRoot", "GameScene/StaticChessRoot", "GameScene/MovingChessRoot", "GameScene/RayBubbleRoot",
+            "UI Root:UIRoot", "UI Root/Camera:Camera", Loading, Tips, Store, Exit, GameUI + ":GameUIController",
+            GameUI + "/StageCondition:StageConditionDisplayController", GameUI + "/StageCondition/StageConditionCenter",
+            GameUI + "/StageCondition/Animals", GameUI + "/StageCondition>ChessCountsGameObject=" + GameUI + "/StageCondition/Animals" }
+            .Concat(Each(6, GameUI + "/StageCondition/Animals/Animal{0}:EachChessCondition"))
+            .Concat(GameTools.SelectMany(t => new[] { GameUI + "/Tools/" + t + ":UIWidget,GameToolItem", GameUI + "/Tools/" + t + "/Icon:UISprite",
+                GameUI + "/Tools/" + t + ">Icon=" + GameUI + "/Tools/" + t + "/Icon" }))
+            .Concat(Each(3, GameUI + "/Success/Stars/Star{0}", GameUI + "/Success/StarBar/Star{0}:UISprite", GameUI + "/Success/StarBar/NoStar{0}:UISprite"))
+            .Concat(new[] {
+            GameUI + "/StageCondition>ChessConditions=" + Names(6, GameUI + "/StageCondition/Animals/Animal{0}"),
+            GameUI + ">GameToolList=" + string.Join(",", GameTools.Select(t => GameUI + "/Tools/" + t)),
+            GameUI + "/Operation!:UIWidget", GameUI + ">gameOperationDialog=" + GameUI + "/Operation",
+            GameUI + "/Success!:UIWidget,GameResultController", GameUI + ">gameSuccessGameObject=" + GameUI + "/Success",
+            GameUI + "/Success/Stars:Animator", GameUI + "/Success>Stars=" + Names(3, GameUI + "/Success/Stars/Star{0}"),
+            GameUI + "/Success/StarBar:ScoreStarUIController", GameUI + "/Success>mScoreStarUiController=" + GameUI + "/Success/StarBar",
+            GameUI + "/Success/StarBar>ScoreSpriteList=" + Names(3, GameUI + "/Success/StarBar/Star{0}"),
+            GameUI + "/Success/StarBar>UnScoreSpriteList=" + Names(3, GameUI + "/Success/StarBar/NoStar{0}"),
+            GameUI + "/Success/DropKey:DropKey", GameUI + "/Success>DropKeyPrefab=" + GameUI + "/Success/DropKey",
+            GameUI + "/Fail!:UIWidget,GameResultController", GameUI + ">gameFailedOGameObject=" + GameUI + "/Fail",
+            GameUI + "/BuyFiveSteps!:UIWidget,BuyFiveStepController", GameUI + ">BuyFiveStepWhenFinishedDialog=" + GameUI + "/BuyFiveSteps",
+            GameUI + "/BuyTool!:UIWidget,BuyGameToolController", GameUI + ">BuyToolController=" + GameUI + "/BuyTool",
+            GameUI + "/SuccessTip!", GameUI + ">GameSuccessTipObject=" + GameUI + "/SuccessTip",
+            GameUI + "/FailTip!", GameUI + ">GameFailTipObject=" + GameUI + "/FailTip",
+            GameUI + "/RearrangeTip!", GameUI + ">RearrageTipGameObject=" + GameUI + "/RearrangeTip",
+            GameUI + "/ToolHint!", GameUI + ">ToolHint=" + GameUI + "/ToolHint",
+            GameUI + "/DisappearAnim!:Animator", GameUI + ">DisappearToolAnim=" + GameUI + "/DisappearAnim" }).ToArray(),
         new[] { "PetScene" },
         new[] { "ChoosePetScene", "UI Root:UIRoot", "UI Root/Camera:Camera", Loading, Tips, Store, Exit,
             "UI Root/ChoosePet:UIWidget,ChoosePetSceneController" }
@@ -66,6 +98,12 @@ public static class SceneTable
     // Prefabs that are more than a blank object: the path ("!": saved inactive), then its objects.
     private static readonly string[][] sPrefabs =
     {
+        new[] { "Game/chess0", Piece }, new[] { "Game/chess1", Piece }, new[] { "Game/chess2", Piece }, new[] { "Game/chess3", Piece },
+        new[] { "Game/chess4", Piece }, new[] { "Game/chess5", Piece }, new[] { "Game/ballon", Piece }, new[] { "Game/gas", Piece },
+        new[] { "Chess/AddGlasses", ":AddGlassManager", "H/HGlasses:MeshRenderer,BoxCollider", "V/VGlasses:MeshRenderer,BoxCollider",
+            ">HRenderer=H/HGlasses", ">VRenderer=V/VGlasses" },
+        new[] { "Prefabs/UserGuide/GameUserGuide", ":GameUserGuide" },
+        new[] { "Prefabs/UserGuide/UIUserGuide", ":UIUserGuide" },
         new[] { "Prefabs/Main/StageContainer", "Player", "Player/Logo:UISprite" }.Concat(Each(MapStages, "{0}:UIWidget,StageItem")).ToArray(),
         new[] { "Prefabs/Main/Store!", ":UIWidget,StoreUIController" },
         new[] { "Prefabs/Main/DailyLoginDialog!", ":UIWidget,DailyLoginController" }

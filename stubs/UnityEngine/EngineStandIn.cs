@@ -345,9 +345,12 @@ namespace UnityEngine
                         else if (ft == typeof(Transform)) f.SetValue(c, go.transform);
                         else
                         {
+                            // The new component wakes once its own fields are filled.
+                            go.mActiveSelf = false;
                             var added = go.AddComponent(ft);
                             f.SetValue(c, added);
                             FillFields(added, depth + 1);
+                            go.SetActive(true);
                         }
                     }
                     else if (ft.GetConstructor(Type.EmptyTypes) != null)
