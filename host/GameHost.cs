@@ -127,6 +127,15 @@ public class GameHost
 
     private static string Widget(Component c)
     {
+        if (c is zoo.Chess piece && piece.MovingChess != null) return Piece(piece);
         return c is UILabel label ? label.text : c is UISprite sprite ? "sprite " + sprite.spriteName : null;
+    }
+
+    /// <summary>A board piece: its animal (and special kind) and the point a touch or drag takes it at.</summary>
+    private static string Piece(zoo.Chess piece)
+    {
+        var special = piece.MovingChess.GetAttr() == zoo.MovingChessAttr.CT_NormalUnit ? "" : " " + piece.MovingChess.GetAttr();
+        var at = piece.transform.position;
+        return "animal " + (int)piece.MovingChess.GetMovingChessType() + special + " at " + Math.Round(at.x) + " " + Math.Round(at.y);
     }
 }

@@ -65,7 +65,8 @@ public static class SceneTable
             "GameScene/BoardGridRoot", "GameScene/StaticChessRoot", "GameScene/MovingChessRoot", "GameScene/RayBubbleRoot",
             "UI Root:UIRoot", "UI Root/Camera:Camera", Loading, Tips, Store, Exit, GameUI + ":GameUIController",
             GameUI + "/StageCondition:StageConditionDisplayController", GameUI + "/StageCondition/StageConditionCenter",
-            GameUI + "/StageCondition/Animals", GameUI + "/StageCondition>ChessCountsGameObject=" + GameUI + "/StageCondition/Animals" }
+            GameUI + "/StageCondition/Animals", GameUI + "/StageCondition>ChessCountsGameObject=" + GameUI + "/StageCondition/Animals",
+            GameUI + "/Success!:UIWidget,GameResultController", GameUI + "/Fail!:UIWidget,GameResultController" }
             .Concat(Each(6, GameUI + "/StageCondition/Animals/Animal{0}:EachChessCondition"))
             .Concat(GameTools.SelectMany(t => new[] { GameUI + "/Tools/" + t + ":UIWidget,GameToolItem", GameUI + "/Tools/" + t + "/Icon:UISprite",
                 GameUI + "/Tools/" + t + ">Icon=" + GameUI + "/Tools/" + t + "/Icon" }))
@@ -78,10 +79,10 @@ public static class SceneTable
             GameUI + "/StageCondition>ChessConditions=" + Names(6, GameUI + "/StageCondition/Animals/Animal{0}"),
             GameUI + ">GameToolList=" + string.Join(",", GameTools.Select(t => GameUI + "/Tools/" + t)),
             GameUI + "/Operation!:UIWidget", GameUI + ">gameOperationDialog=" + GameUI + "/Operation",
-            GameUI + "/Success!:UIWidget,GameResultController", GameUI + ">gameSuccessGameObject=" + GameUI + "/Success",
+            GameUI + ">gameSuccessGameObject=" + GameUI + "/Success",
             GameUI + "/Success/Stars:Animator", GameUI + "/Success>Stars=" + Names(3, GameUI + "/Success/Stars/Star{0}"),
             GameUI + "/Success/DropKey:DropKey", GameUI + "/Success>DropKeyPrefab=" + GameUI + "/Success/DropKey",
-            GameUI + "/Fail!:UIWidget,GameResultController", GameUI + ">gameFailedOGameObject=" + GameUI + "/Fail",
+            GameUI + ">gameFailedOGameObject=" + GameUI + "/Fail",
             GameUI + "/BuyFiveSteps!:UIWidget,BuyFiveStepController", GameUI + ">BuyFiveStepWhenFinishedDialog=" + GameUI + "/BuyFiveSteps",
             GameUI + "/BuyTool!:UIWidget,BuyGameToolController", GameUI + ">BuyToolController=" + GameUI + "/BuyTool",
             GameUI + "/SuccessTip!", GameUI + ">GameSuccessTipObject=" + GameUI + "/SuccessTip",
