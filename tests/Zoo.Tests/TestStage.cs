@@ -6,12 +6,13 @@ using UnityEngine;
 using zoo;
 
 /// <summary>
-/// A stage a test lays out itself: its level file is written into a copy of the tables, and the game
-/// scene is loaded on it as the map would load it, its guide already done unless the test wants it.
+/// A stage a test lays out itself: its level file is written into a copy of the tables the scene reads
+/// as it starts, its guide already done unless the test wants it.
 /// </summary>
 public static class TestStage
 {
     private static string sFolder;
+    private static readonly string sTables = Resources.Folder;
 
     /// <summary>
     /// rows: eight rows of eight cells, each 0-5 (that animal), . (a random one) or a cell in the level
@@ -40,11 +41,10 @@ public static class TestStage
         {
             sFolder = Path.Combine(Path.GetTempPath(), "zoo-levels-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(sFolder);
-            foreach (string file in Directory.GetFiles(Resources.Folder))
+            foreach (string file in Directory.GetFiles(sTables))
             {
                 File.Copy(file, Path.Combine(sFolder, Path.GetFileName(file)));
             }
-            Resources.Folder = sFolder;
         }
         using (BinaryWriter writer = new BinaryWriter(File.Create(Path.Combine(sFolder, "Level" + stage.ToString("0000") + ".bytes"))))
         {
@@ -71,7 +71,10 @@ public static class TestStage
         {
             zooGame.Instance.CurrentPlayer.FinishUserGuide(stage);
         }
+        // The stage reads its level as the scene starts; other tests read the game's own levels.
+        Resources.Folder = sFolder;
         TestWorld.Load("GameScene");
+        Resources.Folder = sTables;
         TestWorld.Host.Wait(0.5f);
         return zooGame.Instance.CurrentGameScene;
     }
