@@ -47,6 +47,10 @@ public class GameNetHandlerTests
     [Fact]
     public void SilentServerTimesOutAfterTenSeconds()
     {
+        // Requests still waiting from earlier tests would time out first.
+        var waiting = (System.Collections.IDictionary)typeof(GameNetHandler).GetField("m_RequestInfoMap",
+            System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(GameNetHandler.Instance);
+        Assert.True(TestWorld.Until(() => waiting.Count == 0, 12));
         TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
         silent.Start();
         GameNetHandler.Instance.m_uri = new Uri("http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/");
