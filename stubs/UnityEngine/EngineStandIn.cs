@@ -25,7 +25,6 @@ namespace UnityEngine
         public static readonly List<KeyValuePair<string, Action>> Scenes = new List<KeyValuePair<string, Action>>();
         public static string LoadedLevelName { get; private set; }
         public static bool QuitRequested { get; internal set; }
-        public static int FrameCount { get; private set; }
         /// <summary>Actions the stand-ins (network callbacks, file fetches) hand to the frame loop from other threads.</summary>
         private static readonly Queue<Action> sMainThread = new Queue<Action>();
 
@@ -228,7 +227,6 @@ namespace UnityEngine
         /// LateUpdate, the frame's destroys, end-of-frame coroutines and a requested scene load.</summary>
         public static void Frame()
         {
-            FrameCount++;
             Time.Advance();
             while (true)
             {
@@ -255,12 +253,6 @@ namespace UnityEngine
                 sPendingLevel = null;
                 LoadNow(level);
             }
-        }
-
-        public static void RunSeconds(float seconds)
-        {
-            int frames = (int)Math.Round(seconds / Time.FrameLength);
-            for (int i = 0; i < frames; i++) Frame();
         }
 
         private static bool Alive(MonoBehaviour mb) { return !mb.mDestroyed && mb.mEnabled && mb.gameObject.activeInHierarchy; }
@@ -294,8 +286,8 @@ namespace UnityEngine
         }
 
         /// <summary>Builds objects as a scene file would: the builder adds components, the inspector fields it
-        /// leaves empty get placeholders, then every new component wakes, in order.</summary>
-        public static void BuildObjects(Action build)
+        /// leaves empty get placeholders (unless fill is off), then every new component wakes, in order.</summary>
+        public static void BuildObjects(Action build, int depth = 0, bool fill = true)
         {
             sDeferAwake++;
             int start = sDeferred.Count;
@@ -303,7 +295,8 @@ namespace UnityEngine
             finally { sDeferAwake--; }
             var added = sDeferred.Skip(start).ToList();
             sDeferred.RemoveRange(start, sDeferred.Count - start);
-            foreach (var c in added) FillFields(c, 0);
+            if (fill)
+                foreach (var c in added) FillFields(c, depth);
             foreach (var c in added)
                 if (c.gameObject.activeInHierarchy) Wake(c);
         }
@@ -343,15 +336,7 @@ namespace UnityEngine
                         var go = NewPlaceholder(f.Name, c.transform);
                         if (ft == typeof(GameObject)) f.SetValue(c, go);
                         else if (ft == typeof(Transform)) f.SetValue(c, go.transform);
-                        else
-                        {
-                            // The new component wakes once its own fields are filled.
-                            go.mActiveSelf = false;
-                            var added = go.AddComponent(ft);
-                            f.SetValue(c, added);
-                            FillFields(added, depth + 1);
-                            go.SetActive(true);
-                        }
+                        else BuildObjects(() => f.SetValue(c, go.AddComponent(ft)), depth + 1);
                     }
                     else if (ft.GetConstructor(Type.EmptyTypes) != null)
                     {
@@ -386,28 +371,20 @@ namespace UnityEngine
             var srcGo = original as GameObject ?? (original as Component)?.gameObject;
             if (srcGo == null) return original;
             var map = new Dictionary<Object, Object>();
-            sDeferAwake++;
-            int start = sDeferred.Count;
-            GameObject copy;
-            try { copy = CopyTree(srcGo, null, map); }
-            finally { sDeferAwake--; }
-            var added = sDeferred.Skip(start).ToList();
-            sDeferred.RemoveRange(start, sDeferred.Count - start);
-            foreach (var pair in map)
+            GameObject copy = null;
+            BuildObjects(() =>
             {
-                if (!(pair.Key is Component src) || src is Transform) continue;
-                for (var t = src.GetType(); t != null && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
-                    foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        f.SetValue(pair.Value, MapValue(f.GetValue(src), map));
-                    }
-                if (src is Behaviour b) ((Behaviour)pair.Value).mEnabled = b.mEnabled;
-            }
-            copy.name = srcGo.name + "(Clone)";
-            if (srcGo.IsPlaceholder)
-                foreach (var c in added) FillFields(c, 0);
-            foreach (var c in added)
-                if (c.gameObject.activeInHierarchy) Wake(c);
+                copy = CopyTree(srcGo, null, map);
+                foreach (var pair in map)
+                {
+                    if (!(pair.Key is Component src) || src is Transform) continue;
+                    for (var t = src.GetType(); t != null && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
+                        foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                            f.SetValue(pair.Value, MapValue(f.GetValue(src), map));
+                    if (src is Behaviour b) ((Behaviour)pair.Value).mEnabled = b.mEnabled;
+                }
+                copy.name = srcGo.name + "(Clone)";
+            }, 0, srcGo.IsPlaceholder);
             return original is GameObject ? (Object)copy : map[original];
         }
 

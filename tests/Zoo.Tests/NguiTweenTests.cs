@@ -11,7 +11,7 @@ public class NguiTweenTests
         Vector3? scaleAtCallback = null;
         anim.onAnimationFinished = () => scaleAtCallback = anim.transform.localScale;
         anim.Switch();
-        EngineStandIn.RunSeconds(1);
+        TestWorld.Host.Wait(1);
         Assert.Equal(Vector3.zero, scaleAtCallback);
         Assert.Equal(Vector3.one, anim.transform.localScale);
         Assert.Empty(anim.gameObject.GetComponents<TweenScale>());
