@@ -104,12 +104,19 @@ public static class TestStage
     /// <summary>A drag from one cell to another, in board rows and columns.</summary>
     public static void Drag(int row, int col, int toRow, int toCol)
     {
-        TestWorld.Host.Execute("drag " + col + " " + (7 - row) + " " + toCol + " " + (7 - toRow));
+        TestWorld.Host.Execute("drag " + At(row, col) + " " + At(toRow, toCol));
     }
 
     public static void Touch(int row, int col)
     {
-        TestWorld.Host.Execute("touch " + col + " " + (7 - row));
+        TestWorld.Host.Execute("touch " + At(row, col));
+    }
+
+    /// <summary>The screen point over a cell: the board's root sits at the origin.</summary>
+    private static string At(int row, int col)
+    {
+        Vector3 pos = BoardUtil.GetChessPos(row, col);
+        return (int)pos.x + " " + (int)pos.y;
     }
 
     public static MovingChess Piece(int row, int col)
