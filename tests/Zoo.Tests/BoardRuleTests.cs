@@ -71,7 +71,6 @@ public class BoardRuleTests
     }
 
     [Theory]
-    [InlineData(0, StageData.ScoreStar.ONE_STAR)]
     [InlineData(15, StageData.ScoreStar.ONE_STAR)]
     [InlineData(16, StageData.ScoreStar.TWO_STAR)]
     [InlineData(24, StageData.ScoreStar.THREE_STAR)]

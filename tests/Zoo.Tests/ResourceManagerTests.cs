@@ -1,16 +1,25 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using UnityEngine;
 using Xunit;
 
-public class ResourceManagerTests
+public class ResourceManagerTests : IDisposable
 {
-    private static string TempFile(string text)
+    private readonly List<string> mFiles = new List<string>();
+
+    private string TempFile(string text)
     {
         var path = Path.Combine(Path.GetTempPath(), "zoo-res-" + Guid.NewGuid().ToString("N") + ".txt");
         File.WriteAllText(path, text);
+        mFiles.Add(path);
         return path;
+    }
+
+    public void Dispose()
+    {
+        mFiles.ForEach(File.Delete);
     }
 
     private static void PumpUntil(Func<bool> done)

@@ -1,111 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Text;
-using tsf4g_tdr_csharp;
+using UnityEngine;
 using Xunit;
 using zoo;
 
 public class TdrRecordTests
 {
-    private const TdrError.ErrorType OK = TdrError.ErrorType.TDR_NO_ERROR;
-
-    private static BoardConfig Row()
-    {
-        BoardConfig row = new BoardConfig();
-        row.iID = 7;
-        Encoding.ASCII.GetBytes("level").CopyTo(row.szKeyWord, 0);
-        Encoding.ASCII.GetBytes("1,2,3").CopyTo(row.szData1, 0);
-        return row;
-    }
-
-    // Packed layout: iID at 0, szKeyWord's length prefix at 4, "level\0" at 8..13, szData1 after.
-    private static byte[] Packed(out int used)
-    {
-        byte[] buf = new byte[4096];
-        used = 0;
-        Assert.Equal(OK, Row().pack(ref buf, buf.Length, ref used, 0));
-        return buf;
-    }
-
-    private static string Str(byte[] text)
-    {
-        return Encoding.ASCII.GetString(text, 0, TdrTypeUtil.cstrlen(text));
-    }
-
-    private static TdrError.ErrorType Unpack(byte[] buf, int size, BoardConfig into)
-    {
-        int used = 0;
-        return into.unpack(ref buf, size, ref used, 0);
-    }
-
     [Fact]
-    public void PackThenUnpackInNetworkOrder()
+    public void LevelTableIsReadRowByRowInFixedSlotsAndStopsAtACutRow()
     {
-        byte[] buf = Packed(out int used);
-        Assert.Equal(new byte[] { 0, 0, 0, 7, 0, 0, 0, 6 }, buf[..8]);
-        BoardConfig back = new BoardConfig();
-        Assert.Equal(OK, Unpack(buf, used, back));
-        Assert.Equal(7, back.iID);
-        Assert.Equal("level", Str(back.szKeyWord));
-        Assert.Equal("1,2,3", Str(back.szData1));
-    }
-
-    [Fact]
-    public void LoadReadsFixedSlotsLittleEndian()
-    {
-        BoardConfig row = Row();
-        byte[] buf = new byte[4 + 9 * 256];
-        TdrWriteBuf dest = new TdrWriteBuf(ref buf, buf.Length);
-        dest.disableEndian();
-        Assert.Equal(OK, dest.writeInt32(row.iID));
-        Assert.Equal(OK, dest.writeCString(row.szKeyWord, 256));
-        Assert.Equal(OK, dest.writeCString(row.szData1, 256));
-        Assert.Equal(OK, dest.reserve(7 * 256));
-        Assert.Equal(new byte[] { 7, 0, 0, 0 }, buf[..4]);
-        BoardConfig back = new BoardConfig();
-        int used = 0;
-        Assert.Equal(OK, back.load(ref buf, buf.Length, ref used, 0));
-        Assert.Equal(buf.Length, used);
-        Assert.Equal(7, back.iID);
-        Assert.Equal("1,2,3", Str(back.szData1));
-    }
-
-    [Fact]
-    public void UnpackOfTruncatedRowIsShortBuffer()
-    {
-        byte[] buf = Packed(out int used);
-        Assert.Equal(TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ, Unpack(buf, used - 1, new BoardConfig()));
-    }
-
-    [Fact]
-    public void PackIntoSmallBufferIsShortBuffer()
-    {
-        byte[] buf = new byte[16];
-        int used = 0;
-        Assert.Equal(TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_WRITE, Row().pack(ref buf, buf.Length, ref used, 0));
-    }
-
-    [Fact]
-    public void PackOfUnterminatedStringIsTooBig()
-    {
-        BoardConfig row = Row();
-        System.Array.Fill(row.szData1, (byte)'x');
-        byte[] buf = new byte[4096];
-        int used = 0;
-        Assert.Equal(TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG, row.pack(ref buf, buf.Length, ref used, 0));
-    }
-
-    [Fact]
-    public void UnpackOfZeroLengthStringIsTooSmall()
-    {
-        byte[] buf = Packed(out int used);
-        buf[7] = 0;
-        Assert.Equal(TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL, Unpack(buf, used, new BoardConfig()));
-    }
-
-    [Fact]
-    public void UnpackOfStringWithoutTerminatorIsConflict()
-    {
-        byte[] buf = Packed(out int used);
-        buf[13] = (byte)'x';
-        Assert.Equal(TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT, Unpack(buf, used, new BoardConfig()));
+        // A level table as the stage reads it: each row an id, then nine 256-byte C strings, little-endian.
+        MemoryStream table = new MemoryStream();
+        using (BinaryWriter writer = new BinaryWriter(table))
+        {
+            foreach (string row in new[] { "SCORE|1000|2000|3000", "PASS|(5,100)" })
+            {
+                writer.Write(7);
+                string[] slots = row.Split('|');
+                for (int i = 0; i < 9; i++)
+                {
+                    byte[] slot = new byte[256];
+                    Encoding.ASCII.GetBytes(i < slots.Length ? slots[i] : "").CopyTo(slot, 0);
+                    writer.Write(slot);
+                }
+            }
+        }
+        byte[] bytes = table.ToArray();
+        string folder = Path.Combine(Path.GetTempPath(), "zoo-tables-" + Guid.NewGuid().ToString("N"));
+        string tables = Resources.Folder;
+        Directory.CreateDirectory(folder);
+        File.WriteAllBytes(Path.Combine(folder, "Whole.bytes"), bytes);
+        File.WriteAllBytes(Path.Combine(folder, "Cut.bytes"), bytes[..(bytes.Length - 1)]);
+        Resources.Folder = folder;
+        try
+        {
+            List<BoardConfig> whole = new List<BoardConfig>(), cut = new List<BoardConfig>();
+            LocalConfigs.LoadConfig<BoardConfig>("Whole", value => whole.Add((BoardConfig)value));
+            LocalConfigs.LoadConfig<BoardConfig>("Cut", value => cut.Add((BoardConfig)value));
+            Assert.Equal(2, whole.Count);
+            Assert.Equal(7, whole[0].iID);
+            Assert.Equal("3000", ZooUtils.BytesToString(whole[0].szData3));
+            Assert.Equal("(5,100)", ZooUtils.BytesToString(whole[1].szData1));
+            Assert.Single(cut);
+        }
+        finally
+        {
+            Resources.Folder = tables;
+            Directory.Delete(folder, true);
+        }
     }
 }

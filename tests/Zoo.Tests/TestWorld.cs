@@ -14,7 +14,12 @@ public static class TestWorld
 
     static TestWorld()
     {
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "zoo-tests-" + Guid.NewGuid().ToString("N"));
+        string save = Path.Combine(Path.GetTempPath(), "zoo-tests-" + Guid.NewGuid().ToString("N"));
+        Application.persistentDataPath = save;
+        AppDomain.CurrentDomain.ProcessExit += (sender, e) =>
+        {
+            if (Directory.Exists(save)) Directory.Delete(save, true);
+        };
     }
 
     public static GameHost Start()
