@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
@@ -16,12 +19,26 @@ public class GameNetHandlerTests
         TestWorld.StartWithServer();
     }
 
+    /// <summary>The client's requests waiting for their replies.</summary>
+    private static IDictionary Waiting()
+    {
+        return (IDictionary)typeof(GameNetHandler).GetField("m_RequestInfoMap",
+            System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(GameNetHandler.Instance);
+    }
+
     [Fact]
-    public void NewPlayerRegistersAndIsSaved()
+    public void ServerTimeSetsTheOffsetAndLoginRegistersTheNewPlayer()
     {
         Player player = zooGame.Instance.CurrentPlayer;
         player.Id_Server = string.Empty;
-        GameNetHandler.Instance.ReqRegister();
+        PlayerPrefs.DeleteKey(zooConst.PlayerKey.ServerTimeDiff);
+        GameNetHandler.Instance.ReqServerTime();
+        Assert.True(TestWorld.Until(() => PlayerPrefs.HasKey(zooConst.PlayerKey.ServerTimeDiff), 5));
+        Assert.InRange(zooGame.Instance.GetCurrentTime() - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -2, 2);
+        // The time's reply names no account, so the login registers one.
+        Assert.Equal(string.Empty, player.Id_Server);
+        TestWorld.Load("LoginUIScene");
+        UnityEngine.Object.FindObjectOfType<LoginUIScene>().OnLogin();
         Assert.True(TestWorld.Until(() => player.Id_Server.Length > 0, 5));
         Assert.Equal(player.Id_Server, Player.Init().Id_Server);
     }
@@ -35,22 +52,70 @@ public class GameNetHandlerTests
         Assert.True(TestWorld.Until(() => player.dailylogin.CurDay > 0, 5));
     }
 
-    [Fact]
-    public void ServerTimeSetsTheOffset()
+    /// <summary>A server stand-in keeping its accounts in the file, on a free loopback port the client now uses.</summary>
+    private static GameServer Serve(string file)
     {
-        PlayerPrefs.DeleteKey(zooConst.PlayerKey.ServerTimeDiff);
-        GameNetHandler.Instance.ReqServerTime();
-        Assert.True(TestWorld.Until(() => PlayerPrefs.HasKey(zooConst.PlayerKey.ServerTimeDiff), 5));
-        Assert.InRange(zooGame.Instance.GetCurrentTime() - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -2, 2);
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        GameServer server = new GameServer();
+        server.Start(port, file);
+        GameNetHandler.Instance.m_uri = new Uri("http://127.0.0.1:" + port + "/");
+        return server;
+    }
+
+    [Fact]
+    public void ARestartedServerKnowsThePlayersPetsSignInAndKeyPool()
+    {
+        Player player = zooGame.Instance.CurrentPlayer;
+        string account = player.Id_Server;
+        long uid = player.UID;
+        string file = Path.Combine(Path.GetTempPath(), "zoo-accounts-" + Guid.NewGuid().ToString("N"));
+        object upgraded = null;
+        Action<object> onUpgrade = ok => upgraded = ok;
+        zooGame.Instance.EventManager.PetUpgradeComplete += onUpgrade;
+        GameServer server = Serve(file);
+        try
+        {
+            player.Id_Server = string.Empty;
+            player.CopperKeyPool = null;
+            GameNetHandler.Instance.ReqRegister();
+            Assert.True(TestWorld.Until(() => player.Id_Server.Length > 0));
+            GameNetHandler.Instance.ReqReportPet(1);
+            GameNetHandler.Instance.ReqDailyLogin(1);
+            GameNetHandler.Instance.ReqKeyRandom(cspb.KeyRandomType.rCopperKeyPool);
+            Assert.True(TestWorld.Until(() => Waiting().Count == 0));
+            List<int> pool = player.CopperKeyPool;
+            server.Stop();
+            server = Serve(file);
+            player.CopperKeyPool = null;
+            player.dailylogin.SetDailyInfo(0, 0, 0, 0);
+            GameNetHandler.Instance.ReqDailyLogin(0);
+            GameNetHandler.Instance.ReqKeyRandom(cspb.KeyRandomType.rCopperKeyPool);
+            GameNetHandler.Instance.ReqPetLevelUp(1, new List<cspb.PetLevelUpChipInfo> { new cspb.PetLevelUpChipInfo { chip_id = 101, chip_num = 1 } });
+            Assert.True(TestWorld.Until(() => Waiting().Count == 0));
+            Assert.Equal(true, upgraded);
+            Assert.Equal(1, player.dailylogin.LoginDay);
+            Assert.NotEqual(0, player.dailylogin.FreeTime);
+            Assert.Equal(pool, player.CopperKeyPool);
+        }
+        finally
+        {
+            zooGame.Instance.EventManager.PetUpgradeComplete -= onUpgrade;
+            server.Stop();
+            File.Delete(file);
+            player.Id_Server = account;
+            player.UID = uid;
+            TestWorld.StartWithServer();
+        }
     }
 
     [Fact]
     public void SilentServerTimesOutAfterTenSeconds()
     {
-        // Requests still waiting from earlier tests would time out first.
-        var waiting = (System.Collections.IDictionary)typeof(GameNetHandler).GetField("m_RequestInfoMap",
-            System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(GameNetHandler.Instance);
-        Assert.True(TestWorld.Until(() => waiting.Count == 0, 12));
+        // No request of earlier tests is left to time out first.
+        Waiting().Clear();
         TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
         silent.Start();
         GameNetHandler.Instance.m_uri = new Uri("http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/");

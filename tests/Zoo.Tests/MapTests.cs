@@ -31,6 +31,17 @@ public class MapTests
         Assert.True(TestWorld.Until(done, 15));
     }
 
+    /// <summary>A new player registered on the tests' server as LoginUIScene registers one, with no key pools yet;
+    /// the registration's sign-in day has arrived.</summary>
+    private static void NewAccount()
+    {
+        Player.Id_Server = string.Empty;
+        Player.CopperKeyPool = Player.SolverKeyPool = Player.GoldKeyPool = null;
+        Player.dailylogin.SetDailyInfo(0, 0, 0, 0);
+        GameNetHandler.Instance.ReqRegister();
+        Until(() => Player.dailylogin.CurDay > 0);
+    }
+
     private static string Text(GameObject parent, string name)
     {
         return parent.GetComponentsInChildren<UILabel>().First(label => label.name == name).text;
@@ -76,6 +87,7 @@ public class MapTests
     [Fact]
     public void DailySignCreditsTodaysGoodsAndReSignBuysTheNextDayWithDiamonds()
     {
+        NewAccount();
         Map().OnDailyLoginClick();
         DailyLoginController daily = Object.FindObjectOfType<DailyLoginController>();
         TestWorld.Host.Step();
@@ -156,16 +168,41 @@ public class MapTests
         Player.GoldKey = 0;
     }
 
-    [Fact]
-    public void KeysDrawOneOrSixFromTheirPoolAndAreSpent()
+    /// <summary>How much the player holds of a good of the randomgoods table.</summary>
+    private static int Held(deploy.RANDOMGOODS goods)
     {
-        Player.GoldKey = 1;
+        switch (goods.ElementType)
+        {
+            case cspb.ElementType.rGold: return Player.CoinNumber;
+            case cspb.ElementType.rDiamond: return Player.DiamondNumber;
+            case cspb.ElementType.rFlower: return Player.HeartNumber;
+            case cspb.ElementType.rItem: return Player.GetToolCount((ChessToolType)goods.SubId);
+            case cspb.ElementType.rChip: return Player.PetChipList.Where(c => c.ChipId == goods.SubId).Sum(c => c.ChipNum);
+            default: return Player.PetList.Count(p => p.PetId == goods.SubId);
+        }
+    }
+
+    [Fact]
+    public void KeysDrawOneOrSixFromTheirPoolAndCreditTheGoodsDrawn()
+    {
+        NewAccount();
+        Player.CopperKey = 1;
         Player.SilverKey = 6;
         Map().OnExchangeTooItemClick();
         ExchangeToolController exchange = Object.FindObjectOfType<ExchangeToolController>();
-        Until(() => Player.GoldKeyPool != null && Player.GoldKeyPool.Count == 16);
+        Until(() => Player.GoldKeyPool != null);
+        exchange.OnCopperTabClick();
+        Until(() => Player.CopperKeyPool != null && Player.CopperKeyPool.Count == 16);
+        var pool = Player.CopperKeyPool.Select(id => GameConfig.Instance.RandomGoodsDataConfig.GetRandomGoodsData(id)).ToList();
+        var before = pool.Select(Held).ToList();
+        var drawn = new System.Collections.Generic.List<int>();
+        Action<object> onDraw = goods => drawn = (System.Collections.Generic.List<int>)goods;
+        zooGame.Instance.EventManager.RandomKeyComplete += onDraw;
         exchange.ExchangedTool();
-        Until(() => Player.GoldKey == 0 && exchange.SingleExchangedResult.transform.childCount == 1);
+        Until(() => Player.CopperKey == 0 && exchange.SingleExchangedResult.transform.childCount == 1);
+        zooGame.Instance.EventManager.RandomKeyComplete -= onDraw;
+        int prize = pool.FindIndex(g => g.ElementId == Assert.Single(drawn));
+        Assert.Equal(before[prize] + pool[prize].Num, Held(pool[prize]));
         exchange.CloseSixExchangedResult();
         exchange.OnSilverTabClick();
         Until(() => Player.SolverKeyPool != null && Player.SolverKeyPool.Count == 16);

@@ -11,16 +11,15 @@ public class PetTests
 {
     private static zoo.Player Player { get { return zooGame.Instance.CurrentPlayer; } }
 
-    /// <summary>The game started and the client talking to a server stand-in of this test's own; the first
-    /// reply names the player's account when it has none yet.</summary>
-    private void StartWithServer()
+    /// <summary>The game started against a server stand-in of the tests' own, as a new player registered there, with
+    /// the first chips the registration's chip list brings.</summary>
+    private static void NewAccount()
     {
         TestWorld.StartWithServer();
-        if (Player.Id_Server.Length == 0)
-        {
-            zoo.GameNetHandler.Instance.ReqServerTime();
-            Assert.True(TestWorld.Until(() => Player.Id_Server.Length > 0));
-        }
+        Player.Id_Server = string.Empty;
+        Player.PetChipList.Clear();
+        zoo.GameNetHandler.Instance.ReqRegister();
+        Assert.True(TestWorld.Until(() => Player.PetChipList.Count > 0));
     }
 
     private static void GivePets(params int[] petIds)
@@ -30,21 +29,14 @@ public class PetTests
         Player.CurrentPetId = petIds.Length > 0 ? petIds[0] : 0;
     }
 
-    /// <summary>The pet container as the map makes it (MainSenceUI.LaterLoadPanels) and opens it (its pet button).</summary>
+    /// <summary>The map, and the pet screens its pet button opens.</summary>
     private static PetMainController OpenPetContainer()
     {
-        TestWorld.Load("LoginUIScene");
-        return ShowPetContainer();
-    }
-
-    private static PetMainController ShowPetContainer()
-    {
-        var host = TestWorld.Host;
-        var container = ZooUtils.GetInstance("Prefabs/Main/PetContainer");
-        container.transform.parent = UnityEngine.Object.FindObjectOfType<UIRoot>().transform;
-        container.SetActive(true);
-        host.Wait(0.5f);
-        return container.GetComponent<PetMainController>();
+        TestWorld.Load("MainScene").Step(3);
+        var map = UnityEngine.Object.FindObjectOfType<MainSenceUI>();
+        map.OnPetButtonClick();
+        TestWorld.Host.Wait(0.5f);
+        return map.PetGameObject.GetComponent<PetMainController>();
     }
 
     [Fact]
@@ -64,7 +56,7 @@ public class PetTests
     [Fact]
     public void NestUnlocksAPetWithDiamondsReportsItAndSetsItToFight()
     {
-        StartWithServer();
+        NewAccount();
         GivePets(1);
         Player.DiamondNumber = 50;
         var main = OpenPetContainer();
@@ -88,68 +80,70 @@ public class PetTests
         Assert.True(TestWorld.Until(() => Player.PetList.Exists(p => p.PetId == 2)));
     }
 
-    /// <summary>The player's pets, reported to the server, then as the server has them.</summary>
+    /// <summary>The player's pets, reported to the server.</summary>
     private static void GiveReportedPets(params int[] petIds)
     {
         GivePets(petIds);
         foreach (int id in petIds) zoo.GameNetHandler.Instance.ReqReportPet(id);
         TestWorld.Until(() => false, 1.2);
-        zoo.GameNetHandler.Instance.ReqGetPetList();
-        TestWorld.Until(() => false, 1.2);
-    }
-
-    private static void GiveCards(params int[] chipIds)
-    {
-        Player.PetChipList.Clear();
-        foreach (int id in chipIds)
-        {
-            var chip = Player.PetChipList.Find(c => c.ChipId == id);
-            if (chip == null) Player.PetChipList.Add(chip = new zoo.PetChip { ChipId = id, ChipType = (int)cspb.PetChipType.PET_CHIP_TYPE_EXP_CARD });
-            chip.ChipNum++;
-        }
     }
 
     [Fact]
-    public void DetailLevelsThePetUpWithTheCardsChosen()
+    public void DetailLevelsThePetUpByTheExperienceOfTheCardsChosen()
     {
-        StartWithServer();
+        NewAccount();
         GiveReportedPets(1);
-        GiveCards(101, 101, 102);
         var main = OpenPetContainer();
         main.PlayPetGameObject.GetComponent<PlayerPetController>().OnPetDetailClick();
         var host = TestWorld.Host;
         host.Wait(0.1f);
         host.Click("Card1");
+        var picker = main.PetChipGameObject.GetComponent<PetChipUIController>();
+        Func<int> cards = () => picker.ChipItemList.FindAll(item => item.gameObject.activeSelf).Count;
+        int held = cards();
         host.Click("Chip1");
-        host.Click("Chip3");
-        main.PetChipGameObject.GetComponent<PetChipUIController>().OnSureClick();
+        host.Click("Chip2");
+        picker.OnSureClick();
         var detail = main.PetDetailGameObject.GetComponent<PetDetailUIController>();
-        Assert.Equal("expcard102", detail.ExperienceCardList[1].CardSprite.spriteName);
         detail.OnUpgradePet();
         var pet = Pet.GetCurrentPet();
-        int level = pet.CurrentLevel;
-        Assert.True(TestWorld.Until(() => pet.CurrentLevel == level + 1));
+        Assert.True(TestWorld.Until(() => pet.TotalExp > 0));
+        // Two cards of 101 reach the experience level 1 asks for, and no further.
+        int exp = 2 * zoo.GameConfig.Instance.GetChipConfig.GetChipData(101).ProvideExp;
+        Assert.Equal(exp, pet.TotalExp);
+        Assert.Equal(2, pet.CurrentLevel);
+        Assert.Equal(exp - zoo.GameConfig.Instance.PetLevelDataConfig.GetLevelData(1).NextLevelNeedExp, pet.CurrentExperence);
         host.Wait(0.1f);
-        Assert.Equal("LV." + pet.CurrentLevel, detail.PetLevel.text);
-        Assert.Empty(main.PetUpgradeDataList);
+        Assert.Equal("LV.2", detail.PetLevel.text);
+        host.Click("Card1");
+        Assert.Equal(held - 2, cards());
     }
 
     [Fact]
-    public void StarUpShowsTheNewStarAndSaysSo()
+    public void StarUpSpendsTheStarsChipsAndWithTooFewFailsAndSpendsNothing()
     {
-        StartWithServer();
+        NewAccount();
         GiveReportedPets(1);
         var main = OpenPetContainer();
         main.PlayPetGameObject.GetComponent<PlayerPetController>().OnPetDetailClick();
         TestWorld.Host.Wait(0.1f);
         var detail = main.PetDetailGameObject.GetComponent<PetDetailUIController>();
         var pet = Pet.GetCurrentPet();
-        int star = pet.StarLevel;
+        int chips = pet.GetPetChipNumber();
+        int need = pet.GetUpgradeStarTotlaChipNumber();
         detail.OnPetStarUpgradeClick();
-        Assert.True(TestWorld.Until(() => pet.StarLevel == star + 1));
+        Assert.True(TestWorld.Until(() => pet.StarLevel == 2));
         TestWorld.Host.Wait(0.1f);
-        Assert.Equal(pet.StarLevel, detail.PetStarLevelList.FindAll(s => s.activeSelf).Count);
-        Assert.Equal("小伙伴升星成功~", UnityEngine.Object.FindObjectOfType<CommonTipsDialog>().ContentLabel.text);
+        Assert.Equal(2, detail.PetStarLevelList.FindAll(s => s.activeSelf).Count);
+        Assert.Equal(chips - need, pet.GetPetChipNumber());
+        var tips = UnityEngine.Object.FindObjectOfType<CommonTipsDialog>();
+        Assert.Equal("小伙伴升星成功~", tips.ContentLabel.text);
+        // The next star asks for more chips than are left.
+        Assert.True(pet.GetUpgradeStarTotlaChipNumber() > pet.GetPetChipNumber());
+        detail.OnPetStarUpgradeClick();
+        Assert.True(TestWorld.Until(() => tips.ContentLabel.text == "小伙伴升星失败，请重试~"));
+        Assert.Equal(2, pet.StarLevel);
+        Assert.Equal(chips - need, pet.GetPetChipNumber());
     }
 
     private static PetUIController OpenFruitPage()
@@ -189,15 +183,19 @@ public class PetTests
     {
         TestWorld.Start();
         GivePets(1);
+        int stage = Player.CurrentStage;
+        // On stage 2 the map shows its pet button's guide once the guides before it are done.
+        Player.CurrentStage = 2;
+        Player.FinishUserGuide(zooConst.UIUserGuide.NpcGoAway);
+        Player.FinishUserGuide(zooConst.UIUserGuide.ExchangeTool);
         Player.UserGuideList.RemoveAll(g => g.Stage >= zooConst.UIUserGuide.ClickPet && g.Stage <= zooConst.UIUserGuide.ClosePlayerPet);
-        var host = TestWorld.Load("LoginUIScene");
-        var guide = zooGame.Instance.UserGuideController;
-        // The map's pet button under its guide (MainSenceUI.CheckStage2UserGuide, OnPetButtonClick).
-        guide.InitUIGuide(zooConst.UIUserGuide.ClickPet, new GameObject("PetButton"));
-        guide.ShowLastUIGuide();
+        var host = TestWorld.Load("MainScene");
+        host.Step(3);
         Assert.Equal("点击进入石屋，寻找我刚获得的小伙伴", GuideText());
-        guide.FinishUIGuide(zooConst.UIUserGuide.ClickPet);
-        var main = ShowPetContainer();
+        var map = UnityEngine.Object.FindObjectOfType<MainSenceUI>();
+        map.OnPetButtonClick();
+        host.Wait(0.5f);
+        var main = map.PetGameObject.GetComponent<PetMainController>();
         Assert.Equal("点击更换伙伴", GuideText());
         main.GotoPetPack();
         host.Wait(0.3f);
@@ -210,6 +208,7 @@ public class PetTests
         host.Wait(0.5f);
         Assert.Null(UnityEngine.Object.FindObjectOfType<UIUserGuide>());
         Assert.False(main.gameObject.activeSelf);
+        Player.CurrentStage = stage;
     }
 
     [Fact]
@@ -270,7 +269,7 @@ public class PetTests
     [Fact]
     public void NewPlayerChoosesFirstPetAndGoesToTheMap()
     {
-        StartWithServer();
+        NewAccount();
         GivePets();
         Player.UserGuideList.RemoveAll(g => g.Stage == zooConst.UIUserGuide.ChooseFirstPet);
         var host = TestWorld.Load("ChoosePetScene");
