@@ -67,7 +67,9 @@ public class GameHost
                 case "key":
                     Input.KeyUp(a[1] == "escape" ? KeyCode.Escape : (KeyCode)Enum.Parse(typeof(KeyCode), a[1], true)); Step();
                     break;
-                default: Console.WriteLine("Commands: click NAME | call TYPE METHOD [ARGS] | touch X Y | drag X1 Y1 X2 Y2 | key escape | wait SECONDS | show | quit"); break;
+                case "pause": EngineStandIn.SendToAll("OnApplicationPause", true); Step(); break;
+                case "resume": EngineStandIn.SendToAll("OnApplicationPause", false); Step(); break;
+                default: Console.WriteLine("Commands: click NAME | call TYPE METHOD [ARGS] | touch X Y | drag X1 Y1 X2 Y2 | key escape | pause | resume | wait SECONDS | show | quit"); break;
             }
         }
         catch (Exception e) when (!(e is TargetInvocationException))
@@ -91,9 +93,11 @@ public class GameHost
         Step();
     }
 
-    /// <summary>A tap on a button whose inspector names a public handler of a live component.</summary>
+    /// <summary>A tap on a button whose inspector names a public handler of a live component; what only the
+    /// device calls back (a payment's result) no button reaches.</summary>
     public void Call(string typeName, string method, string[] args)
     {
+        if (AndroidJavaObject.Callbacks.Contains(method)) { Console.WriteLine("Only the device calls " + method); return; }
         var type = SceneTable.FindType(typeName);
         var target = type == null ? null : UnityEngine.Object.FindObjectOfType(type);
         if (target == null) { Console.WriteLine("No live " + typeName); return; }

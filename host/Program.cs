@@ -31,5 +31,6 @@ public static class Program
             else if (commands.IsCompleted) break;
             else host.Step();
         }
+        EngineStandIn.SendToAll("OnApplicationQuit");
     }
 }

@@ -28,9 +28,12 @@ public static class SceneTable
 
     private static readonly string[][] sScenes =
     {
-        new[] { "Splash", "Splash:Splash", "SingletonGameObject:zooGame" },
+        // The reminders clear the last run's notification before zooGame sets the start-up one; the analytics
+        // hook needs zooGame's Umeng set-up. Both stay with the kept object.
+        new[] { "Splash", "Splash:Splash", "SingletonGameObject:zoo.zooLocalNotification,zooGame,UmengManager",
+            "UI Root:UIRoot", "UI Root/Camera:Camera", Loading, Exit },
         new[] { "LoginUIScene", "LoginUIScene:LoginUIScene", "UI Root:UIRoot", "UI Root/Camera:Camera", Loading, Tips, Store, Exit },
-        new[] { "LoadingScene", "LoadingScene:LoadingSceneController" },
+        new[] { "LoadingScene", "LoadingScene:LoadingSceneController", "UI Root:UIRoot", "UI Root/Camera:Camera", Loading, Exit },
         new[] { "MainScene", "UI Root:UIRoot", "UI Root/Camera:Camera", Loading, Tips, Store, Exit,
             "MapCamera:Camera,FitCamera,DragObject", "MapCamera>currentCamera=MapCamera",
             "Map/StageContainer", "Map/StarContainer", "Map/Lock21", "Map/Lock41", "Map/Lock61",
@@ -107,6 +110,8 @@ public static class SceneTable
         new[] { "Prefabs/UserGuide/GameUserGuide", ":GameUserGuide" },
         new[] { "Prefabs/UserGuide/UIUserGuide", ":UIUserGuide" },
         new[] { "Prefabs/Main/StageContainer", "Player", "Player/Logo:UISprite" }.Concat(Each(MapStages, "{0}:UIWidget,StageItem")).ToArray(),
+        // The path stars before each stage, by stage number, each showing its lit or its dark point.
+        new[] { "Prefabs/Main/StarContainer" }.Concat(Each(MapStages, "{0}:StageStarItemList", "{0}/Star:StageStar")).ToArray(),
         new[] { "Prefabs/Main/Store!", ":UIWidget,StoreUIController" },
         new[] { "Prefabs/Main/DailyLoginDialog!", ":UIWidget,DailyLoginController" }
             .Concat(Each(30, "Days/Day{0}:UIWidget,DailyLoginItem")).Concat(new[] { ">DayDailyLoginItemList=" + Names(30, "Days/Day{0}") }).ToArray(),

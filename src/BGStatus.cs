@@ -1,8 +1,9 @@
 /// <summary>
-/// Which background music plays: the login screen's or the game's.
+/// Which background music plays: the login screen's, the game's, or none from a fade-out on.
 /// </summary>
 public enum BGStatus
 {
     BGS_LOGIN,
-    BGS_GAME
+    BGS_GAME,
+    BGS_NONE
 }

@@ -39,7 +39,7 @@ public class DragObject : MonoBehaviour
     /// </summary>
 	void Update ()
     {
-        // While a dialog shows over the map, dragging is off and touch state is reset every frame.
+        // MainSenceUI.IsDialogShowing always answers false, so this never stops a drag or resets the touch state.
         if (mainSenceUI != null && mainSenceUI.IsDialogShowing())
         {
             //处理进入掩体状态时情况

@@ -85,16 +85,21 @@ public static class ZooUtils
     }
 
     /// <summary>
-    /// The UI and the board share one plane here, so a board position is its UI position.
+    /// A board position as the UI places it: the screen point the game's camera sees it at, through the UI camera.
     /// </summary>
     public static Vector3 ToNGUIPos(Vector3 pos)
     {
-        return pos;
+        return GetUICamera().ScreenToWorldPoint(zooGame.Instance.MainCamera.WorldToScreenPoint(pos));
     }
 
     public static Vector3 ToGamePos(Vector3 pos)
     {
-        return pos;
+        return zooGame.Instance.MainCamera.ScreenToWorldPoint(GetUICamera().WorldToScreenPoint(pos));
+    }
+
+    private static Camera GetUICamera()
+    {
+        return UnityEngine.Object.FindObjectOfType<UIRoot>().GetComponentInChildren<Camera>();
     }
 
     public static void EnableObjectBoxCollider(GameObject go, bool enable)
@@ -271,7 +276,7 @@ public static class ZooUtils
 
     public static bool HasNetwork()
     {
-        return true;
+        return Application.internetReachability != NetworkReachability.NotReachable;
     }
 
     /// <summary>

@@ -69,6 +69,7 @@ public class zooAudioManager : MonoBehaviour
     public void FadeOutBGM()
     {
         mFading = true;
+        sBgStatus = BGStatus.BGS_NONE;
     }
 
     public void Update()

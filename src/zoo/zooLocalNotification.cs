@@ -23,7 +23,15 @@ namespace zoo
 
         public static void NotificationMessage(string message, DateTime date, bool bRepeated)
         {
-           
+            // The device takes the time in milliseconds since 1970 (UTC).
+            long millis = (long)(date.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
+            CurrentActivity().Call("setNotification", message, millis, bRepeated);
+        }
+
+        private static AndroidJavaObject CurrentActivity()
+        {
+            AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            return jc.GetStatic<AndroidJavaObject>("currentActivity");
         }
 
         void Awake()
@@ -38,7 +46,7 @@ namespace zoo
 
         void CleanNotification()
         {
- 
+            CurrentActivity().Call("cleanNotification");
         }
     }
 }

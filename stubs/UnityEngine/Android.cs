@@ -1,8 +1,10 @@
 // Stand-in for the Android device behind the engine's Java bridge (com.unity3d.player.UnityPlayer's
-// currentActivity): the channel name, music enabled, exit; its billing (buy, pay) answers unpaid through
-// the UnitySendMessage-style callback the game expects. Only a test's own call (PayNextPurchase) makes
-// the next purchase paid.
+// currentActivity): the channel name, music enabled, exit, local notifications (shown as a printed line when
+// their time comes on the host's clock); its billing (buy, pay) answers unpaid through the
+// UnitySendMessage-style callback the game expects. Only a test's own call (PayNextPurchase) makes the next
+// purchase paid.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -11,6 +13,12 @@ namespace UnityEngine
         /// <summary>Set only by a test's own call: the next purchase answers paid.</summary>
         public static bool PayNextPurchase;
 
+        /// <summary>The game's methods that only the device calls back (UnitySendMessage): the payment result.</summary>
+        public static readonly string[] Callbacks = { "BuyGoodsCallback" };
+
+        /// <summary>Local notifications waiting: the game time each shows at, its message, whether it repeats daily.</summary>
+        private static readonly List<Tuple<float, string, bool>> sNotifications = new List<Tuple<float, string, bool>>();
+
         public void Call(string method, params object[] args)
         {
             switch (method)
@@ -18,6 +26,22 @@ namespace UnityEngine
                 case "onExit": Application.Quit(); break;
                 case "buy": Answer(args[0] + "|" + (Paid() ? "1" : "0")); break;
                 case "pay": Answer(Paid() ? "1" : "0"); break;
+                case "setNotification":
+                    long now = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
+                    sNotifications.Add(Tuple.Create(Time.time + ((long)args[1] - now) / 1000f, (string)args[0], (bool)args[2]));
+                    break;
+                case "cleanNotification": sNotifications.Clear(); break;
+            }
+        }
+
+        /// <summary>Each frame: a notification whose time has come shows its message (a daily one again a day later).</summary>
+        internal static void ShowDueNotifications()
+        {
+            foreach (var n in sNotifications.FindAll(n => n.Item1 <= Time.time))
+            {
+                Console.WriteLine("Notification: " + n.Item2);
+                sNotifications.Remove(n);
+                if (n.Item3) sNotifications.Add(Tuple.Create(n.Item1 + 86400, n.Item2, true));
             }
         }
 
@@ -42,7 +66,7 @@ namespace UnityEngine
             EngineStandIn.Post(() =>
             {
                 var go = GameObject.Find("SingletonGameObject");
-                if (go != null) EngineStandIn.SendMessage(go, "BuyGoodsCallback", result);
+                if (go != null) EngineStandIn.SendMessage(go, Callbacks[0], result);
             });
         }
 

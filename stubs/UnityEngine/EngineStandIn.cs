@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's player loop: the live objects, the engine messages (Awake, OnEnable, Start,
-// Update, LateUpdate, OnDisable, OnDestroy), coroutines, scene loading from a table the host gives, and the
-// placeholders that stand in for prefabs and scene objects the repository does not hold.
+// Update, LateUpdate, OnDisable, OnDestroy; OnApplicationPause and OnApplicationQuit as the host sends them),
+// coroutines, scene loading from a table the host gives, and the placeholders that stand in for prefabs and
+// scene objects the repository does not hold.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -81,6 +82,13 @@ namespace UnityEngine
         {
             foreach (var c in go.mComponents.ToArray())
                 if (c is MonoBehaviour && !c.mDestroyed) Send(c, message, arg);
+        }
+
+        /// <summary>Sends an application message (OnApplicationPause, OnApplicationQuit) to every active object.</summary>
+        public static void SendToAll(string message, object arg = null)
+        {
+            foreach (var go in LiveObjects())
+                if (go.activeInHierarchy) SendMessage(go, message, arg);
         }
 
         #endregion
@@ -223,11 +231,13 @@ namespace UnityEngine
 
         #region frame loop
 
-        /// <summary>One frame: game time moves on by 1 / targetFrameRate, then Start, Update, coroutines,
+        /// <summary>One frame: game time moves on by 1 / targetFrameRate, the device shows the notifications due,
+        /// then Start, Update, coroutines,
         /// LateUpdate, the frame's destroys, end-of-frame coroutines and a requested scene load.</summary>
         public static void Frame()
         {
             Time.Advance();
+            AndroidJavaObject.ShowDueNotifications();
             while (true)
             {
                 Action a;

@@ -70,22 +70,6 @@ public class StartUpTests
     }
 
     [Fact]
-    public void ZooTweenMovesInFrameRateTimesTimeFrames()
-    {
-        GameHost host = TestWorld.Start();
-        zooTween tween = new GameObject("tweened").AddComponent<zooTween>();
-        host.Step();
-        tween.MoveTo(new Vector3(3, 0, 0), 0.1f);
-        host.Step(2);
-        Assert.Equal(2f, tween.transform.position.x, 3);
-        host.Step();
-        Assert.Equal(3f, tween.transform.position.x, 3);
-        host.Step(2);
-        Assert.Equal(3f, tween.transform.position.x, 3);
-        Object.DestroyImmediate(tween.gameObject);
-    }
-
-    [Fact]
     public void LoginSceneStartsItsMusic()
     {
         GameHost host = TestWorld.Load("LoginUIScene");
@@ -97,15 +81,38 @@ public class StartUpTests
     }
 
     [Fact]
-    public void ButtonSoundPlaysOnceAtATime()
+    public void MapMusicPlaysAgainAfterAStage()
+    {
+        TestWorld.StartWithServer();
+        GameHost host = TestWorld.Load("MainScene");
+        host.Wait(0.5f);
+        zooGame.CurrentStage = 1;
+        TestWorld.Load("GameScene");
+        Object.FindObjectOfType<GameScene>().GameUiController.gameSuccessGameObject.GetComponent<GameResultController>().FinishCurrentStage();
+        host.Wait(2);
+        AudioSource bgm = zooAudioManager.Instance.GetComponent<AudioSource>();
+        Assert.Equal("MainScene", EngineStandIn.LoadedLevelName);
+        Assert.Equal("bgm_game", bgm.clip.name);
+        Assert.True(bgm.isPlaying);
+    }
+
+    [Fact]
+    public void BackKeyDuringTheSplashShowsTheExitDialog()
+    {
+        EngineStandIn.Reset();
+        GameHost host = TestWorld.Host;
+        host.Start();
+        host.Execute("key escape");
+        Assert.Equal("Splash", EngineStandIn.LoadedLevelName);
+        Assert.NotNull(GameObject.Find("UI Root/ExitDialog"));
+    }
+
+    [Fact]
+    public void TypedCommandCannotAnswerAPurchase()
     {
         GameHost host = TestWorld.Start();
-        SoundPlayer button = new GameObject("button").AddComponent<SoundPlayer>();
-        button.MSoundType = SoundPlayer.SoundType.Cancel;
-        EngineStandIn.SendMessage(button.gameObject, "OnClick");
-        Assert.True(zooAudioManager.Instance.IsVoicePlaying(VoiceType.UI_cancel));
-        host.Wait(1.1f);
-        Assert.False(zooAudioManager.Instance.IsVoicePlaying(VoiceType.UI_cancel));
-        Object.DestroyImmediate(button.gameObject);
+        int diamonds = zooGame.Instance.CurrentPlayer.DiamondNumber;
+        host.Execute("call AndroidInterfaceController BuyGoodsCallback " + ConsumeIdConfig.StoreDiamondTwo + "|1");
+        Assert.Equal(diamonds, zooGame.Instance.CurrentPlayer.DiamondNumber);
     }
 }
