@@ -108,7 +108,8 @@ public class GameHost
         Step();
     }
 
-    /// <summary>The screen: the active objects, indented by depth, with what their widgets show.</summary>
+    /// <summary>The screen: the active objects, indented by depth, with what their widgets show and the sounds
+    /// playing.</summary>
     public string Show()
     {
         var sb = new StringBuilder("scene " + EngineStandIn.LoadedLevelName + "\n");
@@ -132,6 +133,7 @@ public class GameHost
     private static string Widget(Component c)
     {
         if (c is zoo.Chess piece && piece.MovingChess != null) return Piece(piece);
+        if (c is AudioSource audio) return audio.isPlaying ? "playing " + audio.clip.name : null;
         return c is UILabel label ? label.text : c is UISprite sprite ? "sprite " + sprite.spriteName : null;
     }
 
