@@ -232,8 +232,8 @@ namespace UnityEngine
         #region frame loop
 
         /// <summary>One frame: game time moves on by 1 / targetFrameRate, the device shows the notifications due,
-        /// then Start, Update, coroutines,
-        /// LateUpdate, the frame's destroys, end-of-frame coroutines and a requested scene load.</summary>
+        /// then Start, Update, coroutines, LateUpdate, the frame's destroys, end-of-frame coroutines and a
+        /// requested scene load.</summary>
         public static void Frame()
         {
             Time.Advance();

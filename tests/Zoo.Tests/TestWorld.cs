@@ -14,7 +14,9 @@ public static class TestWorld
 
     static TestWorld()
     {
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "zoo-tests-" + Guid.NewGuid().ToString("N"));
+        string folder = Path.Combine(Path.GetTempPath(), "zoo-tests-" + Guid.NewGuid().ToString("N"));
+        Application.persistentDataPath = folder;
+        AppDomain.CurrentDomain.ProcessExit += (sender, e) => Directory.Delete(folder, true);
     }
 
     public static GameHost Start()
