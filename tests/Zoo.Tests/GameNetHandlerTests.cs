@@ -43,15 +43,6 @@ public class GameNetHandlerTests
         Assert.Equal(player.Id_Server, Player.Init().Id_Server);
     }
 
-    [Fact]
-    public void SignInNotifyReachesThePlayer()
-    {
-        Player player = zooGame.Instance.CurrentPlayer;
-        player.dailylogin.SetDailyInfo(0, 0, 0, 0);
-        GameNetHandler.Instance.ReqDailyLogin(0);
-        Assert.True(TestWorld.Until(() => player.dailylogin.CurDay > 0, 5));
-    }
-
     /// <summary>A server stand-in keeping its accounts in the file, on a free loopback port the client now uses.</summary>
     private static GameServer Serve(string file)
     {

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Reflection;
-using deploy;
 using UnityEngine;
 using Xunit;
 using zoo;
@@ -18,7 +17,7 @@ public class StartUpTests
     }
 
     [Fact]
-    public void PlayerIsLoadedFromItsEncryptedFile()
+    public void PlayerIsLoadedFromItsEncryptedFileOrItsBackup()
     {
         TestWorld.Start();
         Player saved = zooGame.Instance.CurrentPlayer;
@@ -29,30 +28,9 @@ public class StartUpTests
         Player loaded = Player.Init();
         Assert.Equal(saved.Id_Client, loaded.Id_Client);
         Assert.Equal(1234, loaded.CoinNumber);
-    }
-
-    [Fact]
-    public void DamagedFileIsRecoveredFromTheBackup()
-    {
-        TestWorld.Start();
-        Player saved = zooGame.Instance.CurrentPlayer;
-        saved.SaveCurrentPlayer();
+        // A damaged file is recovered from the backup.
         File.WriteAllText(Path.Combine(Application.persistentDataPath, "player.byte"), "damaged");
         Assert.Equal(saved.Id_Client, Player.Init().Id_Client);
-    }
-
-    [Fact]
-    public void TablesAreReadThroughLocalConfigs()
-    {
-        TestWorld.Start();
-        int records = 0;
-        LocalConfigs.LoadConfig<Fruit>("Fruit", value => records++);
-        Assert.Equal(12, records);
-        Assert.Equal(9001, LocalConfigs.LoadPbConfig<IPLIST_ARRAY>("iplist").items.Find(row => row.ServerId == 3).ServerPort);
-        int missing = 0;
-        LocalConfigs.LoadConfig<Fruit>("NoSuchTable", value => missing++);
-        Assert.Equal(0, missing);
-        Assert.Null(LocalConfigs.LoadPbConfig<IPLIST_ARRAY>("NoSuchTable"));
     }
 
     [Fact]

@@ -9,7 +9,7 @@ using zoo;
 public class TdrRecordTests
 {
     [Fact]
-    public void LevelTableIsReadRowByRowInFixedSlotsAndStopsAtACutRow()
+    public void LevelTableIsReadRowByRowInFixedSlotsAndStopsAtACutRowOrAMissingTable()
     {
         // A level table as the stage reads it: each row an id, then nine 256-byte C strings, little-endian.
         MemoryStream table = new MemoryStream();
@@ -44,6 +44,8 @@ public class TdrRecordTests
             Assert.Equal("3000", ZooUtils.BytesToString(whole[0].szData3));
             Assert.Equal("(5,100)", ZooUtils.BytesToString(whole[1].szData1));
             Assert.Single(cut);
+            LocalConfigs.LoadConfig<BoardConfig>("Missing", value => whole.Add((BoardConfig)value));
+            Assert.Equal(2, whole.Count);
         }
         finally
         {
