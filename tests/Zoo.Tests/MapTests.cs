@@ -50,6 +50,9 @@ public class MapTests
         Assert.Equal("达到" + popup.StageData.StageCondition.Score1 + "分", popup.passConditionContainer[0].GetComponentInChildren<UILabel>().text);
         bool noStar = Player.GetPassedLevelScoreStar(stage) == StageData.ScoreStar.ZERO_STAR;
         Assert.Equal(noStar, popup.mScoreStarUiController.UnScoreSpriteList[0].gameObject.activeSelf);
+        map.OnStageItemClick(9);
+        Assert.True(popup.StageData.StageCondition.Score1 > 0 && popup.StageData.StageCondition.Step > 0);
+        Assert.Equal("达到" + popup.StageData.StageCondition.Score1 + "分", popup.passConditionContainer[0].GetComponentInChildren<UILabel>().text);
     }
 
     [Fact]

@@ -13,7 +13,16 @@ string dir = args.Length > 0 ? args[0] : "src/Resources";
 string[] petNames = { "", "小熊", "小兔", "小猴", "小狐" };
 // Numbering assumed for cspb.ElementType, shared with the stage bonus ids (6 diamond, 7 gold, 8 flower).
 const int rItem = 1, rPet = 2, rChip = 3, rDiamond = 6, rGold = 7, rFlower = 8;
-int[] stages = { 1, 2, 3, 4, 5, 6, 7, 8, 12 };
+int[] designed = { 1, 2, 3, 4, 5, 6, 7, 8, 12 };
+// Every stage the map shows: main stages 1-80 (the children of its stage container, host/SceneTable.cs) and the
+// side stages of the branchstageunlock rows below (21001, 21002), a side stage counting as its main stage.
+List<int> stages = new List<int>();
+for (int stage = 1; stage <= 80; stage++)
+{
+    stages.Add(stage);
+}
+stages.AddRange(new[] { 21001, 21002 });
+int MainStage(int stage) => stage > 1000 ? stage / 1000 : stage;
 
 void Ok(TdrError.ErrorType ret)
 {
@@ -150,6 +159,15 @@ Level(6, 5, 20, "12000 24000 36000", "", "##vvvv## vv....vv ........ ...VH... ..
 Level(7, 5, 20, "12000 24000 36000", "", "vvvvvvvv ........ ........ ........ ........ ........ ........ ########");
 Level(8, 5, 20, "11000 22000 33000", "", "vvvvvvvv ......g. ........ ........ ........ ........ #......# ##....##");
 Level(12, 5, 25, "16000 32000 48000", "", fullBoard);
+// The stages not designed above: plain score stages whose steps and star scores grow with the stage.
+foreach (int stage in stages)
+{
+    if (Array.IndexOf(designed, stage) < 0)
+    {
+        int main = MainStage(stage), score = 10000 + 250 * main;
+        Level(stage, 5, 20 + main / 4, score + " " + 2 * score + " " + 3 * score, "", fullBoard);
+    }
+}
 
 IPLIST_ARRAY iplist = new IPLIST_ARRAY();
 iplist.items.Add(new IPLIST { ServerId = 3, ServerIp = "127.0.0.1", ServerPort = 9001, ServerName = "local" });
@@ -200,7 +218,7 @@ for (int chip = 101; chip <= 103; chip++)
 {
     Goods(rChip, chip, 1, "经验碎片", 10, 10, 5);
 }
-for (int tool = 1; tool <= 5; tool++)
+for (int tool = 1; tool <= 11; tool++)
 {
     Goods(rItem, tool, 1, "道具", 10, 8, 5);
 }
@@ -243,7 +261,7 @@ STAGEBASE_ARRAY stageBase = new STAGEBASE_ARRAY();
 FIRSTPASS_ARRAY firstPass = new FIRSTPASS_ARRAY();
 foreach (int stage in stages)
 {
-    int rare = stage / 4;
+    int rare = Math.Min(MainStage(stage) / 4, 5);
     STAGEKEYDROP keyDrop = new STAGEKEYDROP { StageId = stage };
     keyDrop.KeyDropList.Add(new STAGEKEYDROP.KeyDrops { NoKeyPercent = 70 - 5 * rare, CopperKeyPercent = 20, SilverKeyPercent = 8 + 3 * rare, GoldKeyPercent = 2 + 2 * rare });
     keyDrops.items.Add(keyDrop);
@@ -252,7 +270,7 @@ foreach (int stage in stages)
     baseRow.BonusList.Add(new STAGEBASE.Bonus { BonusId = 11, ThreeStar = 1 });
     stageBase.items.Add(baseRow);
     FIRSTPASS first = new FIRSTPASS { StageId = stage };
-    first.FirstBonusList.Add(new FIRSTPASS.FirstBonus { BonusId = 7, OneStar = 100 + 10 * stage, TwoStar = 50, ThreeStar = 50 });
+    first.FirstBonusList.Add(new FIRSTPASS.FirstBonus { BonusId = 7, OneStar = 100 + 10 * MainStage(stage), TwoStar = 50, ThreeStar = 50 });
     first.FirstBonusList.Add(new FIRSTPASS.FirstBonus { BonusId = 6, ThreeStar = 5 });
     firstPass.items.Add(first);
 }
