@@ -17,6 +17,8 @@ public class GameNetHandlerTests
     public GameNetHandlerTests()
     {
         TestWorld.StartWithServer();
+        // No reply to an earlier test's request reaches this one.
+        Waiting().Clear();
     }
 
     /// <summary>The client's requests waiting for their replies.</summary>
@@ -43,19 +45,6 @@ public class GameNetHandlerTests
         Assert.Equal(player.Id_Server, Player.Init().Id_Server);
     }
 
-    /// <summary>A server stand-in keeping its accounts in the file, on a free loopback port the client now uses.</summary>
-    private static GameServer Serve(string file)
-    {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        GameServer server = new GameServer();
-        server.Start(port, file);
-        GameNetHandler.Instance.m_uri = new Uri("http://127.0.0.1:" + port + "/");
-        return server;
-    }
-
     [Fact]
     public void ARestartedServerKnowsThePlayersPetsSignInAndKeyPool()
     {
@@ -66,7 +55,8 @@ public class GameNetHandlerTests
         object upgraded = null;
         Action<object> onUpgrade = ok => upgraded = ok;
         zooGame.Instance.EventManager.PetUpgradeComplete += onUpgrade;
-        GameServer server = Serve(file);
+        GameServer server = new GameServer();
+        GameNetHandler.Instance.m_uri = TestWorld.Serve(server, file);
         try
         {
             player.Id_Server = string.Empty;
@@ -79,7 +69,8 @@ public class GameNetHandlerTests
             Assert.True(TestWorld.Until(() => Waiting().Count == 0));
             List<int> pool = player.CopperKeyPool;
             server.Stop();
-            server = Serve(file);
+            server = new GameServer();
+            GameNetHandler.Instance.m_uri = TestWorld.Serve(server, file);
             player.CopperKeyPool = null;
             player.dailylogin.SetDailyInfo(0, 0, 0, 0);
             GameNetHandler.Instance.ReqDailyLogin(0);
@@ -105,8 +96,6 @@ public class GameNetHandlerTests
     [Fact]
     public void SilentServerTimesOutAfterTenSeconds()
     {
-        // No request of earlier tests is left to time out first.
-        Waiting().Clear();
         TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
         silent.Start();
         GameNetHandler.Instance.m_uri = new Uri("http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/");

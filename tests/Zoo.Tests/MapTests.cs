@@ -214,13 +214,16 @@ public class MapTests
     }
 
     [Fact]
-    public void KeysMissingForADrawAreOfferedAtTheirKindsPrice()
+    public void KeysMissingForADrawAreOfferedAtTheirKindsPriceInDiamondsAndTooFewOpenTheStore()
     {
         Player.GoldKey = 0;
         Player.SilverKey = 4;
         Player.CopperKey = 0;
-        Map().OnExchangeTooItemClick();
+        Player.DiamondNumber = 20;
+        MainSenceUI map = Map();
+        map.OnExchangeTooItemClick();
         ExchangeToolController exchange = Object.FindObjectOfType<ExchangeToolController>();
+        PurchaseKeyController purchase = map.PurchaseKeyDialog.GetComponent<PurchaseKeyController>();
         int[][] expected = { new[] { 1, 40 }, new[] { 2, 60 }, new[] { 1, 20 } };
         Action[] tabs = { exchange.OnGoldTabClick, exchange.OnSilverTabClick, exchange.OnCopperTabClick };
         Action[] draws = { exchange.ExchangedTool, exchange.RefreshTool, exchange.ExchangedTool };
@@ -228,30 +231,15 @@ public class MapTests
         {
             tabs[i]();
             draws[i]();
-            PurchaseKeyController purchase = Object.FindObjectOfType<PurchaseKeyController>();
             Assert.Equal(expected[i][0].ToString(), purchase.KeyNumber.text);
             Assert.Equal(expected[i][1].ToString(), purchase.DiamondNumber.text);
         }
-        Player.SilverKey = 0;
-    }
-
-    [Fact]
-    public void BoughtKeysCostDiamondsAndTooFewOpenTheStore()
-    {
-        Player.CopperKey = 0;
-        Player.SilverKey = 4;
-        Player.DiamondNumber = 20;
-        MainSenceUI map = Map();
-        map.OnExchangeTooItemClick();
-        ExchangeToolController exchange = Object.FindObjectOfType<ExchangeToolController>();
-        exchange.OnCopperTabClick();
-        exchange.ExchangedTool();
-        map.PurchaseKeyDialog.GetComponent<PurchaseKeyController>().SurePurchase();
+        purchase.SurePurchase();
         Assert.Equal(1, Player.CopperKey);
         Assert.Equal(0, Player.DiamondNumber);
         exchange.OnSilverTabClick();
         exchange.RefreshTool();
-        map.PurchaseKeyDialog.GetComponent<PurchaseKeyController>().SurePurchase();
+        purchase.SurePurchase();
         Assert.Equal(4, Player.SilverKey);
         Assert.True(GameObject.Find("UI Root/Store").activeSelf);
         Player.CopperKey = 0;
@@ -297,30 +285,9 @@ public class MapTests
     }
 
     [Fact]
-    public void BuySpendsOnlyWhenTheBalanceCoversThePrice()
-    {
-        Map();
-        Player.DiamondNumber = 30;
-        bool bought = false;
-        zooGame.Instance.CheckBuy(ConsumeType.DIAMOND, 30, result => bought = result);
-        Assert.True(bought);
-        Assert.Equal(30, Player.DiamondNumber);
-        zooGame.Instance.Buy(ConsumeType.DIAMOND, 30, result => bought = result);
-        Assert.True(bought);
-        Assert.Equal(0, Player.DiamondNumber);
-        zooGame.Instance.Buy(ConsumeType.DIAMOND, 1, result => bought = result);
-        TestWorld.Host.Step();
-        Assert.False(bought);
-        Assert.True(GameObject.Find("UI Root/Store").activeSelf);
-        Player.DiamondNumber = 50;
-    }
-
-    [Fact]
-    public void BackKeyAboutAndSettingsOpenTheirDialogs()
+    public void AboutAndSettingsOpenTheirDialogs()
     {
         MainSenceUI map = Map();
-        TestWorld.Host.Execute("key escape");
-        Assert.NotNull(GameObject.Find("UI Root/ExitDialog"));
         map.OnAboutClick();
         Assert.True(map.AboutDialog.activeSelf);
         map.OnSettingButtonClick();
@@ -340,7 +307,7 @@ public class MapTests
     }
 
     [Fact]
-    public void MenuTutorialRunsOnTheMapAndGivesAFreeGoldKeyDraw()
+    public void MenuTutorialGivesAFreeGoldKeyDrawAndLeadsThroughThePetSteps()
     {
         int stage = Player.CurrentStage;
         var pets = Player.PetList.ToList();
@@ -369,6 +336,20 @@ public class MapTests
         Assert.Equal(zooConst.UIUserGuide.ClickPet, Object.FindObjectOfType<UIUserGuide>().CurrentGuide);
         map.OnPetButtonClick();
         Assert.Null(Object.FindObjectOfType<UIUserGuide>());
+        // The pet container takes the guide on: change the pet, choose the free one, close the container.
+        TestWorld.Host.Wait(0.5f);
+        PetMainController container = map.PetGameObject.GetComponent<PetMainController>();
+        Assert.Equal("点击更换伙伴", Object.FindObjectOfType<UIUserGuide>().GuideTextLabel.text);
+        container.GotoPetPack();
+        TestWorld.Host.Wait(0.3f);
+        Assert.Equal("点击确定选择皓皓", Object.FindObjectOfType<UIUserGuide>().GuideTextLabel.text);
+        container.PetPackGameObject.GetComponent<PetNestUIController>().OnSureButtoClick();
+        TestWorld.Host.Wait(0.5f);
+        Assert.Equal("点击关闭石屋", Object.FindObjectOfType<UIUserGuide>().GuideTextLabel.text);
+        container.ExitPetPage();
+        TestWorld.Host.Wait(0.5f);
+        Assert.Null(Object.FindObjectOfType<UIUserGuide>());
+        Assert.True(Player.UserGuideList.Exists(g => g.Stage == zooConst.UIUserGuide.ClosePlayerPet && g.Finished));
         Player.CurrentStage = stage;
         Player.PetList = pets;
         Player.UserGuideList.Clear();

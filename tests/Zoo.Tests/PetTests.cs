@@ -155,7 +155,7 @@ public class PetTests
     }
 
     [Fact]
-    public void FruitUpgradeSpendsCoinsAndTooFewOpenTheStore()
+    public void FruitUpgradeSpendsCoinsTooFewOpenTheStoreAndTheTopShowsNoNextLevel()
     {
         TestWorld.Start();
         GivePets(1);
@@ -171,44 +171,23 @@ public class PetTests
         TestWorld.Host.Step();
         Assert.Equal(2, Player.FruitLevel);
         Assert.Equal(ConsumeType.COIN, UnityEngine.Object.FindObjectOfType<StoreUIController>().ConsumeType);
+
+        // At the top level the page shows no next level.
+        int top = FruitConfigDataLoader.GetInstance().GetFruitConfigCount();
+        Player.FruitLevel = top - 1;
+        Player.CoinNumber = 100000;
+        fruit = OpenFruitPage();
+        Assert.False(fruit.TopLevelContainer.gameObject.activeSelf);
+        fruit.OnUpgradFruit();
+        Assert.Equal(top, Player.FruitLevel);
+        Assert.True(FruitConfigDataLoader.GetInstance().IsMaxLevel(top));
+        Assert.True(fruit.TopLevelContainer.gameObject.activeSelf);
+        Assert.False(fruit.NextLevelContainer.gameObject.activeSelf);
     }
 
     private static string GuideText()
     {
         return UnityEngine.Object.FindObjectOfType<UIUserGuide>().GuideTextLabel.text;
-    }
-
-    [Fact]
-    public void MenuGuideLeadsThroughThePetSteps()
-    {
-        TestWorld.Start();
-        GivePets(1);
-        int stage = Player.CurrentStage;
-        // On stage 2 the map shows its pet button's guide once the guides before it are done.
-        Player.CurrentStage = 2;
-        Player.FinishUserGuide(zooConst.UIUserGuide.NpcGoAway);
-        Player.FinishUserGuide(zooConst.UIUserGuide.ExchangeTool);
-        Player.UserGuideList.RemoveAll(g => g.Stage >= zooConst.UIUserGuide.ClickPet && g.Stage <= zooConst.UIUserGuide.ClosePlayerPet);
-        var host = TestWorld.Load("MainScene");
-        host.Step(3);
-        Assert.Equal("点击进入石屋，寻找我刚获得的小伙伴", GuideText());
-        var map = UnityEngine.Object.FindObjectOfType<MainSenceUI>();
-        map.OnPetButtonClick();
-        host.Wait(0.5f);
-        var main = map.PetGameObject.GetComponent<PetMainController>();
-        Assert.Equal("点击更换伙伴", GuideText());
-        main.GotoPetPack();
-        host.Wait(0.3f);
-        Assert.Equal("点击确定选择皓皓", GuideText());
-        main.PetPackGameObject.GetComponent<PetNestUIController>().OnSureButtoClick();
-        Assert.True(Player.UserGuideList.Exists(g => g.Stage == zooConst.UIUserGuide.ClosePlayerPet && g.Finished));
-        host.Wait(0.5f);
-        Assert.Equal("点击关闭石屋", GuideText());
-        main.ExitPetPage();
-        host.Wait(0.5f);
-        Assert.Null(UnityEngine.Object.FindObjectOfType<UIUserGuide>());
-        Assert.False(main.gameObject.activeSelf);
-        Player.CurrentStage = stage;
     }
 
     [Fact]
@@ -250,21 +229,6 @@ public class PetTests
         Assert.Equal(new[] { "101x3", "102x1" }, grouped.ConvertAll(c => c.chip_id + "x" + c.chip_num));
     }
 
-    [Fact]
-    public void FruitAtTheTopLevelShowsNoNextLevel()
-    {
-        TestWorld.Start();
-        int top = FruitConfigDataLoader.GetInstance().GetFruitConfigCount();
-        Player.FruitLevel = top - 1;
-        Player.CoinNumber = 100000;
-        var fruit = OpenFruitPage();
-        Assert.False(fruit.TopLevelContainer.gameObject.activeSelf);
-        fruit.OnUpgradFruit();
-        Assert.Equal(top, Player.FruitLevel);
-        Assert.True(FruitConfigDataLoader.GetInstance().IsMaxLevel(top));
-        Assert.True(fruit.TopLevelContainer.gameObject.activeSelf);
-        Assert.False(fruit.NextLevelContainer.gameObject.activeSelf);
-    }
 
     [Fact]
     public void NewPlayerChoosesFirstPetAndGoesToTheMap()

@@ -46,15 +46,21 @@ public static class TestWorld
         Start();
         if (sServer == null)
         {
-            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            new GameServer().Start(port);
-            sServer = new Uri("http://127.0.0.1:" + port + "/");
+            sServer = Serve(new GameServer());
         }
         zoo.GameNetHandler.Instance.m_uri = sServer;
         return Host;
+    }
+
+    /// <summary>Starts the server stand-in on a free loopback port, keeping its accounts in the file if one is given.</summary>
+    public static Uri Serve(GameServer server, string file = null)
+    {
+        var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        server.Start(port, file);
+        return new Uri("http://127.0.0.1:" + port + "/");
     }
 
     /// <summary>Runs frames in real time until the condition holds or the time is up (requests leave once a
