@@ -59,10 +59,7 @@ public class GameNetHandlerTests
         GameNetHandler.Instance.m_uri = TestWorld.Serve(server, file);
         try
         {
-            player.Id_Server = string.Empty;
-            player.CopperKeyPool = null;
-            GameNetHandler.Instance.ReqRegister();
-            Assert.True(TestWorld.Until(() => player.Id_Server.Length > 0));
+            TestWorld.NewAccount();
             GameNetHandler.Instance.ReqReportPet(1);
             GameNetHandler.Instance.ReqDailyLogin(1);
             GameNetHandler.Instance.ReqKeyRandom(cspb.KeyRandomType.rCopperKeyPool);

@@ -31,17 +31,6 @@ public class MapTests
         Assert.True(TestWorld.Until(done, 15));
     }
 
-    /// <summary>A new player registered on the tests' server as LoginUIScene registers one, with no key pools yet;
-    /// the registration's sign-in day has arrived.</summary>
-    private static void NewAccount()
-    {
-        Player.Id_Server = string.Empty;
-        Player.CopperKeyPool = Player.SolverKeyPool = Player.GoldKeyPool = null;
-        Player.dailylogin.SetDailyInfo(0, 0, 0, 0);
-        GameNetHandler.Instance.ReqRegister();
-        Until(() => Player.dailylogin.CurDay > 0);
-    }
-
     private static string Text(GameObject parent, string name)
     {
         return parent.GetComponentsInChildren<UILabel>().First(label => label.name == name).text;
@@ -90,7 +79,7 @@ public class MapTests
     [Fact]
     public void DailySignCreditsTodaysGoodsAndReSignBuysTheNextDayWithDiamonds()
     {
-        NewAccount();
+        TestWorld.NewAccount();
         Map().OnDailyLoginClick();
         DailyLoginController daily = Object.FindObjectOfType<DailyLoginController>();
         TestWorld.Host.Step();
@@ -188,7 +177,7 @@ public class MapTests
     [Fact]
     public void KeysDrawOneOrSixFromTheirPoolAndCreditTheGoodsDrawn()
     {
-        NewAccount();
+        TestWorld.NewAccount();
         Player.CopperKey = 1;
         Player.SilverKey = 6;
         Map().OnExchangeTooItemClick();

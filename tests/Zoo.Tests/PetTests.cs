@@ -11,17 +11,6 @@ public class PetTests
 {
     private static zoo.Player Player { get { return zooGame.Instance.CurrentPlayer; } }
 
-    /// <summary>The game started against a server stand-in of the tests' own, as a new player registered there, with
-    /// the first chips the registration's chip list brings.</summary>
-    private static void NewAccount()
-    {
-        TestWorld.StartWithServer();
-        Player.Id_Server = string.Empty;
-        Player.PetChipList.Clear();
-        zoo.GameNetHandler.Instance.ReqRegister();
-        Assert.True(TestWorld.Until(() => Player.PetChipList.Count > 0));
-    }
-
     private static void GivePets(params int[] petIds)
     {
         Player.PetList.Clear();
@@ -56,7 +45,8 @@ public class PetTests
     [Fact]
     public void NestUnlocksAPetWithDiamondsReportsItAndSetsItToFight()
     {
-        NewAccount();
+        TestWorld.StartWithServer();
+        TestWorld.NewAccount();
         GivePets(1);
         Player.DiamondNumber = 50;
         var main = OpenPetContainer();
@@ -91,7 +81,8 @@ public class PetTests
     [Fact]
     public void DetailLevelsThePetUpByTheExperienceOfTheCardsChosen()
     {
-        NewAccount();
+        TestWorld.StartWithServer();
+        TestWorld.NewAccount();
         GiveReportedPets(1);
         var main = OpenPetContainer();
         main.PlayPetGameObject.GetComponent<PlayerPetController>().OnPetDetailClick();
@@ -122,7 +113,8 @@ public class PetTests
     [Fact]
     public void StarUpSpendsTheStarsChipsAndWithTooFewFailsAndSpendsNothing()
     {
-        NewAccount();
+        TestWorld.StartWithServer();
+        TestWorld.NewAccount();
         GiveReportedPets(1);
         var main = OpenPetContainer();
         main.PlayPetGameObject.GetComponent<PlayerPetController>().OnPetDetailClick();
@@ -233,7 +225,8 @@ public class PetTests
     [Fact]
     public void NewPlayerChoosesFirstPetAndGoesToTheMap()
     {
-        NewAccount();
+        TestWorld.StartWithServer();
+        TestWorld.NewAccount();
         GivePets();
         Player.UserGuideList.RemoveAll(g => g.Stage == zooConst.UIUserGuide.ChooseFirstPet);
         var host = TestWorld.Load("ChoosePetScene");

@@ -11,6 +11,7 @@ using zoo;
 /// </summary>
 public static class TestStage
 {
+    private static string sFolder;
     private static readonly string sTables = Resources.Folder;
 
     /// <summary>
@@ -36,13 +37,17 @@ public static class TestStage
                 || ui.BuyFiveStepWhenFinishedDialog.activeSelf);
             TestWorld.Host.Wait(5);
         }
-        string folder = Path.Combine(Path.GetTempPath(), "zoo-levels-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(folder);
-        foreach (string file in Directory.GetFiles(sTables))
+        if (sFolder == null)
         {
-            File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+            sFolder = Path.Combine(Path.GetTempPath(), "zoo-levels-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(sFolder);
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => Directory.Delete(sFolder, true);
+            foreach (string file in Directory.GetFiles(sTables))
+            {
+                File.Copy(file, Path.Combine(sFolder, Path.GetFileName(file)));
+            }
         }
-        using (BinaryWriter writer = new BinaryWriter(File.Create(Path.Combine(folder, "Level" + stage.ToString("0000") + ".bytes"))))
+        using (BinaryWriter writer = new BinaryWriter(File.Create(Path.Combine(sFolder, "Level" + stage.ToString("0000") + ".bytes"))))
         {
             var all = records.Concat(new[] { "ANIMALCOUNT|5", "LEVEL|0|20", "SCORE|1000|2000|3000", "PASS|(5,100000)" }.Where(d => !records.Any(r => r.Split('|')[0] == d.Split('|')[0])));
             all = all.Concat(rows.Select((row, r) => "ROW" + (r + 1) + "|" + string.Join("|", row.Split(' ').Select(cell => Cell(cell) + (r == 0 ? "(F,0,0,0)" : "")))));
@@ -68,16 +73,9 @@ public static class TestStage
             zooGame.Instance.CurrentPlayer.FinishUserGuide(stage);
         }
         // The stage reads its level as the scene starts; other tests read the game's own levels.
-        Resources.Folder = folder;
-        try
-        {
-            TestWorld.Load("GameScene");
-        }
-        finally
-        {
-            Resources.Folder = sTables;
-            Directory.Delete(folder, true);
-        }
+        Resources.Folder = sFolder;
+        TestWorld.Load("GameScene");
+        Resources.Folder = sTables;
         TestWorld.Host.Wait(0.5f);
         return zooGame.Instance.CurrentGameScene;
     }

@@ -63,6 +63,19 @@ public static class TestWorld
         return new Uri("http://127.0.0.1:" + port + "/");
     }
 
+    /// <summary>A new player registered on the server the game now talks to, as LoginUIScene registers one, with no key
+    /// pools yet: the sign-in day and the first chips that the registration brings have arrived.</summary>
+    public static void NewAccount()
+    {
+        zoo.Player player = zooGame.Instance.CurrentPlayer;
+        player.Id_Server = string.Empty;
+        player.CopperKeyPool = player.SolverKeyPool = player.GoldKeyPool = null;
+        player.dailylogin.SetDailyInfo(0, 0, 0, 0);
+        player.PetChipList.Clear();
+        zoo.GameNetHandler.Instance.ReqRegister();
+        Xunit.Assert.True(Until(() => player.dailylogin.CurDay > 0 && player.PetChipList.Count > 0, 15));
+    }
+
     /// <summary>Runs frames in real time until the condition holds or the time is up (requests leave once a
     /// second; replies arrive on the frame loop).</summary>
     public static bool Until(Func<bool> done, double seconds = 8)
