@@ -24,7 +24,7 @@ namespace zoo
         public static void NotificationMessage(string message, DateTime date, bool bRepeated)
         {
             // The device takes the time in milliseconds since 1970 (UTC).
-            long millis = (long)(date.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
+            long millis = new DateTimeOffset(date).ToUnixTimeMilliseconds();
             CurrentActivity().Call("setNotification", message, millis, bRepeated);
         }
 

@@ -27,7 +27,7 @@ namespace UnityEngine
                 case "buy": Answer(args[0] + "|" + (Paid() ? "1" : "0")); break;
                 case "pay": Answer(Paid() ? "1" : "0"); break;
                 case "setNotification":
-                    long now = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
+                    long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
                     sNotifications.Add(Tuple.Create(Time.time + ((long)args[1] - now) / 1000f, (string)args[0], (bool)args[2]));
                     break;
                 case "cleanNotification": sNotifications.Clear(); break;
