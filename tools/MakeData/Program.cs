@@ -6,13 +6,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using deploy;
+using static cspb.ElementType;
 using tsf4g_tdr_csharp;
 using zoo;
 
 string dir = args.Length > 0 ? args[0] : "src/Resources";
 string[] petNames = { "", "小熊", "小兔", "小猴", "小狐" };
-// Numbering assumed for cspb.ElementType, shared with the stage bonus ids (6 diamond, 7 gold, 8 flower).
-const int rItem = 1, rPet = 2, rChip = 3, rDiamond = 6, rGold = 7, rFlower = 8;
 int[] designed = { 1, 2, 3, 4, 5, 6, 7, 8, 12 };
 // Every stage the map shows: main stages 1-80 (the children of its stage container, host/SceneTable.cs) and the
 // side stages of the branchstageunlock rows below (21001, 21002), a side stage counting as its main stage.
