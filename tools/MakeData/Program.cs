@@ -91,17 +91,18 @@ Tdr("ToolConfig", dest =>
     string[][] tools =
     {
         new[] { "锤子", "敲掉一个动物" }, new[] { "重排", "重新排列棋盘" }, new[] { "交换", "交换两个相邻的动物" },
-        new[] { "冰块", "给一个格子加上冰块" }, new[] { "加5步", "本关增加5步" }, new[] { "开局加5步", "开局时增加5步" },
+        new[] { "冰块", "给一个格子加上冰块" }, new[] { "加5步", "本关增加5步" }, new[] { "开局加1步", "开局时增加1步" },
         new[] { "大怪兽", "开局时放一个大怪兽" }, new[] { "魔法冰", "开局时放一块魔法冰" }, new[] { "随机道具", "开局时随机得到一个道具" },
         new[] { "开局加3步", "开局时增加3步" }, new[] { "旋风鸟", "开局时放一只旋风鸟" },
     };
+    // Use scene 1 is before a stage, 2 in it; the random item (9) has neither, since nothing in the game applies it.
     for (int id = 1; id <= 11; id++)
     {
         bool beforeGame = id >= 6;
         Ok(dest.writeInt32(id));
         Slot(dest, tools[id - 1][0], 128);
         Slot(dest, tools[id - 1][1], 256);
-        foreach (int value in new[] { beforeGame ? 1 : 2, 99, beforeGame ? 1 : 3, 1, 10 + 2 * id, 2 + id / 3, 1 + (id - 1) % 8 })
+        foreach (int value in new[] { id == 9 ? 0 : beforeGame ? 1 : 2, 99, beforeGame ? 1 : 3, 1, 10 + 2 * id, 2 + id / 3, 1 + (id - 1) % 8 })
         {
             Ok(dest.writeInt32(value));
         }
@@ -219,7 +220,10 @@ for (int chip = 101; chip <= 103; chip++)
 }
 for (int tool = 1; tool <= 11; tool++)
 {
-    Goods(rItem, tool, 1, "道具", 10, 8, 5);
+    if (tool != 9)
+    {
+        Goods(rItem, tool, 1, "道具", 10, 8, 5);
+    }
 }
 Goods(rGold, 0, 500, "金币", 20, 10, 5);
 Goods(rGold, 0, 2000, "金币", 5, 10, 10);
