@@ -23,8 +23,10 @@ public static class SceneTable
     // A piece: the child the board finds its Chess on, with the collider a touch rays at.
     private const string Piece = "Chess:zoo.Chess,BoxCollider";
 
-    // The map's stage buttons are the children of Prefabs/Main/StageContainer, named by stage number.
+    // The map's stage buttons are the children of Prefabs/Main/StageContainer, named by stage number, then the
+    // side stages of branchstageunlock (21001, 21002).
     private const int MapStages = 80;
+    private const int SideStages = 2;
 
     private static readonly string[][] sScenes =
     {
@@ -109,7 +111,8 @@ public static class SceneTable
             ">HRenderer=H/HGlasses", ">VRenderer=V/VGlasses" },
         new[] { "Prefabs/UserGuide/GameUserGuide", ":GameUserGuide" },
         new[] { "Prefabs/UserGuide/UIUserGuide", ":UIUserGuide" },
-        new[] { "Prefabs/Main/StageContainer", "Player", "Player/Logo:UISprite" }.Concat(Each(MapStages, "{0}:UIWidget,StageItem")).ToArray(),
+        new[] { "Prefabs/Main/StageContainer", "Player", "Player/Logo:UISprite" }.Concat(Each(MapStages, "{0}:UIWidget,StageItem"))
+            .Concat(Each(SideStages, "2100{0}:UIWidget,StageItem")).ToArray(),
         // The path stars before each stage, by stage number, each showing its lit or its dark point.
         new[] { "Prefabs/Main/StarContainer" }.Concat(Each(MapStages, "{0}:StageStarItemList", "{0}/Star:StageStar")).ToArray(),
         new[] { "Prefabs/Main/Store!", ":UIWidget,StoreUIController" },
@@ -140,7 +143,8 @@ public static class SceneTable
             .Concat(Each(4, "PetNest/Grid/Pet{0}:UIWidget,PetChooseItem", "PetNest/Grid/Pet{0}/Container", "PetNest/Data/Stars/Star{0}:UISprite",
                 "PetDetail/Stars/Star{0}:UISprite"))
             .Concat(Each(3, "PetDetail/Card{0}:spec.UpgradeExpCard"))
-            .Concat(Each(6, "PetChip/Chip{0}:UIToggle,ExpChipItemController", "PetChip/Chip{0}>ChipToggle=PetChip/Chip{0}"))
+            // The chip picker offers as many cards as the detail page has card slots.
+            .Concat(Each(3, "PetChip/Chip{0}:UIToggle,ExpChipItemController", "PetChip/Chip{0}>ChipToggle=PetChip/Chip{0}"))
             .Concat(new[] { ">PlayPetGameObject=PlayPet", ">PetPackGameObject=PetNest", ">PetDetailGameObject=PetDetail", ">PetChipGameObject=PetChip",
             ">FruitDetailGameObject=FruitDetail", "PlayPet>PetPackGameObject=PetNest", "PlayPet>PetDetailGameObject=PetDetail",
             "PlayPet>FruitDetailGameObject=FruitDetail", "PlayPet>FruitContainerList=PlayPet/Fruit",
@@ -152,7 +156,7 @@ public static class SceneTable
             "PetNest>DiamondUnlockCondition=PetNest/Unlock/Diamond", "PetNest>UnLockDiamondNumber=PetNest/Unlock/Diamond/Number",
             "PetDetail>PetStartTable=PetDetail/Stars", "PetDetail>PetUpgradeEffectObject=PetDetail/Effect",
             "PetDetail>PetStarLevelList=" + Names(4, "PetDetail/Stars/Star{0}"), "PetDetail>ExperienceCardList=" + Names(3, "PetDetail/Card{0}"),
-            "PetChip>ChipItemList=" + Names(6, "PetChip/Chip{0}"),
+            "PetChip>ChipItemList=" + Names(3, "PetChip/Chip{0}"),
             "FruitDetail>NextLevelContainer=FruitDetail/Next", "FruitDetail>NextLevelPetLevel=FruitDetail/Next/Level",
             "FruitDetail>NextLevelPetHurt=FruitDetail/Next/Hurt", "FruitDetail>UpgradNextLevelCoin=FruitDetail/Next/Coin",
             "FruitDetail>TopLevelContainer=FruitDetail/Top" }).ToArray(),

@@ -141,6 +141,7 @@ public class DailyLoginController : CommonAnimationDialog {
                    zooGame.Instance.CurrentPlayer.DiamondNumber += goods.Num;
                }
            }            
+           zooGame.Instance.CurrentPlayer.SaveCurrentPlayer();
         }
          
         // All three currencies are broadcast even when only one changed, so every display

@@ -15,6 +15,9 @@ public class GoldComputer
         {
             return 0;
         }
+        // A side stage pays as its main stage, e.g. 21001 as 21.
+        if (stage > 1000)
+            stage /= 1000;
         int gold = GOLD_PER_STAR + stage * GOLD_PER_STAGE;
         Pet pet = Pet.GetCurrentPet();
         return pet == null ? gold : gold * (100 + int.Parse(pet.GetMoneyAdditionPercent(pet.CurrentLevel))) / 100;

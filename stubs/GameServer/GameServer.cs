@@ -149,15 +149,18 @@ public class GameServer
                     Add(res, Command.kChipListRes).chip_list_res = new CSChipListRes();
                     break;
                 case Command.kSignInReq:
-                    if (q.sign_in_req.flag != 0)
+                    // A sign-in is refused, with nothing changed, once every day so far is signed.
+                    int today = (DateTime.Today - a.Registered).Days + 1;
+                    int signIn = a.SignInDay < today ? 0 : (int)ErrorCode.SignInHasDone;
+                    if (q.sign_in_req.flag != 0 && signIn == 0)
                     {
                         a.SignInDay++;
                         a.FreeTime = (long)(DateTime.Today.AddDays(1) - new DateTime(1970, 1, 1)).TotalSeconds;
                     }
-                    Add(res, Command.kSignInNtf).sign_in_ntf = new CSSignInNtf { cur_day = (DateTime.Today - a.Registered).Days + 1, signin_day = a.SignInDay, free_time = a.FreeTime };
+                    Add(res, Command.kSignInNtf).sign_in_ntf = new CSSignInNtf { cur_day = today, signin_day = a.SignInDay, free_time = a.FreeTime };
                     if (q.sign_in_req.flag != 0)
                     {
-                        Add(res, Command.kSignInRes).sign_in_res = new CSSignInRes();
+                        Add(res, Command.kSignInRes).sign_in_res = new CSSignInRes { ret = signIn };
                     }
                     break;
                 case Command.kKeyRandomReq:

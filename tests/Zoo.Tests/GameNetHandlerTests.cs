@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -18,14 +17,7 @@ public class GameNetHandlerTests
     {
         TestWorld.StartWithServer();
         // No reply to an earlier test's request reaches this one.
-        Waiting().Clear();
-    }
-
-    /// <summary>The client's requests waiting for their replies.</summary>
-    private static IDictionary Waiting()
-    {
-        return (IDictionary)typeof(GameNetHandler).GetField("m_RequestInfoMap",
-            System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(GameNetHandler.Instance);
+        TestWorld.Waiting().Clear();
     }
 
     [Fact]
@@ -63,7 +55,7 @@ public class GameNetHandlerTests
             GameNetHandler.Instance.ReqReportPet(1);
             GameNetHandler.Instance.ReqDailyLogin(1);
             GameNetHandler.Instance.ReqKeyRandom(cspb.KeyRandomType.rCopperKeyPool);
-            Assert.True(TestWorld.Until(() => Waiting().Count == 0));
+            Assert.True(TestWorld.Until(() => TestWorld.Waiting().Count == 0));
             List<int> pool = player.CopperKeyPool;
             server.Stop();
             server = new GameServer();
@@ -73,7 +65,7 @@ public class GameNetHandlerTests
             GameNetHandler.Instance.ReqDailyLogin(0);
             GameNetHandler.Instance.ReqKeyRandom(cspb.KeyRandomType.rCopperKeyPool);
             GameNetHandler.Instance.ReqPetLevelUp(1, new List<cspb.PetLevelUpChipInfo> { new cspb.PetLevelUpChipInfo { chip_id = 101, chip_num = 1 } });
-            Assert.True(TestWorld.Until(() => Waiting().Count == 0));
+            Assert.True(TestWorld.Until(() => TestWorld.Waiting().Count == 0));
             Assert.Equal(true, upgraded);
             Assert.Equal(1, player.dailylogin.LoginDay);
             Assert.NotEqual(0, player.dailylogin.FreeTime);

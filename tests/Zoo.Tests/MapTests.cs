@@ -56,6 +56,34 @@ public class MapTests
     }
 
     [Fact]
+    public void SideStagesOpenFromTheMapEachAfterTheOneBefore()
+    {
+        int stage = Player.CurrentStage;
+        Player.CurrentStage = 21;
+        Player.HeartNumber = 30;
+        MainSenceUI map = Map();
+        Assert.Equal(new[] { 21001, 21002 }, map.branchItemList.Select(item => item.StageId));
+        Assert.True(map.branchItemList[0].StageItemData.mIsEnabled);
+        Assert.False(map.branchItemList[1].StageItemData.mIsEnabled);
+        TestWorld.Host.Click("21001");
+        PassConditionController popup = map.passStageConditionGameObject.GetComponent<PassConditionController>();
+        Assert.True(popup.gameObject.activeSelf);
+        Assert.Equal(21001, zooGame.CurrentStage);
+        popup.StartGame();
+        map.itemChoosedGameobject.GetComponent<ItemsChoosedController>().StartGame();
+        TestWorld.Host.Step(3);
+        Assert.Equal("GameScene", EngineStandIn.LoadedLevelName);
+
+        Player.AddPassedStageData(21001, new StageData(21001, 1000, StageData.ScoreStar.ONE_STAR));
+        map = Map();
+        TestWorld.Host.Wait(1.5f);
+        Assert.True(map.branchItemList[0].StageItemData.mIsLighted);
+        Assert.True(map.branchItemList[1].StageItemData.mIsEnabled);
+        Player.CurrentStage = stage;
+        Player.HeartNumber = 30;
+    }
+
+    [Fact]
     public void ItemsDialogStartSpendsAHeartAndTheChosenToolAndLoadsTheGame()
     {
         MainSenceUI map = Map();
@@ -77,7 +105,7 @@ public class MapTests
     }
 
     [Fact]
-    public void DailySignCreditsTodaysGoodsAndReSignBuysTheNextDayWithDiamonds()
+    public void DailySignCreditsTodaysGoodsAndAReSignWithNoDayMissedIsRefused()
     {
         TestWorld.NewAccount();
         Map().OnDailyLoginClick();
@@ -93,11 +121,13 @@ public class MapTests
         Assert.False(daily.m_SignBtn.activeSelf);
         Assert.True(daily.DayDailyLoginItemList[signed - 1].DailyLoginItemData.IsSigned);
 
+        // The re-sign is paid before the server answers; with today signed it signs no further day.
         int price = GameConfig.Instance.DailyLogin.GetData(signed).ReSignInDiamond;
         Player.DiamondNumber = price;
         daily.Retroactive();
-        Until(() => Player.dailylogin.LoginDay != signed);
-        Assert.Equal(Credit(signed + 1, 1), Player.DiamondNumber);
+        Until(() => TestWorld.Waiting().Count == 0);
+        Assert.Equal(signed, Player.dailylogin.LoginDay);
+        Assert.Equal(0, Player.DiamondNumber);
         Player.DiamondNumber = 50;
     }
 
@@ -117,6 +147,10 @@ public class MapTests
         Assert.Equal(new[] { true, true, true, false }, daily.DayDailyLoginItemList.Take(4).Select(d => d.DailyLoginItemData.IsSigned));
         Assert.Equal(Color.white, daily.m_AddBtn.GetComponent<UISprite>().color);
         Assert.True(daily.m_SignBtn.activeSelf);
+        // The server's yes to day 3 credits its goods, one hammer (tools/MakeData), and they are saved.
+        int hammers = Player.GetToolCount(ChessToolType.DISAPPEAR);
+        zooGame.Instance.EventManager.DailyLoginComplete.Fire(0);
+        Assert.Equal(hammers + 1, Player.Init().GetToolCount(ChessToolType.DISAPPEAR));
     }
 
     [Fact]

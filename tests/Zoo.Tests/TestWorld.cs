@@ -76,6 +76,13 @@ public static class TestWorld
         Xunit.Assert.True(Until(() => player.dailylogin.CurDay > 0 && player.PetChipList.Count > 0, 15));
     }
 
+    /// <summary>The client's requests waiting for their replies.</summary>
+    public static IDictionary Waiting()
+    {
+        return (IDictionary)typeof(zoo.GameNetHandler).GetField("m_RequestInfoMap", BindingFlags.Instance | BindingFlags.NonPublic)
+            .GetValue(zoo.GameNetHandler.Instance);
+    }
+
     /// <summary>Runs frames in real time until the condition holds or the time is up (requests leave once a
     /// second; replies arrive on the frame loop).</summary>
     public static bool Until(Func<bool> done, double seconds = 8)
