@@ -102,7 +102,7 @@ Tdr("ToolConfig", dest =>
         Ok(dest.writeInt32(id));
         Slot(dest, tools[id - 1][0], 128);
         Slot(dest, tools[id - 1][1], 256);
-        foreach (int value in new[] { id == 9 ? 0 : beforeGame ? 1 : 2, 99, beforeGame ? 1 : 3, 1, 10 + 2 * id, 2 + id / 3, 1 + (id - 1) % 8 })
+        foreach (int value in new[] { id == (int)ChessToolType.RANDOMITEM ? 0 : beforeGame ? 1 : 2, 99, beforeGame ? 1 : 3, 1, 10 + 2 * id, 2 + id / 3, 1 + (id - 1) % 8 })
         {
             Ok(dest.writeInt32(value));
         }
@@ -220,7 +220,7 @@ for (int chip = 101; chip <= 103; chip++)
 }
 for (int tool = 1; tool <= 11; tool++)
 {
-    if (tool != 9)
+    if (tool != (int)ChessToolType.RANDOMITEM)
     {
         Goods(rItem, tool, 1, "道具", 10, 8, 5);
     }
