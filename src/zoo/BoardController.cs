@@ -1022,7 +1022,7 @@ namespace zoo
                                 esChess.SetCrushType(MovingChessType.MCT_SpecialGas);
                                 // 如果有第二个爆炸球，并且是单独爆炸，需要调整方向， 防止方向被解除后方向错误
                                 esChess.SetDistGrid(row, col, false);
-                                if (!Board.GetInstance.GetStaticLayer().IsChessCage(row, col))
+                                if (!Board.GetInstance.GetStaticLayer().IsChessCage(rowIdx, colIdx))
                                 {
                                     esChess.WaitThisChess(centerChess1);
                                     centerChess1.AdditionWaitNum();
@@ -1030,19 +1030,17 @@ namespace zoo
                             }
                             else
                             {
-                                // Passes the center cell again, not the matched cell, so the
-                                // matched special piece is not set off here.
-                                sp += MarkSpecialChessExplosion(PackId, JoinPackId, row, col, Delay, chessType);
+                                sp += MarkSpecialChessExplosion(PackId, JoinPackId, rowIdx, colIdx, Delay, chessType);
                             }
                         }
                     }
 
                     if (Delay == 0)
                     {
-                        SynchronizeDelay(esChess, row, col, Delay, MovingChessAttr.CT_SpecialGas,
+                        SynchronizeDelay(esChess, rowIdx, colIdx, Delay, MovingChessAttr.CT_SpecialGas,
                                             row, col);
                     }
-                    else if (Delay == 1 && CheckDelayExplosion(row, col, Delay) == 1)
+                    else if (Delay == 1 && CheckDelayExplosion(rowIdx, colIdx, Delay) == 1)
                     {
                         esChess.SetDelayCrush(true);
                         m_DelateCount++;
