@@ -127,9 +127,8 @@ namespace zoo
 
                 // Each target cell gets a passing count of the other cell's count plus one.
                 int passingCount = movingLayer.GetPassingCount(row, col);
-                movingLayer.SetPassingCount(otherRow, otherCol, passingCount + 1);
-
                 int otherPassingCount = movingLayer.GetPassingCount(otherRow, otherCol);
+                movingLayer.SetPassingCount(otherRow, otherCol, passingCount + 1);
                 movingLayer.SetPassingCount(row, col, otherPassingCount + 1);
                 
                 return ExchangeChessResult.ECR_NormalExchangeSucc;
