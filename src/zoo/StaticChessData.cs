@@ -64,6 +64,8 @@ namespace zoo {
 
         public void AddChessComp(int row, int col, StaticChessType type){
             StaticChessVisual comp = m_ChessObject.GetComponentInChildren<StaticChessVisual>();
+            if (comp != null && m_ChessVisualList.Contains(comp))
+                comp = m_ChessObject.AddComponent<StaticChessVisual>();
             if (comp != null) {
                 m_ChessVisualList.Add(comp);
                 comp.ChessTypeDebug = type;

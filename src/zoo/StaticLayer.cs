@@ -13,14 +13,13 @@ namespace zoo
         /// </summary>
         private readonly List<StaticChessData> m_StaticDataList = new List<StaticChessData>( ChessTypeDef.MaxChessCount );
         /// <summary>
-        /// Init fills one entry per column and HasColDropPoint reads them, so the board must have
-        /// at most 8 columns.
+        /// Init sizes and fills one entry per column, and HasColDropPoint reads them.
         /// </summary>
-        private readonly bool[] mIsColHasDropPoint = new bool[8];
+        private bool[] mIsColHasDropPoint = new bool[8];
         /// <summary>
-        /// Init fills one entry per row, so the board must have at most 8 rows.
+        /// Init sizes and fills one entry per row.
         /// </summary>
-        private readonly bool[] mIsRowHasDropPoint = new bool[8];
+        private bool[] mIsRowHasDropPoint = new bool[8];
 
         public List<ToyBlockInfo> m_ToyBlockInfoList = new List<ToyBlockInfo>();
 
@@ -140,11 +139,13 @@ namespace zoo
 
             // Runs after all attributes are read, because the scans look at each cell's type list.
             // Drop points added after Init are not reflected in these caches.
+            mIsColHasDropPoint = new bool[m_Col];
             for (int col = 0; col < m_Col; col++)
             {
                 mIsColHasDropPoint[col] = IsColHasDropPoint(col);
             }
 
+            mIsRowHasDropPoint = new bool[m_Row];
             for (int row = 0; row < m_Row; row++)
             {
                 mIsRowHasDropPoint[row] = IsRowHasDropPoint(row);
