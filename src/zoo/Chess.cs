@@ -238,6 +238,7 @@ namespace zoo
                 // pooled piece.
                 specialBuff.parent = null;
                 specialBuff.Recycle();
+                mSpecialBuff = null;
             }
         }
 
@@ -425,9 +426,9 @@ namespace zoo
                 }
                 if (mDropPathComplete != null) {
                     mDropPathComplete(this.mLastBoardPos);
-                    if (this.mSpecialBuff != null) {
-                        this.mSpecialBuff.SetActive(true);
-                    }
+                }
+                if (this.mSpecialBuff != null) {
+                    this.mSpecialBuff.SetActive(true);
                 }
                 // The landing bounce plays only for movement types 0 to 5 by their integer value.
                 if ((int)MovingChess.GetMovingChessType() >= 0 && (int)MovingChess.GetMovingChessType() <= 5) {
@@ -657,8 +658,9 @@ namespace zoo
             mPathList.AddRange(paths);
             mPathIndex = 0;
             // When the object already sits on the first path point, that point is skipped, so the
-            // first leg never has zero length.
-            if (mStartPos == mPathList[0]) {
+            // first leg never has zero length, unless it is the only point: Update then ends the
+            // drop at once.
+            if (mStartPos == mPathList[0] && mPathList.Count > 1) {
                 mPathIndex = 1;
             }
             mTargetPos = mPathList[mPathIndex];
