@@ -54,7 +54,7 @@ namespace zoo
 			}
 			
 			
-			if(index < m_BigStageUnlockConfig.items.Count && index > 0)
+			if(index < m_BigStageUnlockConfig.items.Count && index >= 0)
 			{
 				return m_BigStageUnlockConfig.items[index];
 			}
