@@ -13,9 +13,9 @@ namespace zoo
 
         public static void NotificationMessage(string message, int hour, bool bRepeated)
         {
-            int year = DateTime.UtcNow.Year;
-            int month = DateTime.UtcNow.Month;
-            int day = DateTime.UtcNow.Day;
+            int year = DateTime.Now.Year;
+            int month = DateTime.Now.Month;
+            int day = DateTime.Now.Day;
 
             DateTime time = new DateTime(year, month, day, hour, 0, 0);//本地通知时间
             NotificationMessage(message, time, bRepeated);
@@ -41,7 +41,10 @@ namespace zoo
 
         void OnApplicationPause(bool bPaused)
         {
-            NotificationMessage("快来参加奇妙的朋友", DateTime.UtcNow.AddSeconds(10), false);
+            if (bPaused)
+            {
+                NotificationMessage("快来参加奇妙的朋友", DateTime.UtcNow.AddSeconds(10), false);
+            }
         }
 
         void CleanNotification()

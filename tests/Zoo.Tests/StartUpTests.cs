@@ -34,6 +34,22 @@ public class StartUpTests
     }
 
     [Fact]
+    public void LeavingTheGameSetsAReminderAndComingBackSetsNone()
+    {
+        GameHost host = TestWorld.Start();
+        TextWriter console = System.Console.Out;
+        StringWriter shown = new StringWriter();
+        System.Console.SetOut(shown);
+        host.Execute("resume");
+        host.Wait(11);
+        Assert.DoesNotContain("快来参加奇妙的朋友", shown.ToString());
+        host.Execute("pause");
+        host.Wait(11);
+        System.Console.SetOut(console);
+        Assert.Contains("Notification: 快来参加奇妙的朋友", shown.ToString());
+    }
+
+    [Fact]
     public void ChangedCryptoBytesCallTheCrackHandler()
     {
         int cracks = 0;
