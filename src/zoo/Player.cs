@@ -419,7 +419,7 @@ namespace zoo
             var encryptStr = LoadFromFile();
             if (string.IsNullOrEmpty(encryptStr))
             {
-                return null;
+                return TryToRecover();
             }
             try
             {
@@ -454,7 +454,15 @@ namespace zoo
                 return null;
             }
             var encryptStr = PlayerPrefs.GetString(PlayerKey.GamePlayerBackup1);
-            return DecryptPlayer(encryptStr);
+            try
+            {
+                return DecryptPlayer(encryptStr);
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(e.Message);
+                return null;
+            }
         }
 
         private static string GetKey()

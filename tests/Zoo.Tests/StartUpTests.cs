@@ -28,9 +28,18 @@ public class StartUpTests
         Player loaded = Player.Init();
         Assert.Equal(saved.Id_Client, loaded.Id_Client);
         Assert.Equal(1234, loaded.CoinNumber);
-        // A damaged file is recovered from the backup.
+        // A damaged file is recovered from the backup, and so is a file that cannot be read.
         File.WriteAllText(Path.Combine(Application.persistentDataPath, "player.byte"), "damaged");
         Assert.Equal(saved.Id_Client, Player.Init().Id_Client);
+        using (File.Open(file, FileMode.Open, FileAccess.Read, FileShare.None))
+        {
+            Assert.Equal(saved.Id_Client, Player.Init().Id_Client);
+        }
+        // With the backup damaged too, the game starts with a new player.
+        File.WriteAllText(file, "damaged");
+        PlayerPrefs.SetString(zooConst.PlayerKey.GamePlayerBackup1, "damaged");
+        Assert.NotEqual(saved.Id_Client, Player.Init().Id_Client);
+        saved.SaveCurrentPlayer();
     }
 
     [Fact]
