@@ -283,9 +283,9 @@ namespace zoo
 
         /// <summary>
         /// Returns the collect type to drop, or MCT_None. When both targets exist, a coin flip
-        /// picks which target may be served this call. The foreach walks a copy because due rules
-        /// are removed from the list inside it. Every due rule (counter 0) is consumed in one call
-        /// while the count stays positive.
+        /// picks which target may be served this call. The foreach walks a copy because a due rule
+        /// is removed from the list inside it. One due rule (counter 0) is consumed per call while
+        /// the count stays positive, so each due rule drops its own collect piece.
         /// </summary>
         private MovingChessType IsGenerateCollect(MovingChessType CollectType)
         {
@@ -305,6 +305,7 @@ namespace zoo
                         type = MovingChessType.MCT_COLLECT1;
                         MinusCollectCount(type, 1);
                         m_CollectDropRuleList.Remove(rule);
+                        break;
                     }
                 }
             }
@@ -323,6 +324,7 @@ namespace zoo
                         type = MovingChessType.MCT_COLLECT2;
                         MinusCollectCount(type, 1);
                         m_CollectDropRuleList.Remove(rule);
+                        break;
                     }
                 }
             }
