@@ -652,7 +652,6 @@ namespace zoo
                         if (!RandSingleBlock(canUesTypeVec[canUesTypeIndex], index))
                         {
                             canUesTypeVec.RemoveAt(canUesTypeIndex);
-                            --index;
                         }
                         else
                         {
