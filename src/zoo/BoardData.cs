@@ -661,9 +661,8 @@ namespace zoo
 
 		private void Reset()
 		{
-			// Only cells, pass conditions, scores and levels are cleared; drops, triggers, bosses,
-			// toys, guide, animal count and drop direction carry over between LoadFile calls on
-			// the same instance.
+			// Everything a level file sets is cleared, so nothing carries over between LoadFile
+			// calls on the same instance.
 			m_ChessDataList.Clear();
 			//创建64个棋盘格子
 			for (int i = 0; i < MaxChessCount; ++i)
@@ -674,6 +673,13 @@ namespace zoo
 			m_PassCondtionList.Clear ();
 			m_PassScoreList.Clear ();
 			m_PassLevelList.Clear ();
+			m_CollectDropList.Clear ();
+			m_CollectDropTrigList.Clear ();
+			m_BossIdList.Clear ();
+			m_ToyInfoList.Clear ();
+			m_GuideScript = null;
+			m_AnimCount = 0;
+			m_DropDirection = 0;
 		}
     }
 

@@ -53,6 +53,14 @@ public class MapTests
         map.OnStageItemClick(9);
         Assert.True(popup.StageData.StageCondition.Score1 > 0 && popup.StageData.StageCondition.Step > 0);
         Assert.Equal("达到" + popup.StageData.StageCondition.Score1 + "分", popup.passConditionContainer[0].GetComponentInChildren<UILabel>().text);
+        // Each boss stage's popup shows its own boss, not the one of the stage opened before it.
+        string tables = Resources.Folder;
+        Resources.Folder = TestStage.Write(90, GameSceneTests.Layout(), "BOSSID|1", "PASS|(9,1)");
+        TestStage.Write(91, GameSceneTests.Layout(), "BOSSID|3", "PASS|(9,1)");
+        map.OnStageItemClick(90);
+        map.OnStageItemClick(91);
+        Resources.Folder = tables;
+        Assert.Equal(3, popup.StageData.StageCondition.Monster);
     }
 
     [Fact]

@@ -37,6 +37,27 @@ public static class TestStage
                 || ui.BuyFiveStepWhenFinishedDialog.activeSelf);
             TestWorld.Host.Wait(5);
         }
+        Write(stage, rows, records);
+        zooGame.CurrentStage = stage;
+        if (guide)
+        {
+            zooGame.Instance.CurrentPlayer.UserGuideList.RemoveAll(status => status.Stage == stage);
+        }
+        else
+        {
+            zooGame.Instance.CurrentPlayer.FinishUserGuide(stage);
+        }
+        // The stage reads its level as the scene starts; other tests read the game's own levels.
+        Resources.Folder = sFolder;
+        TestWorld.Load("GameScene");
+        Resources.Folder = sTables;
+        TestWorld.Host.Wait(0.5f);
+        return zooGame.Instance.CurrentGameScene;
+    }
+
+    /// <summary>Writes the stage's level file into the copy of the tables, whose folder it returns.</summary>
+    public static string Write(int stage, string[] rows, params string[] records)
+    {
         if (sFolder == null)
         {
             sFolder = Path.Combine(Path.GetTempPath(), "zoo-levels-" + Guid.NewGuid().ToString("N"));
@@ -63,21 +84,7 @@ public static class TestStage
                 }
             }
         }
-        zooGame.CurrentStage = stage;
-        if (guide)
-        {
-            zooGame.Instance.CurrentPlayer.UserGuideList.RemoveAll(status => status.Stage == stage);
-        }
-        else
-        {
-            zooGame.Instance.CurrentPlayer.FinishUserGuide(stage);
-        }
-        // The stage reads its level as the scene starts; other tests read the game's own levels.
-        Resources.Folder = sFolder;
-        TestWorld.Load("GameScene");
-        Resources.Folder = sTables;
-        TestWorld.Host.Wait(0.5f);
-        return zooGame.Instance.CurrentGameScene;
+        return sFolder;
     }
 
     private static string Cell(string cell)
