@@ -225,7 +225,8 @@ public class PetFightMonsterController : MonoBehaviour {
      */
     public void UpdatePetAngryData(int currentScore)
     {
-        if (!mIsStageFightBoss) return;
+        // With no pet (its container hidden) there is no anger attack.
+        if (!mIsStageFightBoss || mCurrentFightPet == null) return;
 
         // Anger is score earned since the last anger attack. Example: max 100, two attacks already
         // made, score 250 gives anger 50.
