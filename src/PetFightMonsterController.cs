@@ -71,6 +71,7 @@ public class PetFightMonsterController : MonoBehaviour {
     {
 		mCurrentFruit = FruitConfigDataLoader.GetInstance().GetCurrentFruitData();
         InitCurrentPet();
+        mPetAngryFightCount = 0;
         HeartInside.fillAmount = 0;
         SatisfactionLabel.text = "0";
     }
@@ -107,6 +108,7 @@ public class PetFightMonsterController : MonoBehaviour {
 						FruitContainer.SetActive(true);
 						InitFruitDisplays();
 		} else {
+			mIsStageFightBoss = false;
 			BossContainer.SetActive(false);
 			FruitContainer.SetActive(false);
 		}
