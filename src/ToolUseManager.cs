@@ -243,11 +243,15 @@ public class ToolUseManager
 
 		if (CurrentToolType == ChessToolType.EXCHANGE || CurrentToolType == ChessToolType.ADDGLASSES)
 		{
-			// Deselects a first exchange pick left by a cancel. The add-glasses tool clears the
-			// same field.
+			// Deselects a first exchange pick left by a cancel, with its selection effect. The
+			// add-glasses tool clears the same field.
 			if (mFirstExchangeChess != null)
 			{
 				mFirstExchangeChess.GetComponentInChildren<Chess>().UnChoose();
+				if ((bool) mExchangeSelectedFx)
+				{
+					GameObject.DestroyImmediate(mExchangeSelectedFx);
+				}
 			}
 
 			ShowToolMask(false);
