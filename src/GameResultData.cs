@@ -55,10 +55,15 @@ public class GameResultData
     {
         string failedStr = string.Empty;
 
+        if (IsFailedPassListEmpty())
+        {
+            return failedStr;
+        }
+
         bool gotAnimalStrResult = false;
         foreach (PassInfo failedInfo in FailedPassInfoList)
         {
-            if (gotAnimalStrResult)
+            if (gotAnimalStrResult && failedInfo.type == StagePassType.SPT_Animal)
             {
                 //动物只取一个
                 continue;

@@ -71,7 +71,7 @@ public class TestTween : MonoBehaviour {
         mPathIndex = 0;
 
          //如果第一个点为 自身位置， 则从下一个点开始
-        if( mStartPos == paths[0])
+        if( mStartPos == paths[0] && paths.Count > 1)
         {
             mPathIndex = 1;
         }
