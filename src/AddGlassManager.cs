@@ -79,8 +79,8 @@ public class AddGlassManager : MonoBehaviour {
         }
         else if (pos.m_Row == row - 1 && pos.m_Col == col - 1)  // 右下
         {
-            hmove = new Vector3(0, 1);
-            vmove = new Vector3(-1, 0);
+            hmove = new Vector3(-1, 0);
+            vmove = new Vector3(0, 1);
         }
         else if (pos.m_Row == 0)         // 顶部
         {

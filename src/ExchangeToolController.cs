@@ -524,7 +524,7 @@ public class ExchangeToolController : CommonAnimationDialog
 
         mIsPlaying = true;
 
-        // The background tween is turned off before the spin starts and again when it ends.
+        // The background tween is turned off before the spin starts and on again when it ends.
         ChooseToolBackgroundTween.enabled = false;
         StartCoroutine(ToolChoosedAnimation(singleResult));
     }
@@ -540,7 +540,7 @@ public class ExchangeToolController : CommonAnimationDialog
             ZooUtils.PlaySwitch();
             yield return new WaitForSeconds(GetAnimationDuration(i));
         }
-        ChooseToolBackgroundTween.enabled = false;
+        ChooseToolBackgroundTween.enabled = true;
         // Clears the preview prize that the spin left in the centre container.
         ZooUtils.RemoveChildren(ExchangedToolResultContainer.gameObject);
         mIsPlaying = false;

@@ -384,7 +384,7 @@ public class GameUIController : MonoBehaviour
     {
         // A negative count leaves the label as it is. Step reward counts tween over 1 second so
         // the player sees the fall.
-        if (LeftStep >= 0)
+        if (latestValue >= 0)
         {
             //涉及奖励的都显示动画
             if (IsStepReward())

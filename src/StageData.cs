@@ -113,7 +113,7 @@ public class StageData
 	
 	public bool IsEmpty ()
 	{
-		return currentStage <= 0 && currentStageScore <= 0 && passScoreList.Count <= 0 && passLevelList.Count <= 0 && passScoreList.Count <= 0;
+		return currentStage <= 0 && currentStageScore <= 0 && passScoreList.Count <= 0 && passLevelList.Count <= 0 && passCondtionList.Count <= 0;
 	}
 
 }

@@ -75,12 +75,12 @@ public class ZooGameStateManager
 	{
 		try
 		{
-			// A missing transition throws KeyNotFoundException and is swallowed, and then no
-			// state-change event fires. An exception thrown by an event listener is swallowed too.
+			// A missing transition throws KeyNotFoundException and is ignored, and then no
+			// state-change event fires. Any other exception reaches the caller.
 			mRules[mGameState][op]();
 			EventExtensions.Fire(zooGame.Instance.EventManager.ZooGameStateChanged, mGameState);
 		}
-		catch (Exception)
+		catch (KeyNotFoundException)
 		{
 		}
 	}
