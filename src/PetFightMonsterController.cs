@@ -71,6 +71,7 @@ public class PetFightMonsterController : MonoBehaviour {
     {
 		mCurrentFruit = FruitConfigDataLoader.GetInstance().GetCurrentFruitData();
         InitCurrentPet();
+        mPetAngryFightCount = 0;
         HeartInside.fillAmount = 0;
         SatisfactionLabel.text = "0";
     }
@@ -107,6 +108,7 @@ public class PetFightMonsterController : MonoBehaviour {
 						FruitContainer.SetActive(true);
 						InitFruitDisplays();
 		} else {
+			mIsStageFightBoss = false;
 			BossContainer.SetActive(false);
 			FruitContainer.SetActive(false);
 		}
@@ -225,7 +227,8 @@ public class PetFightMonsterController : MonoBehaviour {
      */
     public void UpdatePetAngryData(int currentScore)
     {
-        if (!mIsStageFightBoss) return;
+        // With no pet (its container hidden) there is no anger attack.
+        if (!mIsStageFightBoss || mCurrentFightPet == null) return;
 
         // Anger is score earned since the last anger attack. Example: max 100, two attacks already
         // made, score 250 gives anger 50.
