@@ -209,6 +209,11 @@ public class DailyLoginController : CommonAnimationDialog {
         }
         // The re-sign price is taken from the row of the current LoginDay.
         int SignDay = zooGame.Instance.CurrentPlayer.dailylogin.LoginDay;
+        // With every day up to CurDay signed there is no missed day to buy.
+        if (zooGame.Instance.CurrentPlayer.dailylogin.CurDay == SignDay)
+        {
+            return;
+        }
         DAILYLOGIN data = GameConfig.Instance.DailyLogin.GetData(SignDay);
         int costDiamond = data.ReSignInDiamond;
         zooGame.Instance.Buy(ConsumeType.DIAMOND, costDiamond, delegate(bool result) {

@@ -121,13 +121,13 @@ public class MapTests
         Assert.False(daily.m_SignBtn.activeSelf);
         Assert.True(daily.DayDailyLoginItemList[signed - 1].DailyLoginItemData.IsSigned);
 
-        // The re-sign is paid before the server answers; with today signed it signs no further day.
+        // With today signed there is no missed day: the re-sign charges nothing and signs no further day.
         int price = GameConfig.Instance.DailyLogin.GetData(signed).ReSignInDiamond;
         Player.DiamondNumber = price;
         daily.Retroactive();
         Until(() => TestWorld.Waiting().Count == 0);
         Assert.Equal(signed, Player.dailylogin.LoginDay);
-        Assert.Equal(0, Player.DiamondNumber);
+        Assert.Equal(price, Player.DiamondNumber);
         Player.DiamondNumber = 50;
     }
 
