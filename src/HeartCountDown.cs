@@ -170,7 +170,10 @@ public class HeartCountDown : MonoBehaviour
         }
         else
         {
-            ResetCountDownTime();
+            // The next interval starts where this one ended, so the seconds past it and any
+            // further hearts earned while the app was away are kept.
+            mLastCountDownTime += COUNT_DOWN_TIME;
+            PlayerPrefs.SetInt(KEY_COUNT_DOWN, mLastCountDownTime);
         }
     }
 

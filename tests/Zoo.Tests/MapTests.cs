@@ -300,6 +300,14 @@ public class MapTests
         Assert.Equal(28, Player.HeartNumber);
         TestWorld.Host.Step();
         Assert.Matches("^07:(50|49) 后\\+1$", map.GiftHeartCountDown.text);
+        // Away for three intervals (the clock moves on): all three hearts come back and the countdown keeps its seconds.
+        map.DeductHeart(3);
+        long diff = zooGame.Instance.GetCurrentTime() - ZooUtils.GetCurrentTimeSecondsIgnoreTimeZone();
+        zooGame.Instance.ServerTime = zooGame.Instance.GetCurrentTime() + 3 * 480;
+        TestWorld.Host.Step(4);
+        Assert.Equal(28, Player.HeartNumber);
+        Assert.Matches("^07:(50|49) 后\\+1$", map.GiftHeartCountDown.text);
+        zooGame.Instance.ServerTime = ZooUtils.GetCurrentTimeSecondsIgnoreTimeZone() + diff;
         countDown.enabled = false;
         PlayerPrefs.SetInt("key_count_down", (int)zooGame.Instance.GetCurrentTime() - 3 * 480);
         countDown.enabled = true;
