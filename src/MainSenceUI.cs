@@ -321,7 +321,9 @@ public class MainSenceUI : MonoBehaviour
         // the current stage.
         if (zooGame.Instance.JustPassedCurrentStage)
         {
-            StartCoroutine(MoveToNextStage(false));
+            // With the next stage chosen, this move also opens its popup, and the move below is not
+            // started a second time.
+            StartCoroutine(MoveToNextStage(zooGame.Instance.NextStage && zooGame.CurrentStage == zooGame.Instance.CurrentPlayer.CurrentStage));
         }
         else
         {
@@ -349,7 +351,10 @@ public class MainSenceUI : MonoBehaviour
             }
             else if (zooGame.CurrentStage == zooGame.Instance.CurrentPlayer.CurrentStage)
             {
-                StartCoroutine(MoveToNextStage(true));
+                if (!zooGame.Instance.JustPassedCurrentStage)
+                {
+                    StartCoroutine(MoveToNextStage(true));
+                }
             }
             else
             {

@@ -84,6 +84,23 @@ public class MapTests
     }
 
     [Fact]
+    public void AWonStageWithTheNextChosenMovesTheMarkerOnceThenOpensTheNextPopup()
+    {
+        int stage = Player.CurrentStage;
+        Player.CurrentStage = 5;
+        Player.StagePassed(5, StageData.ScoreStar.ONE_STAR, 1000);
+        // What the result dialog's next-stage button sets before the map loads.
+        zooGame.CurrentStage = 6;
+        zooGame.Instance.NextStage = true;
+        MainSenceUI map = Map();
+        TestWorld.Host.Wait(0.7f);
+        Assert.Single(map.PlayerGameObject.GetComponents<TweenPosition>());
+        TestWorld.Host.Wait(1);
+        Assert.Equal("第6关", map.passStageConditionGameObject.GetComponent<PassConditionController>().currentStage.text);
+        Player.CurrentStage = stage;
+    }
+
+    [Fact]
     public void ItemsDialogStartSpendsAHeartAndTheChosenToolAndLoadsTheGame()
     {
         MainSenceUI map = Map();
