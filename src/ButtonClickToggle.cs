@@ -25,7 +25,9 @@ public class ButtonClickToggle : MonoBehaviour
 
 	void OnClick()
 	{
-		ClickToggle (false);
+		if (MtToggleType == ToggleType.EnableWhenClick) {
+			ClickToggle (false);
+		}
 	}
 
 	public void ClickToggle (bool clickable)

@@ -141,7 +141,11 @@ public class SuperAudioSource
 
     public void Pause()
     {
-        UpdatePlayingStatus();
+        // A second Pause before Resume keeps the flag of the first, which saw the sound playing.
+        if (!this.bPlaying)
+        {
+            UpdatePlayingStatus();
+        }
         if (this.source != null && this.bPlaying)
         {
             this.source.Pause();
@@ -156,6 +160,7 @@ public class SuperAudioSource
         {
             this.source.Play();
         }
+        this.bPlaying = false;
     }
 
     public void Play()
@@ -164,6 +169,7 @@ public class SuperAudioSource
         {
             this.source.Play();
         }
+        this.bPlaying = false;
     }
 
     public bool mute

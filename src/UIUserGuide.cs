@@ -49,6 +49,7 @@ public class UIUserGuide : MonoBehaviour
 
     private void InitUserGuideText()
     {
+        GuideTextLabel.gameObject.SetActive(true);
         PetSprite.gameObject.SetActive(true);
         GuideContainer.gameObject.SetActive(true);
 

@@ -12,10 +12,10 @@ public class UmengManager : MonoBehaviour
     }
 
     //监测应用是否进入后台
-    void OnApplicationPause()
+    void OnApplicationPause(bool pauseStatus)
     {
-        // isPause starts true, so the first pause callback reports going to background; each
-        // callback then flips the flag.
+        // The engine says whether the app goes to background (true) or comes back (false).
+        isPause = pauseStatus;
         if (isPause)
         {
             //应用进入后台了
@@ -26,7 +26,6 @@ public class UmengManager : MonoBehaviour
             //应用回到了前台
             Umeng.Analytics.onResume(Umeng.Analytics.AppKey, Umeng.Analytics.ChannelId);
         }
-        isPause = !isPause;
     }
 
     //应用被杀进程
