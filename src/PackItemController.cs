@@ -33,6 +33,8 @@ public class PackItemController : MonoBehaviour {
 		}
 		
 		ChipNumber.text = mPackItem.PackItemNumber + "";
+		// The old item goes first, so an item with no prefab leaves the slot empty, not showing it.
+		ZooUtils.RemoveChildren(ChipContainer.gameObject);
 		
 		string prefabPath = mPackItem.GetPackItemPrefabPath();
 		if(string.IsNullOrEmpty(prefabPath)){
@@ -43,14 +45,12 @@ public class PackItemController : MonoBehaviour {
 		if (prefab == null) {
 			return;
 		}
-        // The new instance gets its ids set before it is attached, and the old child is removed
-        // first so the slot holds one item.
+        // The new instance gets its ids set before it is attached, so the slot holds one item.
         GameObject instance = (GameObject)(Instantiate (prefab));
 		
 		//初始化某些特殊物品的数据
 		InitItemDataSpecially(instance);
 		
-		ZooUtils.RemoveChildren(ChipContainer.gameObject);
         ZooUtils.AttachParent(instance, ChipContainer.gameObject);
 		// Shrinks the item to 70% to fit the slot.
 		instance.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);

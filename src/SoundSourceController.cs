@@ -112,21 +112,22 @@ public class SoundSourceController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Voices in mOnlyOneVoice are skipped while already playing, so each never overlaps itself.
+    /// Voices in mOnlyOneVoice are skipped while already playing, so each never overlaps itself;
+    /// A_combo5 restarts instead.
     /// </summary>
     void PlaySound(object arg)
     {
         VoiceType type = (VoiceType)(int)arg;
 
+        NeedStopCurrent(type);
         if (mOnlyOneVoice.Contains(type) && audioManager.IsVoicePlaying(type))
             return;
 
-        NeedStopCurrent(type);
         audioManager.playVoice(type);
     }
 
     /// <summary>
-    /// A_combo5 is stopped and restarted instead, since it is not skipped above only if not
+    /// A_combo5 is stopped before the check above, so it restarts instead of being skipped while
     /// playing.
     /// </summary>
     void NeedStopCurrent(VoiceType type)

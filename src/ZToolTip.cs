@@ -235,7 +235,7 @@ public class ZToolTip : MonoBehaviour
 
         if (IsInScree(ps1) && IsInScree(ps2))
         {
-            transform.position = new Vector3(l3.x - toolWidth, l2.y - toolHeight);
+            transform.position = new Vector3(l3.x - toolWidth, l4.y + toolHeight);
             return;
         }
 
