@@ -321,9 +321,10 @@ public class MainSenceUI : MonoBehaviour
         // the current stage.
         if (zooGame.Instance.JustPassedCurrentStage)
         {
-            // With the next stage chosen, this move also opens its popup, and the move below is not
-            // started a second time.
-            StartCoroutine(MoveToNextStage(zooGame.Instance.NextStage && zooGame.CurrentStage == zooGame.Instance.CurrentPlayer.CurrentStage));
+            // With the next stage chosen and open, this move also opens its popup, and the move below
+            // is not started a second time.
+            StartCoroutine(MoveToNextStage(zooGame.Instance.NextStage && !zooGame.Instance.CurrentPlayer.IsStageLock(zooGame.CurrentStage)
+                && zooGame.CurrentStage == zooGame.Instance.CurrentPlayer.CurrentStage));
         }
         else
         {
