@@ -321,7 +321,10 @@ public class MainSenceUI : MonoBehaviour
         // the current stage.
         if (zooGame.Instance.JustPassedCurrentStage)
         {
-            StartCoroutine(MoveToNextStage(false));
+            // With the next stage chosen and open, this move also opens its popup, and the move below
+            // is not started a second time.
+            StartCoroutine(MoveToNextStage(zooGame.Instance.NextStage && !zooGame.Instance.CurrentPlayer.IsStageLock(zooGame.CurrentStage)
+                && zooGame.CurrentStage == zooGame.Instance.CurrentPlayer.CurrentStage));
         }
         else
         {
@@ -349,7 +352,10 @@ public class MainSenceUI : MonoBehaviour
             }
             else if (zooGame.CurrentStage == zooGame.Instance.CurrentPlayer.CurrentStage)
             {
-                StartCoroutine(MoveToNextStage(true));
+                if (!zooGame.Instance.JustPassedCurrentStage)
+                {
+                    StartCoroutine(MoveToNextStage(true));
+                }
             }
             else
             {

@@ -92,6 +92,23 @@ public class MapTests
     }
 
     [Fact]
+    public void AWonStageWithTheNextChosenMovesTheMarkerOnceThenOpensTheNextPopup()
+    {
+        int stage = Player.CurrentStage;
+        Player.CurrentStage = 5;
+        Player.StagePassed(5, StageData.ScoreStar.ONE_STAR, 1000);
+        // What the result dialog's next-stage button sets before the map loads.
+        zooGame.CurrentStage = 6;
+        zooGame.Instance.NextStage = true;
+        MainSenceUI map = Map();
+        TestWorld.Host.Wait(0.7f);
+        Assert.Single(map.PlayerGameObject.GetComponents<TweenPosition>());
+        TestWorld.Host.Wait(1);
+        Assert.Equal("第6关", map.passStageConditionGameObject.GetComponent<PassConditionController>().currentStage.text);
+        Player.CurrentStage = stage;
+    }
+
+    [Fact]
     public void ItemsDialogStartSpendsAHeartAndTheChosenToolAndLoadsTheGame()
     {
         MainSenceUI map = Map();
@@ -129,13 +146,13 @@ public class MapTests
         Assert.False(daily.m_SignBtn.activeSelf);
         Assert.True(daily.DayDailyLoginItemList[signed - 1].DailyLoginItemData.IsSigned);
 
-        // The re-sign is paid before the server answers; with today signed it signs no further day.
+        // With today signed there is no missed day: the re-sign charges nothing and signs no further day.
         int price = GameConfig.Instance.DailyLogin.GetData(signed).ReSignInDiamond;
         Player.DiamondNumber = price;
         daily.Retroactive();
         Until(() => TestWorld.Waiting().Count == 0);
         Assert.Equal(signed, Player.dailylogin.LoginDay);
-        Assert.Equal(0, Player.DiamondNumber);
+        Assert.Equal(price, Player.DiamondNumber);
         Player.DiamondNumber = 50;
     }
 
@@ -308,6 +325,14 @@ public class MapTests
         Assert.Equal(28, Player.HeartNumber);
         TestWorld.Host.Step();
         Assert.Matches("^07:(50|49) 后\\+1$", map.GiftHeartCountDown.text);
+        // Away for three intervals (the clock moves on): all three hearts come back and the countdown keeps its seconds.
+        map.DeductHeart(3);
+        long diff = zooGame.Instance.GetCurrentTime() - ZooUtils.GetCurrentTimeSecondsIgnoreTimeZone();
+        zooGame.Instance.ServerTime = zooGame.Instance.GetCurrentTime() + 3 * 480;
+        TestWorld.Host.Step(4);
+        Assert.Equal(28, Player.HeartNumber);
+        Assert.Matches("^07:(50|49) 后\\+1$", map.GiftHeartCountDown.text);
+        zooGame.Instance.ServerTime = ZooUtils.GetCurrentTimeSecondsIgnoreTimeZone() + diff;
         countDown.enabled = false;
         PlayerPrefs.SetInt("key_count_down", (int)zooGame.Instance.GetCurrentTime() - 3 * 480);
         countDown.enabled = true;
