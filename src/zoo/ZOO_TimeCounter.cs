@@ -283,9 +283,9 @@ namespace zoo
 
         /// <summary>
         /// Returns the collect type to drop, or MCT_None. When both targets exist, a coin flip
-        /// picks which target may be served this call. The foreach walks a copy because a due rule
-        /// is removed from the list inside it. One due rule (counter 0) is consumed per call while
-        /// the count stays positive, so each due rule drops its own collect piece.
+        /// picks which target may be served this call. One due rule (counter 0) is consumed per call
+        /// while the count stays positive, so each due rule drops its own collect piece; the loop
+        /// stops right after removing it.
         /// </summary>
         private MovingChessType IsGenerateCollect(MovingChessType CollectType)
         {
@@ -298,7 +298,7 @@ namespace zoo
 
             if (collectIndex == 1 && m_NeedCollectType1 != MovingChessType.MCT_None && m_NeedCollectType1 == CollectType)
             {
-                foreach (int rule in m_CollectDropRuleList.ToList())
+                foreach (int rule in m_CollectDropRuleList)
                 {
                     if (m_NeedCollectCount1 > 0 && rule == 0)
                     {
@@ -317,7 +317,7 @@ namespace zoo
 
             if (collectIndex == 2 && m_NeedCollectType2 != MovingChessType.MCT_None && m_NeedCollectType2 == CollectType)
             {
-                foreach (int rule in m_CollectDropRuleList.ToList())
+                foreach (int rule in m_CollectDropRuleList)
                 {
                     if (m_NeedCollectCount2 > 0 && rule == 0)
                     {
