@@ -207,7 +207,7 @@ namespace zoo
         /// Returns false when the group has fewer than 3 tiles. Size rules: 4 in a row gives a
         /// vertical shock wave and 4 in a column gives a horizontal one. 5 or 6 in a straight line
         /// gives gas, and a bent 5 or 6 gives a hurricane at the crossing cell. 7 gives gas when
-        /// the all-in-column flag is set and a hurricane otherwise. 8 or more gives gas on a random
+        /// it holds a run of five or more and a hurricane otherwise. 8 or more gives gas on a random
         /// member.
         /// </summary>
         public bool DoExchangeChessJoin(int PackId, int JoinPackId, int row, int col)
@@ -218,18 +218,18 @@ namespace zoo
             List<BoardPos> Gas = new List<BoardPos>();
             List<BoardPos> joinItems = new List<BoardPos>();
             
-            bool bAllinColFlag = false;
-            int col1JoinCount = m_BoardController.MarkBreadthFirst4DropItems(PackId, JoinPackId, row, col, ref joinItems, ref bAllinColFlag);
-            if (col1JoinCount > 3)
+            bool bLongthan5 = false;
+            int joinCount = m_BoardController.MarkBreadthFirst4DropItems(PackId, JoinPackId, row, col, ref joinItems, ref bLongthan5);
+            if (joinCount > 3)
             {
             }
-            else if (col1JoinCount < 3)
+            else if (joinCount < 3)
             {
                 return false;
             }
 
             Board board = Board.GetInstance;
-            switch (col1JoinCount)
+            switch (joinCount)
             {
                 case 0:
                 case 1:
@@ -315,7 +315,7 @@ namespace zoo
                     }
                     break;
                 case 7:
-                    if (bAllinColFlag)
+                    if (bLongthan5)
                     {
                         MovingChess chess = m_BoardController.TryFindNoSpeicalItem(row, col, joinItems);
                         if (chess == null)
@@ -385,16 +385,15 @@ namespace zoo
             for (int i = 0; i < joinItems.Count; i++)
             {
                 MovingChess pChess = board.GetMovingChess(joinItems[i].m_Row, joinItems[i].m_Col);
-                bool bMoving = false;
+                bool bJoined = false;
                 if (pChess.GetJoin() > 0)
                 {
-                    bMoving = true;
+                    bJoined = true;
                 }
 
-                if (pChess.IsSpecialChess() && bMoving)
+                if (pChess.IsSpecialChess() && bJoined)
                 {
-                    MovingChessType otherType = MovingChessType.MCT_None;
-                    m_BoardController.MarkSpecialChessExplosion(PackId, JoinPackId, joinItems[i].m_Row, joinItems[i].m_Col, 0, otherType);
+                    m_BoardController.MarkSpecialChessExplosion(PackId, JoinPackId, joinItems[i].m_Row, joinItems[i].m_Col, 0, MovingChessType.MCT_None);
                 }
             }
 
@@ -805,15 +804,15 @@ namespace zoo
                     }
 
                     List<BoardPos> curJoin = new List<BoardPos>();
-                    bool bAllinColFlag = false;
+                    bool bLongthan5 = false;
 
                     // A group smaller than 3 reduces the resolver pack and sets PackId to 0.
                     // Groups found after that point are marked under pack 0.
-                    int col1JoinCount = m_BoardController.MarkBreadthFirst4DropItems(PackId, JoinPackId, i, j, ref curJoin, ref bAllinColFlag);
-                    if (col1JoinCount > 3)
+                    int joinCount = m_BoardController.MarkBreadthFirst4DropItems(PackId, JoinPackId, i, j, ref curJoin, ref bLongthan5);
+                    if (joinCount > 3)
                     {
                     }
-                    else if (col1JoinCount < 3)
+                    else if (joinCount < 3)
                     {
                         m_Board.ReduceMovingChessResolverPack();
                         PackId = 0;
@@ -824,7 +823,7 @@ namespace zoo
                         bAttachScore = true;
                     }
 
-                    switch (col1JoinCount)
+                    switch (joinCount)
                     {
                         case 0:
                         case 1:
@@ -920,7 +919,7 @@ namespace zoo
                             break;
                         case 7:
                             {
-                                if (bAllinColFlag)
+                                if (bLongthan5)
                                 {
                                     int Random = ZooUtils.Random() % curJoin.Count;
                                     Gas.Add(curJoin[Random]);
