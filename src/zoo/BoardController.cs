@@ -425,13 +425,13 @@ namespace zoo
         public int MarkSpecialChessExplosion(int PackId, int JoinPackId, int row, int col, int iDealy, MovingChessType chessType = MovingChessType.MCT_None)
         {
             Board board = Board.GetInstance;
-            MovingChess tmchess = board.GetMovingChess(row, col);
-            if (tmchess == null)
+            MovingChess chess = board.GetMovingChess(row, col);
+            if (chess == null)
                 return 0;
             
             int iMarkNum = 0;
 
-            switch (tmchess.GetAttr())
+            switch (chess.GetAttr())
             {
             case MovingChessAttr.CT_NormalUnit:
                 break;
@@ -976,11 +976,10 @@ namespace zoo
 		        if(ChessItems.Count > 0)
 		        {
 			        int rand = ZooUtils.Random() % ChessItems.Count;
-			        MovingChess centerChess = null;
-			        centerChess = Board.GetInstance.GetMovingChess(ChessItems[rand].m_Row, ChessItems[rand].m_Col);
-			        if(centerChess != null)
+			        MovingChess colorChess = Board.GetInstance.GetMovingChess(ChessItems[rand].m_Row, ChessItems[rand].m_Col);
+			        if(colorChess != null)
 			        {
-				        chessType = centerChess.GetMovingChessType();
+				        chessType = colorChess.GetMovingChessType();
 				        // Values from MCT_SpecialGas upward are not plain colors, so no color is
 				        // chosen and only cells whose type equals MCT_None would match below.
 				        if(chessType >= MovingChessType.MCT_SpecialGas)
@@ -989,7 +988,7 @@ namespace zoo
 		        }
             }
 
-            MovingChess centerChess1 = Board.GetInstance.GetMovingChess(row, col);
+            MovingChess centerChess = Board.GetInstance.GetMovingChess(row, col);
 
             int rows = Board.GetInstance.GetRow();
             int cols = Board.GetInstance.GetCol();
@@ -1024,8 +1023,8 @@ namespace zoo
                                 esChess.SetDistGrid(row, col, false);
                                 if (!Board.GetInstance.GetStaticLayer().IsChessCage(rowIdx, colIdx))
                                 {
-                                    esChess.WaitThisChess(centerChess1);
-                                    centerChess1.AdditionWaitNum();
+                                    esChess.WaitThisChess(centerChess);
+                                    centerChess.AdditionWaitNum();
                                 }
                             }
                             else
@@ -1050,7 +1049,7 @@ namespace zoo
 
             // The center is turned into its gas-to-normal display only once; when Delay is 1 it
             // also records its chosen color so a later pass blasts the same color.
-            if (centerChess1.GetShowAttr() == MovingChessShowAttr.MCShow_None)
+            if (centerChess.GetShowAttr() == MovingChessShowAttr.MCShow_None)
             {
                 if (Delay == 1)
                 {
@@ -1071,7 +1070,7 @@ namespace zoo
                         m_DelayList.Add(data);
                     }
                 }
-                centerChess1.SetShowAttr(MovingChessShowAttr.MCShow_Gas2Normal);
+                centerChess.SetShowAttr(MovingChessShowAttr.MCShow_Gas2Normal);
             }
 
             return sp;
