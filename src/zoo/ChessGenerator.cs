@@ -5,7 +5,7 @@ using System.Linq;
 namespace zoo
 {
     /// <summary>
-    /// Describes one candidate straight run of same-type pieces used to seed a near-match. blockPBO
+    /// Describes one candidate straight run of same-type pieces used to seed a near-match. blockAxis
     /// picks the axis: 0 runs down rows from (blockRow, blockCol), 1 runs across columns.
     /// blockMovePos is the offset inside the run that gets displaced to a neighbour, or -1 when
     /// none has been chosen.
@@ -16,7 +16,7 @@ namespace zoo
         public int blockIndex = 0;
         public int blockRow = -1;
         public int blockCol = -1;
-        public int blockPBO = -1;
+        public int blockAxis = -1;
         public int blockMovePos = -1;
     };
 
@@ -127,27 +127,25 @@ namespace zoo
             if (chessType == MovingChessType.MCT_RANDOM)
             {
                 int randomTimes = 0;
-                List<int> ListCnt = new List<int>();
+                List<int> typeList = new List<int>();
                 for (int i = 0; i < m_ChessTypeCount; ++i)
                 {
-                    ListCnt.Add(i);
+                    typeList.Add(i);
                 }
 
-                int MctRandValue = ZooUtils.Random();
-                int ChessIndex = ListCnt[(MctRandValue % ListCnt.Count)];
-                while (ListCnt.Count > 0)
+                int ChessIndex = typeList[(ZooUtils.Random() % typeList.Count)];
+                while (typeList.Count > 0)
                 {
-                    MctRandValue = ZooUtils.Random();
-                    int AnimIndex = MctRandValue % ListCnt.Count;
-                    if (m_BoardController.CheckJoin(row, col, (MovingChessType)ListCnt[AnimIndex]) == false)
+                    int AnimIndex = ZooUtils.Random() % typeList.Count;
+                    if (m_BoardController.CheckJoin(row, col, (MovingChessType)typeList[AnimIndex]) == false)
                     {
-                        ChessIndex = ListCnt[AnimIndex];
+                        ChessIndex = typeList[AnimIndex];
                         randomTimes = 1;
                         break;
                     }
                     else
                     {
-                        ListCnt.RemoveAt(AnimIndex);
+                        typeList.RemoveAt(AnimIndex);
                     }
                 }
                 MovingChess movechess = new MovingChess();
@@ -155,7 +153,7 @@ namespace zoo
                 movechess.SetGenerateID(++m_GenerateId);
                 m_Board.SetMovingChessType(row, col, (MovingChessType)ChessIndex);
                 m_Board.SetMovingChess(row, col, movechess, true);
-                return randomTimes > 0 ? true : false;
+                return randomTimes > 0;
             }
             else if(chessType == MovingChessType.MCT_COLLECT1)
             {
@@ -223,8 +221,7 @@ namespace zoo
                 }
             }
 
-            int MctRandValue = ZooUtils.Random();
-            int type = MctRandValue % m_ChessTypeCount;
+            int type = ZooUtils.Random() % m_ChessTypeCount;
 
             MovingChess movechess1 = new MovingChess();
             movechess1.Init(pos.m_Row, col, (MovingChessType)type, MovingChessAttr.CT_NormalUnit);
@@ -242,8 +239,7 @@ namespace zoo
         public MovingChess GenerateNewItem()
         {
             MovingChess movechess = new MovingChess();
-            int MctRandValue = ZooUtils.Random();
-            MovingChessType ChessType = (MovingChessType)(MctRandValue % m_ChessTypeCount);
+            MovingChessType ChessType = (MovingChessType)(ZooUtils.Random() % m_ChessTypeCount);
 
             MovingChessType type = IsGenerateCollect(MovingChessType.MCT_COLLECT1);
             if (type != MovingChessType.MCT_None)
@@ -385,23 +381,23 @@ namespace zoo
             {
                 if (m_Board.GetMovingChessArrangeFlag(row, col))
                 {
-                    List<int> ListCnt = new List<int>();
+                    List<int> typeList = new List<int>();
                     for (int i = 0; i < m_ChessTypeCount; ++i)
                     {
-                        ListCnt.Add(i);
+                        typeList.Add(i);
                     }
-                    MovingChessType ChessType = (MovingChessType)ListCnt[ZooUtils.Random() % ListCnt.Count];
-                    while (ListCnt.Count > 0)
+                    MovingChessType ChessType = (MovingChessType)typeList[ZooUtils.Random() % typeList.Count];
+                    while (typeList.Count > 0)
                     {
-                        int index = ZooUtils.Random() % (int)ListCnt.Count;
-                        if (m_BoardController.CheckJoin(row, col, (MovingChessType)ListCnt[index]) == false)
+                        int index = ZooUtils.Random() % typeList.Count;
+                        if (m_BoardController.CheckJoin(row, col, (MovingChessType)typeList[index]) == false)
                         {
-                            ChessType = (MovingChessType)ListCnt[index];
+                            ChessType = (MovingChessType)typeList[index];
                             break;
                         }
                         else
                         {
-                            ListCnt.Remove(ListCnt[index]);
+                            typeList.Remove(typeList[index]);
                         }
                     }
                     movechess = new MovingChess();
@@ -643,9 +639,7 @@ namespace zoo
                 int index = i;
                 while (index > 0 && canUesTypeVec.Count > 0)
                 {
-                    int MctRandValue = ZooUtils.Random();
-                    int canUesTypeCount = canUesTypeVec.Count;
-                    int canUesTypeIndex = MctRandValue % canUesTypeCount;
+                    int canUesTypeIndex = ZooUtils.Random() % canUesTypeVec.Count;
 
                     if (index == 3)
                     {
@@ -679,7 +673,7 @@ namespace zoo
 
         private void RandBoardBlockInfo(ref StageBlockInfo blockInfo, int blockSize)
         {
-            blockInfo.blockPBO = ZooUtils.Random() % 2;
+            blockInfo.blockAxis = ZooUtils.Random() % 2;
 
             blockInfo.blockSize = blockSize;
             blockInfo.blockIndex = (RandChessIndex());
@@ -701,7 +695,7 @@ namespace zoo
             for (int i = 0; i < blockInfo.blockSize; i++)
             {
                 bool bFind = false;
-                if (blockInfo.blockPBO == 1)
+                if (blockInfo.blockAxis == 1)
                 {
                     bFind = CheckPos(blockInfo.blockRow, blockInfo.blockCol + i);
                 }
@@ -728,7 +722,6 @@ namespace zoo
                 int PosRow = pos / m_BoardCol;
                 int PosCol = pos % m_BoardCol;
                 MovingChessType chesstype1 = m_Board.GetMovingChessType(row, col);
-                int chesstypeIndex = (int)chesstype1;
                 MovingChessAttr chessAttr1 = m_Board.GetMovingChessAttr(row, col);
                 if (PosRow == row && PosCol == col)
                 {
@@ -736,7 +729,7 @@ namespace zoo
                     {
                         return true;
                     }
-                    if ((int)chesstype1 >= (int)MovingChessType.MCT_0 && (int)chesstype1 <= (int)MovingChessType.MCT_5
+                    if (chesstype1 >= MovingChessType.MCT_0 && chesstype1 <= MovingChessType.MCT_5
                         && chessAttr1 == MovingChessAttr.CT_NormalUnit)
                     {
                         return true;
@@ -823,9 +816,8 @@ namespace zoo
                 SetBoardNeighborDirectionVec(ref directionVec);
 
 
-                int MctRandValue = ZooUtils.Random();
-                int index = MctRandValue % posMoveVec.Count;
-                if (blockInfo.blockPBO == 0)
+                int index = ZooUtils.Random() % posMoveVec.Count;
+                if (blockInfo.blockAxis == 0)
                 {
                     curPos.m_Row = blockInfo.blockRow + posMoveVec[index];
                     curPos.m_Col = blockInfo.blockCol;
@@ -847,8 +839,8 @@ namespace zoo
                     List<BoardPos> blockChessInfo = new List<BoardPos>();
                     SetBlockChessInfo(blockInfo, ref blockChessInfo);
 
-                    int isdis = ZooUtils.Random() % directionVec.Count;
-                    neighborPos = GetNeighbor(curPos, directionVec[isdis]);
+                    int dirIndex = ZooUtils.Random() % directionVec.Count;
+                    neighborPos = GetNeighbor(curPos, directionVec[dirIndex]);
                     // The run copy is rebuilt for each direction so that only the displaced cell
                     // is tested at its new position.
                     blockChessInfo[posMoveVec[index]].m_Row = neighborPos.m_Row;
@@ -867,7 +859,6 @@ namespace zoo
                     }
 
                     MovingChessType chesstype = (MovingChessType)blockInfo.blockIndex;
-                    int typeIndex = (int)chesstype;
 
                     if (CheckBlockJoin(blockChessInfo, chesstype))
                     {
@@ -903,7 +894,7 @@ namespace zoo
 
                         return true;
                     }
-                    directionVec.RemoveAt(isdis);
+                    directionVec.RemoveAt(dirIndex);
                 }
                 posMoveVec.RemoveAt(index);
             }
@@ -918,7 +909,7 @@ namespace zoo
         {
             for (int i = 0; i < blockInfo.blockSize; ++i)
             {
-                if (blockInfo.blockPBO == 0)
+                if (blockInfo.blockAxis == 0)
                 {
                     if (i != blockInfo.blockMovePos)
                     {
@@ -972,7 +963,7 @@ namespace zoo
 
         private bool IsInBlock(StageBlockInfo blockInfo, int rowIndex, int colIndex)
         {
-            if (blockInfo.blockPBO == 0)
+            if (blockInfo.blockAxis == 0)
             {
                 if (blockInfo.blockCol == colIndex && blockInfo.blockRow <= rowIndex && blockInfo.blockRow + blockInfo.blockSize > rowIndex)
                     return true;
@@ -997,9 +988,9 @@ namespace zoo
             for (int i = 0; i < nBlockInfoSize; ++i)
             {
 
-                BoardPos TPItem = blockinfo[i];
+                BoardPos cell = blockinfo[i];
 
-                if (CheckChessIsLock(TPItem.m_Row, TPItem.m_Col))
+                if (CheckChessIsLock(cell.m_Row, cell.m_Col))
                 {
                     nLockCnt++;
                 }
@@ -1026,12 +1017,12 @@ namespace zoo
             if (nBlockInfoSize <= 0) return false;
             for (int i = 0; i < nBlockInfoSize; ++i)
             {
-                BoardPos TPItem = blockinfo[i];
-                if (CheckChessIsLock(TPItem.m_Row, TPItem.m_Col))
+                BoardPos cell = blockinfo[i];
+                if (CheckChessIsLock(cell.m_Row, cell.m_Col))
                 {
-                    if (TPItem.m_Row != blockInfo.blockRow && TPItem.m_Col != blockInfo.blockCol)
+                    if (cell.m_Row != blockInfo.blockRow && cell.m_Col != blockInfo.blockCol)
                     {
-                        MovingChessType chesstype = m_Board.GetMovingChessType(TPItem.m_Row, TPItem.m_Col);
+                        MovingChessType chesstype = m_Board.GetMovingChessType(cell.m_Row, cell.m_Col);
                         if (blockInfo.blockIndex != (int)chesstype)
                         {
                             return true;
@@ -1051,8 +1042,8 @@ namespace zoo
 
             for (int i = 0; i < nBlockInfoSize; ++i)
             {
-                BoardPos TPItem = blockinfo[i];
-                if (m_BoardController.CheckJoin(TPItem.m_Row, TPItem.m_Col, ChessType))
+                BoardPos cell = blockinfo[i];
+                if (m_BoardController.CheckJoin(cell.m_Row, cell.m_Col, ChessType))
                 {
                     return true;
                 }
@@ -1091,7 +1082,7 @@ namespace zoo
             {
                 BoardPos pos = new BoardPos(-1, -1);
 
-                if (blockInfo.blockPBO == 0)
+                if (blockInfo.blockAxis == 0)
                 {
                     pos.m_Row = blockInfo.blockRow + i;
                     pos.m_Col = blockInfo.blockCol;
@@ -1125,14 +1116,14 @@ namespace zoo
                 int iCol = blockInfo.blockCol;
                 int iRow = blockInfo.blockRow;
 
-                blockInfo.blockPBO = 1;
+                blockInfo.blockAxis = 1;
 
-                if (blockInfo.blockPBO == 1)
+                if (blockInfo.blockAxis == 1)
                 {
                     for (int j = iCol - 3; j <= iCol + 3; ++j)
                     {
                         MovingChessType chesstype1 = m_Board.GetMovingChessType(iRow, j);
-                        if ((int)chesstype1 >= (int)MovingChessType.MCT_0 && (int)chesstype1 <= (int)MovingChessType.MCT_5 || j == iCol)
+                        if (chesstype1 >= MovingChessType.MCT_0 && chesstype1 <= MovingChessType.MCT_5 || j == iCol)
                         {
                             int chessCnt = 0;
 
@@ -1165,14 +1156,14 @@ namespace zoo
                 }
 
 
-                blockInfo.blockPBO = 0;
-                if (blockInfo.blockPBO == 0)
+                blockInfo.blockAxis = 0;
+                if (blockInfo.blockAxis == 0)
                 {
                     for (int j = iRow - 3; j <= iRow + 3; ++j)
                     {
                         
                         MovingChessType chesstype1 = m_Board.GetMovingChessType(j, iCol);
-                        if ((int)chesstype1 >= (int)MovingChessType.MCT_0 && (int)chesstype1 <= (int)MovingChessType.MCT_5 || j == iRow)
+                        if (chesstype1 >= MovingChessType.MCT_0 && chesstype1 <= MovingChessType.MCT_5 || j == iRow)
                         {
                             int chessCnt = 0;
 
