@@ -288,31 +288,31 @@ namespace zoo
                 return;
             }
 
-            List<BoardPos> mWorkList = new List<BoardPos>();
-            bool mJustJoinPassWormHole = false;
+            List<BoardPos> workList = new List<BoardPos>();
+            bool passedWormHoleIn = false;
             for (int i = 0; i < dropPath.Count; i++) {
-                BoardPos mBdPosTmp = dropPath[i];
-                if (Board.GetInstance.GetStaticLayer().IsChessWormHoleIn(mBdPosTmp.m_Row, mBdPosTmp.m_Col)) {
-                    mWorkList.Add(mBdPosTmp);
+                BoardPos pathPos = dropPath[i];
+                if (Board.GetInstance.GetStaticLayer().IsChessWormHoleIn(pathPos.m_Row, pathPos.m_Col)) {
+                    workList.Add(pathPos);
                     if (i != dropPath.Count - 1) {
-                        mJustJoinPassWormHole = true;
+                        passedWormHoleIn = true;
                         // Row + 1 is the row below the entry; the exit side uses row - 1 so the
                         // piece appears to come in from above.
-                        mWorkList.Add(new BoardPos(mBdPosTmp.m_Row + 1, mBdPosTmp.m_Col));
+                        workList.Add(new BoardPos(pathPos.m_Row + 1, pathPos.m_Col));
                     }
-                } else if (Board.GetInstance.GetStaticLayer().IsChessWormHoleOut(mBdPosTmp.m_Row, mBdPosTmp.m_Col)) {
-                    if (i != 0 && mJustJoinPassWormHole) {
-                        mWorkList.Add(new BoardPos(mBdPosTmp.m_Row - 1, mBdPosTmp.m_Col));
-                        mJustJoinPassWormHole = false;
+                } else if (Board.GetInstance.GetStaticLayer().IsChessWormHoleOut(pathPos.m_Row, pathPos.m_Col)) {
+                    if (i != 0 && passedWormHoleIn) {
+                        workList.Add(new BoardPos(pathPos.m_Row - 1, pathPos.m_Col));
+                        passedWormHoleIn = false;
                     }
-                    mWorkList.Add(mBdPosTmp);
+                    workList.Add(pathPos);
                 } else {
-                    mWorkList.Add(mBdPosTmp);
+                    workList.Add(pathPos);
                 }
             }
             dropPath.Clear();
-            dropPath.AddRange(mWorkList);
-            mWorkList.Clear();
+            dropPath.AddRange(workList);
+            workList.Clear();
         }
 
 
@@ -431,7 +431,7 @@ namespace zoo
                     this.mSpecialBuff.SetActive(true);
                 }
                 // The landing bounce plays only for movement types 0 to 5 by their integer value.
-                if ((int)MovingChess.GetMovingChessType() >= 0 && (int)MovingChess.GetMovingChessType() <= 5) {
+                if (MovingChess.GetMovingChessType() >= MovingChessType.MCT_0 && MovingChess.GetMovingChessType() <= MovingChessType.MCT_5) {
                     PlayAnim(zooGame.Reverse? zooConst.AnimNames.ChessDropUp : zooConst.AnimNames.ChessDrop);
                 }
                 mDropPath.Clear();
@@ -678,9 +678,9 @@ namespace zoo
             UpdateMeshUvs(1, 0, false);
             // Walks backwards so the drop point nearest the end of the path is the one kept.
             for (int i = mPathList.Count - 1; i >= 0; i--) {
-                BoardPos mBdPosTmp = BoardUtil.GetBoardPos(mPathList[i]);
-                if (Board.GetInstance.GetStaticLayer().IsChessDropPoint(mBdPosTmp.m_Row, mBdPosTmp.m_Col)) {
-                    mLastDropPointRow = mBdPosTmp.m_Row;
+                BoardPos pathPos = BoardUtil.GetBoardPos(mPathList[i]);
+                if (Board.GetInstance.GetStaticLayer().IsChessDropPoint(pathPos.m_Row, pathPos.m_Col)) {
+                    mLastDropPointRow = pathPos.m_Row;
                     break;
                 }
             }
@@ -697,8 +697,8 @@ namespace zoo
             // (or landing exactly on the target) means this leg is done. If mStartPos equals
             // mTargetPos the divisor is zero and the result is NaN or infinity, and only the
             // equality test catches that case.
-            float tmp = (targetNewPosition - mStartPos).magnitude / (mTargetPos - mStartPos).magnitude;
-            if (tmp >= 1.0f || mTargetPos == targetNewPosition) {
+            float covered = (targetNewPosition - mStartPos).magnitude / (mTargetPos - mStartPos).magnitude;
+            if (covered >= 1.0f || mTargetPos == targetNewPosition) {
                 ResetUVs();
                 RotateTargetObject(0);
                 mTargetObject.transform.position = mTargetPos;
@@ -737,10 +737,10 @@ namespace zoo
             // segment start. Sideways (diagonal) legs lean ±45°, and vertical legs keep the 0 set
             // when the previous leg ended.
             if (mTargetObject.transform.position == mStartPos) {
-                var diretion = (mTargetPos - mStartPos).normalized;
-                if (diretion.x > 0) {
+                var direction = (mTargetPos - mStartPos).normalized;
+                if (direction.x > 0) {
                     RotateTargetObject(-45);
-                } else if (diretion.x < 0) {
+                } else if (direction.x < 0) {
                     RotateTargetObject(45);
                 }
             }
@@ -753,22 +753,20 @@ namespace zoo
             }
             Vector3 moveStep = (mTargetPos - mStartPos).normalized * currentSpeed * Time.smoothDeltaTime;
             targetNewPosition += moveStep;
-            var tmpActual = (targetNewPosition - mStartPos).magnitude / (mTargetPos - mStartPos).magnitude;
+            var coveredAfterStep = (targetNewPosition - mStartPos).magnitude / (mTargetPos - mStartPos).magnitude;
             // Overshoot past the segment end. On the final point the piece snaps exactly onto it.
             // On an intermediate point only x is clamped, and the extra y distance carries into
             // the next leg so the fall keeps its momentum.
-            if (tmpActual > 1) {
+            if (coveredAfterStep > 1) {
                 ResetUVs();
                 if (mPathIndex == mPathList.Count - 1) {
                     targetNewPosition = mTargetPos;
                 } else {
-                    Vector3 tmpVec = targetNewPosition;
-                    tmpVec.x = mTargetPos.x;          
-                    targetNewPosition = tmpVec;
+                    targetNewPosition.x = mTargetPos.x;
                 }
             }
             mTargetObject.transform.position = targetNewPosition;
-            CalcMeshUv(tmpActual);
+            CalcMeshUv(coveredAfterStep);
         }
 
         private void ResetUVs()
@@ -967,12 +965,12 @@ namespace zoo
             flowLine.transform.position = startPos + new Vector3(0, 0, -1);
             flowLine.transform.rotation = Quaternion.FromToRotation(Vector3.up, direction);
             LeanTween.scaleY(flowLine, distance, zooConst.LaterTimes.GasLineTime).setOnComplete(() => {
-                GameObject pGasChessBuff = zooGame.Instance.PoolManager.CreateGasChessBuff();
-                pGasChessBuff.transform.position = thisPos + new Vector3(0, 0, -0.1f);
+                GameObject gasChessBuff = zooGame.Instance.PoolManager.CreateGasChessBuff();
+                gasChessBuff.transform.position = thisPos + new Vector3(0, 0, -0.1f);
                 UpdateChessMat(SelectMat);
                 Loom.QueueOnMainThread(() => {
                     Crush();
-                    pGasChessBuff.Recycle();
+                    gasChessBuff.Recycle();
                     flowLine.Recycle();
                     MovingChess tmpWaitChess = MovingChess.GetWaitChess();
                     if (tmpWaitChess != null) {
