@@ -125,10 +125,7 @@ namespace zoo
                     bool isClearDeepIce=ClearDeepIce(JoinPackId, row, col);
                     if(!isClearDeepIce)
                     {
-                        var isSucceed = ClearIce(JoinPackId, row, col);
-                        if (isSucceed)
-                        {
-                        }
+                        ClearIce(JoinPackId, row, col);
                     }                  
                 }
                 else
@@ -190,8 +187,7 @@ namespace zoo
             {
                 if (movingchess.IsCollect1())
                 {
-                    var BStaticCrush = m_StaticLayer.IsChessCollectPoint(row, col);
-                    if (BStaticCrush)
+                    if (m_StaticLayer.IsChessCollectPoint(row, col))
                     {
                         m_MovingLayer.MarkCollectJoin(row, col);
                         // Checks the piece again after MarkCollectJoin, because that call may have
@@ -316,17 +312,17 @@ namespace zoo
             m_MovingLayer.Release();
             m_MovingLayer.Construct();
             
-            int row = m_BoardData.m_Row;
-            int col = m_BoardData.m_Col;
-            for (int i = 0; i < row; i++)
+            int rowCount = m_BoardData.m_Row;
+            int colCount = m_BoardData.m_Col;
+            for (int i = 0; i < rowCount; i++)
             {
-                for (int j = 0; j < col; j++)
+                for (int j = 0; j < colCount; j++)
                 {
                     bool bSpecial = false;
                     bool bIsCage = false;
                     // The saved data is row-major: on a 9-column board, cell (2, 3) is at index 2
                     // * 9 + 3 = 21.
-                    var destChess = destDataItems[i * col + j];
+                    var destChess = destDataItems[i * colCount + j];
 
                     if (destChess != null)
                     {
@@ -485,8 +481,7 @@ namespace zoo
             if (m_StaticLayer.IsChessIce(row, col))
             {
                 m_StaticLayer.ClearChessType(joinPackId, row, col, StaticChessType.SCT_ICE);
-                EventExtensions.Fire(zooGame.Instance.EventManager.ConditionChanged, (object)0,
-                    (object)StaticChessType.SCT_ICE, (object)1);
+                zooGame.Instance.EventManager.ConditionChanged.Fire(0, StaticChessType.SCT_ICE, 1);
                 // A toy sitting under the plain ice is cleared together with it.
                 m_StaticLayer.ClearToy(row, col);
                 return true;
@@ -499,8 +494,7 @@ namespace zoo
             if (m_StaticLayer.IsChessDeepIce(row, col))
             {
                 m_StaticLayer.ClearChessType(JoinPackId, row, col, StaticChessType.SCT_DEEPICE);
-                EventExtensions.Fire(zooGame.Instance.EventManager.ConditionChanged, (object)0,
-                    (object)StaticChessType.SCT_DEEPICE, (object)1);
+                zooGame.Instance.EventManager.ConditionChanged.Fire(0, StaticChessType.SCT_DEEPICE, 1);
                 return true;
             }   // end if
             return false;
@@ -544,8 +538,7 @@ namespace zoo
                 // blocked as a plain box and needs one more hit.
                 m_StaticLayer.AddChessType(row, col, StaticChessType.SCT_BOX);
                 m_StaticLayer.ClearChessType(JoinPackId, row, col, StaticChessType.SCT_SECOND_BLOOD_BOX);
-                EventExtensions.Fire(zooGame.Instance.EventManager.ConditionChanged, (object)0,
-                    (object)StaticChessType.SCT_SECOND_BLOOD_BOX, (object)1);
+                zooGame.Instance.EventManager.ConditionChanged.Fire(0, StaticChessType.SCT_SECOND_BLOOD_BOX, 1);
                 return true;
             }   // end if
             return false;
@@ -558,8 +551,7 @@ namespace zoo
                 m_StaticLayer.ClearChessType(JoinPackId, row, col, StaticChessType.SCT_BOX);
                 // A removed box leaves its cell empty so that pieces can fall into it.
                 m_MovingLayer.SetChessType(row, col, MovingChessType.MCT_EMPTY, MovingChessAttr.CT_None);
-                EventExtensions.Fire(zooGame.Instance.EventManager.ConditionChanged, (object)0,
-                    (object)StaticChessType.SCT_BOX, (object)1);
+                zooGame.Instance.EventManager.ConditionChanged.Fire(0, StaticChessType.SCT_BOX, 1);
                 return true;
             }   // end if
             return false;
@@ -573,8 +565,7 @@ namespace zoo
                 // The caged piece is marked with bCrush false, so it joins the match without
                 // setting off further clears.
                 m_MovingLayer.MarkGridChessJoin(PackId, JoinPackId, row, col, false);
-                EventExtensions.Fire(zooGame.Instance.EventManager.ConditionChanged, (object)0,
-                    (object)StaticChessType.SCT_CAGE, (object)1);
+                zooGame.Instance.EventManager.ConditionChanged.Fire(0, StaticChessType.SCT_CAGE, 1);
                 return true;
             }   // end if
             return false;
