@@ -293,15 +293,15 @@ public class GameLogicManager
 			foreach (StaticChess current in staticChessList)
 			{
 				current.Crush();
-				if (current.GetType == StaticChessType.SCT_ICE)
+				if (current.ChessType == StaticChessType.SCT_ICE)
 				{
 					this.mEventManager.SoundEvents.PlaySound((object)VoiceType.G_icebroken);
 				}
-				else if (current.GetType == StaticChessType.SCT_BOX)
+				else if (current.ChessType == StaticChessType.SCT_BOX)
 				{
 					this.mEventManager.SoundEvents.PlaySound((object)VoiceType.G_boxbroken);
 				}
-				else if (current.GetType == StaticChessType.SCT_CAGE)
+				else if (current.ChessType == StaticChessType.SCT_CAGE)
 				{
 					this.mEventManager.SoundEvents.PlaySound((object)VoiceType.G_lockbroken);
 				}

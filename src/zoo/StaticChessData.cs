@@ -20,7 +20,7 @@ namespace zoo {
             }
         }
 
-        public StaticChessType GetType {
+        public StaticChessType ChessType {
             get {
                 return m_type;
             }
@@ -126,11 +126,11 @@ namespace zoo {
                 m_ChessObject.SetActive(false);
 
                 GameObject crushEffect = null;
-                if(GetType == StaticChessType.SCT_ICE)
+                if(ChessType == StaticChessType.SCT_ICE)
                 {
                     crushEffect = zooGame.Instance.PoolManager.CreateIceCrush();
                 }
-                else if(GetType == StaticChessType.SCT_BOX)
+                else if(ChessType == StaticChessType.SCT_BOX)
                 {
                     crushEffect = zooGame.Instance.PoolManager.CreateBoxCrush();
                 }

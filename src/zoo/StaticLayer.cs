@@ -479,7 +479,7 @@ namespace zoo
                     // JoinPackId, even when the list held the type more than once.
                     foreach ( StaticChess chess in m_StaticDataList[index].staticChessList) 
                     {
-                        if ( chess.GetType == type ) 
+                        if ( chess.ChessType == type ) 
                         {
                             chess.JoinPack = JoinPackId;
                             chess.SetState( type, ChessState.CS_Crush );
@@ -499,7 +499,7 @@ namespace zoo
                 {
                     if ( staticChess.CurrentState == ChessState.CS_Crush) 
                     {
-                        if ((staticChess.GetType == StaticChessType.SCT_ICE || staticChess.GetType == StaticChessType.SCT_DEEPICE)) 
+                        if ((staticChess.ChessType == StaticChessType.SCT_ICE || staticChess.ChessType == StaticChessType.SCT_DEEPICE)) 
                         {
                             // Ice is taken only under the moving piece's own cell; crushed boxes
                             // and cages are taken wherever they are.
@@ -509,7 +509,7 @@ namespace zoo
                                 continue;
                             }
                         } 
-                        if ( staticChess.GetType != StaticChessType.SCT_ICE && staticChess.GetType != StaticChessType.SCT_DEEPICE ) 
+                        if ( staticChess.ChessType != StaticChessType.SCT_ICE && staticChess.ChessType != StaticChessType.SCT_DEEPICE ) 
                         {
                             chessList.Add( staticChess );
                         }
