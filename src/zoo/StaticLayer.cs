@@ -178,7 +178,7 @@ namespace zoo
                 {
                     continue;
                 }
-                toyInfo.m_Toy = (GameObject)GameObject.Instantiate(prefabGo);
+                toyInfo.m_Toy = GameObject.Instantiate(prefabGo);
                 Animator toyAnim = toyInfo.m_Toy.GetComponentInChildren<Animator>();
                 if(toyAnim != null)
                 {
@@ -192,13 +192,13 @@ namespace zoo
                     // The outer loop over Width steps the column and the inner loop over Height
                     // steps the row. Width 2 and Height 1 at row 4, column 1 covers (4,1) and
                     // (4,2).
-                    for (int row = 0; row < toynodeinfo.Width; row++)
+                    for (int colOffset = 0; colOffset < toynodeinfo.Width; colOffset++)
                     {
-                        for (int col = 0; col < toynodeinfo.Height; col++)
+                        for (int rowOffset = 0; rowOffset < toynodeinfo.Height; rowOffset++)
                         {
                             ToyInfo tInfo = new ToyInfo();
-                            tInfo.m_Col = toynodeinfo.InitCol + row;
-                            tInfo.m_Row = toynodeinfo.InitRow + col;
+                            tInfo.m_Col = toynodeinfo.InitCol + colOffset;
+                            tInfo.m_Row = toynodeinfo.InitRow + rowOffset;
                             toyInfo.m_ToyInfoList.Add(tInfo);
                         }
                     }
@@ -235,7 +235,7 @@ namespace zoo
 
             // Only types whose value is from 1 to 9 get a StaticChess object. Other types live
             // only in the type list.
-            if ((int)type >= 1 && (int)type <= 9 )
+            if (type >= StaticChessType.SCT_ICE && type <= StaticChessType.SCT_COLLECT_POINT)
             {
                 StaticChess chess = new StaticChess();
                 chess.Init( row, col, type );
@@ -450,8 +450,7 @@ namespace zoo
 
             int index = row * m_Col + col;
 
-            bool isContain = m_StaticDataList[ index ].attachmap.ContainsKey( type );
-            if ( isContain) 
+            if ( m_StaticDataList[ index ].attachmap.ContainsKey( type ) ) 
             {
                 return m_StaticDataList[ index ].attachmap[ type ];
             }
@@ -468,12 +467,11 @@ namespace zoo
 
             int index = row * m_Col + col;
 
-            bool isContain = m_StaticDataList[index].typelist.Contains(type);
-            if(isContain == true)
+            if(m_StaticDataList[index].typelist.Contains(type))
             {
                 // Only types 1 to 7 play the crush state. Types 8 and 9 keep their StaticChess
                 // objects and are only dropped from the list.
-                if ( (int)type >= 1 && (int)type <= 7 ) 
+                if ( type >= StaticChessType.SCT_ICE && type <= StaticChessType.SCT_WormHoleOut ) 
                 {
                     // Every StaticChess of this type in the cell is crushed and tagged with
                     // JoinPackId, even when the list held the type more than once.
