@@ -67,7 +67,7 @@ namespace zoo
             return false;
         }
 
-        public virtual void AdditionResolveDatas(int ipack, int iRow, int iCol, MovingChessType type, MovingChessAttr iType) { }
+        public virtual void AdditionResolveDatas(int ipack, int iRow, int iCol, MovingChessType type, MovingChessAttr attr) { }
 
         public virtual Dictionary<int, List<ResolveData>> GetResolveDatas() 
         {

@@ -55,7 +55,7 @@ public class MovingLayer : BaseLayer
 
 	private void GenerateChess(BoardData sbd)
 	{
-		StaticLayer statiLayer = Board.GetInstance.GetStaticLayer();
+		StaticLayer staticLayer = Board.GetInstance.GetStaticLayer();
         for (int i = 0; i < m_Row; i++)
 		{
 			for (int j = 0; j<m_Col; j++) {
@@ -64,7 +64,7 @@ public class MovingLayer : BaseLayer
 					StageChessAttr chessData = chessDataList[k];
 					// The box check runs for every attribute entry of the cell, and later entries
 					// can still overwrite its MCT_None.
-					if( statiLayer.IsChessBox( i, j) || statiLayer.IsSecondBloodChessBox( i, j)) {
+					if( staticLayer.IsChessBox( i, j) || staticLayer.IsSecondBloodChessBox( i, j)) {
 						SetChessType(i, j, MovingChessType.MCT_None, MovingChessAttr.CT_None);
 					}
 					if (chessData.chesstype == StageChessType.Chess_Blank) {  //空格子不掉落棋子
@@ -230,9 +230,9 @@ public class MovingLayer : BaseLayer
 	public override void AdditionResolveDatas(int PackId, int row, int col, MovingChessType type, MovingChessAttr attr) //type mvChess
 	{
 		if (attr == MovingChessAttr.CT_None) {
-			MovingChess mChess = GetChess (row, col);
-			if (mChess != null) {
-				attr = mChess.GetAttr();
+			MovingChess chess = GetChess (row, col);
+			if (chess != null) {
+				attr = chess.GetAttr();
 			}
 		}
 		ResolveData data = new ResolveData();
@@ -267,9 +267,7 @@ public class MovingLayer : BaseLayer
 			break;
 		}
 
-		bool bContains = m_ResolvePacks.ContainsKey(PackId);
-
-		if (bContains)
+		if (m_ResolvePacks.ContainsKey(PackId))
 		{
 			List<ResolveData> listRD = m_ResolvePacks[PackId];
 			listRD.Add(data);
@@ -286,8 +284,7 @@ public class MovingLayer : BaseLayer
 	
 	public void ReduceResolveDatas(int PackId, int row, int col)
 	{
-		bool bContains = m_ResolvePacks.ContainsKey(PackId);
-		if (bContains)
+		if (m_ResolvePacks.ContainsKey(PackId))
 		{
 			List<ResolveData> listRD = m_ResolvePacks[PackId];
 			// Removing inside foreach is allowed only because the loop breaks right away; only the
@@ -354,8 +351,7 @@ public class MovingLayer : BaseLayer
 		data.m_Col = col;
 		data.m_Type = type;
 		
-		bool bContains = m_ResolvePacks.ContainsKey(PackId);
-		if (bContains)
+		if (m_ResolvePacks.ContainsKey(PackId))
 		{
 			m_ResolvePacks[PackId].Add(data);
 		}
