@@ -74,23 +74,22 @@ namespace zoo
             // Tile code per cell: 0 means nothing is drawn, 1 a grid tile, and 2, 3 and 4 inner
             // pieces for blank cells with two adjacent, three or four playable neighbours. Borders
             // are drawn only toward neighbours left at 0.
-            int[,] mGrids = new int[m_Row, m_Col];
+            int[,] grids = new int[m_Row, m_Col];
             for(int row = 0; row < m_Row ;row++)
             {
                 for(int col = 0; col < m_Col ;col++)
                 {
-                    bool bHasGrid = mChessBoard[row, col]; 
-                    if(!bHasGrid)
+                    if(!mChessBoard[row, col])
                     {
-                        AddInnerConners(row, col, mGrids);
+                        AddInnerConners(row, col, grids);
                     }
                     else
                     {
                         GameObject boardGridPrefab = mGameScene.BoardGridPrefab;
-                        GameObject newGridObj = GameObject.Instantiate(boardGridPrefab) as GameObject;
+                        GameObject newGridObj = GameObject.Instantiate(boardGridPrefab);
                         newGridObj.transform.parent = mBoardGridRoot.transform;
                         newGridObj.transform.localPosition = BoardUtil.GetChessPos(row, col);
-                        mGrids[row, col] = 1;
+                        grids[row, col] = 1;
                     }
                 }
             }
@@ -101,7 +100,7 @@ namespace zoo
             {
                 for (int col = 0; col < m_Col; col++)
                 {
-                    AddInnerSingle(row, col, mGrids);
+                    AddInnerSingle(row, col, grids);
                 }
             }
         }
@@ -111,12 +110,12 @@ namespace zoo
         /// with code 0, placed one cell out. A blank cell gets nothing because every test requires
         /// mChessBoard to be true.
         /// </summary>
-        private void AddInnerSingle(int row, int col,int[,] mGrids)
+        private void AddInnerSingle(int row, int col,int[,] grids)
         {
-            bool left = (col == 0 && mChessBoard[row, col]) || (mChessBoard[row, col] && mGrids[row, col - 1] == 0);//chess dont have left neighbour add left boarder
-            bool right = (col == m_Col - 1 && mChessBoard[row, col]) || (mChessBoard[row, col] && mGrids[row, col + 1] == 0);//chess dont have right neighbour add right boarder
-            bool top = (row == 0 && mChessBoard[row, col]) || (mChessBoard[row, col] && mGrids[row -1, col] == 0 );//chess dont have top neighbour add top boarder
-            bool bottom = (row == m_Row - 1 && mChessBoard[row, col]) || (mChessBoard[row,col] && mGrids[row + 1, col] == 0);//chess dont have bottom neighbour add bottom boarder
+            bool left = (col == 0 && mChessBoard[row, col]) || (mChessBoard[row, col] && grids[row, col - 1] == 0);//chess dont have left neighbour add left boarder
+            bool right = (col == m_Col - 1 && mChessBoard[row, col]) || (mChessBoard[row, col] && grids[row, col + 1] == 0);//chess dont have right neighbour add right boarder
+            bool top = (row == 0 && mChessBoard[row, col]) || (mChessBoard[row, col] && grids[row -1, col] == 0 );//chess dont have top neighbour add top boarder
+            bool bottom = (row == m_Row - 1 && mChessBoard[row, col]) || (mChessBoard[row,col] && grids[row + 1, col] == 0);//chess dont have bottom neighbour add bottom boarder
 
 
             // Rotations of 90, -90, 0 and 180 turn the same border piece to face left, right, top
@@ -185,7 +184,7 @@ namespace zoo
         /// or two opposite neighbours match no case and leave the code at 0, so the cells around it
         /// draw plain borders toward it.
         /// </summary>
-        private void AddInnerConners(int row, int col,int[,] mGrids)
+        private void AddInnerConners(int row, int col,int[,] grids)
         {
             // Sides off the board count as not playable. The index tests short-circuit, so row 0
             // or col 0 never reads outside the array.
@@ -200,7 +199,7 @@ namespace zoo
                 newObj.transform.localRotation = Quaternion.Euler(0, 0, 90);
                 newObj.transform.localPosition = BoardUtil.GetChessPos(row, col);
 
-                mGrids[row, col] = 2;
+                grids[row, col] = 2;
             }
 
             if(top && !left && right && !bottom)
@@ -209,7 +208,7 @@ namespace zoo
                 newObj.transform.localRotation = Quaternion.Euler(0, 0, 0);
                 newObj.transform.localPosition = BoardUtil.GetChessPos(row, col);
                  
-                mGrids[row, col] = 2;
+                grids[row, col] = 2;
             }
 
             if (!top && right && !left && bottom)
@@ -218,7 +217,7 @@ namespace zoo
                 newObj.transform.localRotation = Quaternion.Euler(0, 0, -90);
                 newObj.transform.localPosition = BoardUtil.GetChessPos(row, col);
                 
-                mGrids[row, col] = 2;
+                grids[row, col] = 2;
             }
 
             if (!top && !right && left && bottom)
@@ -227,7 +226,7 @@ namespace zoo
                 newObj.transform.localRotation = Quaternion.Euler(0, 0, 180);
                 newObj.transform.localPosition = BoardUtil.GetChessPos(row, col);
                 
-                mGrids[row, col] = 2;
+                grids[row, col] = 2;
             }
 
             if(top && right && left && bottom)
@@ -235,7 +234,7 @@ namespace zoo
                 GameObject newObj = CreateInner3Boarder();
                 newObj.transform.localPosition = BoardUtil.GetChessPos(row, col);
                 
-                mGrids[row, col] = 4;
+                grids[row, col] = 4;
             }
 
             if(top && left && !right && bottom)
@@ -243,7 +242,7 @@ namespace zoo
                 GameObject newObj = CreateInner2Boarder();
                 newObj.transform.localRotation = Quaternion.Euler(0, 0, 180);
                 newObj.transform.localPosition = BoardUtil.GetChessPos(row, col);
-                mGrids[row, col] = 3;
+                grids[row, col] = 3;
             }
 
             if(top && !left && right && bottom)
@@ -251,7 +250,7 @@ namespace zoo
                 GameObject newObj = CreateInner2Boarder();
                 newObj.transform.localRotation = Quaternion.Euler(0, 0, 0);
                 newObj.transform.localPosition = BoardUtil.GetChessPos(row, col);
-                mGrids[row, col] = 3;
+                grids[row, col] = 3;
             }
 
             if(top && left && right && !bottom)
@@ -259,7 +258,7 @@ namespace zoo
                 GameObject newObj = CreateInner2Boarder();
                 newObj.transform.localRotation = Quaternion.Euler(0, 0, 90);
                 newObj.transform.localPosition = BoardUtil.GetChessPos(row, col);
-                mGrids[row, col] = 3;
+                grids[row, col] = 3;
             }
 
             if(!top && left && right && bottom)
@@ -267,7 +266,7 @@ namespace zoo
                 GameObject newObj = CreateInner2Boarder();
                 newObj.transform.localRotation = Quaternion.Euler(0, 0, -90);
                 newObj.transform.localPosition = BoardUtil.GetChessPos(row, col);
-                mGrids[row, col] = 3;
+                grids[row, col] = 3;
             }
 
         }
@@ -316,7 +315,7 @@ namespace zoo
         private GameObject CreateInner1Boarder()
         {
             GameObject prefab = mGameScene.Inner1Prefab;
-            GameObject newObj = GameObject.Instantiate(prefab) as GameObject;
+            GameObject newObj = GameObject.Instantiate(prefab);
             newObj.transform.parent = mBoardGridRoot.transform;
             return newObj;
         }
@@ -324,7 +323,7 @@ namespace zoo
         private GameObject CreateInner2Boarder()
         {
             GameObject prefab = mGameScene.Inner2Prefab;
-            GameObject newObj = GameObject.Instantiate(prefab) as GameObject;
+            GameObject newObj = GameObject.Instantiate(prefab);
             newObj.transform.parent = mBoardGridRoot.transform;
             return newObj;
         }
@@ -332,7 +331,7 @@ namespace zoo
         private GameObject CreateInner3Boarder()
         {
             GameObject prefab = mGameScene.Inner3Prefab;
-            GameObject newObj = GameObject.Instantiate(prefab) as GameObject;
+            GameObject newObj = GameObject.Instantiate(prefab);
             newObj.transform.parent = mBoardGridRoot.transform;
             return newObj;
         }
@@ -340,7 +339,7 @@ namespace zoo
         private GameObject CreateSingleBoarder()
         {
             GameObject prefab = mGameScene.SinglePrefab;
-            GameObject newObj = GameObject.Instantiate(prefab) as GameObject;
+            GameObject newObj = GameObject.Instantiate(prefab);
             newObj.transform.parent = mBoardGridRoot.transform;
             return newObj;
         }
@@ -348,7 +347,7 @@ namespace zoo
         private GameObject CreateCorner()
         {
             GameObject prefab = mGameScene.CornerPrefab;
-            GameObject newObj = GameObject.Instantiate(prefab) as GameObject;
+            GameObject newObj = GameObject.Instantiate(prefab);
             newObj.transform.parent = mBoardGridRoot.transform;
             return newObj;
         }
@@ -422,7 +421,7 @@ namespace zoo
         {
             GameObject prefab = mGameScene.CornerPrefab;
             prefab.transform.localRotation = localRotation;
-            GameObject newBackgroundObj = GameObject.Instantiate(mGameScene.CornerPrefab) as GameObject;
+            GameObject newBackgroundObj = GameObject.Instantiate(mGameScene.CornerPrefab);
             mGameScene.CornerPrefab.transform.localPosition = localPosition;
             newBackgroundObj.transform.parent = mBoardGridRoot.transform;
         }
