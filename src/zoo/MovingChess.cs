@@ -516,19 +516,19 @@ public class MovingChess
 	}
 
 	/// <summary>
-	/// m_iLoopAnim counts how many animations are being waited on; it has no lower bound, so calls
+	/// m_iWaitNum counts how many animations are being waited on; it has no lower bound, so calls
 	/// to add and reduce must pair up.
 	/// </summary>
 	public int GetWaitNum() {
-		return m_iLoopAnim;
+		return m_iWaitNum;
 	}
 
 	public void AdditionWaitNum() {
-		m_iLoopAnim++;
+		m_iWaitNum++;
 	}
 	
 	public void ReduceWaitNum() {
-		m_iLoopAnim--;
+		m_iWaitNum--;
 	}
 
 	public bool SomeOneWaitThis() {
@@ -571,7 +571,7 @@ public class MovingChess
 	private Chess mChessComp;
 	private GameObject chessObject;
 	private MovingChessType m_CrushType;
-	private int m_iLoopAnim;
+	private int m_iWaitNum;
   	private MovingChess mWaitChess;
 	private bool m_bDelateCrush;
 }
