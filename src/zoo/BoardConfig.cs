@@ -481,7 +481,7 @@ namespace zoo
         public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
         {
             TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
-            uint stead0 = 0, stead1 = 0, stead2 = 0, stead3 = 0, stead4 = 0, stead5 = 0, stead6 = 0, stead7 = 0, stead8 = 0;
+            uint keyWordLen = 0, data1Len = 0, data2Len = 0, data3Len = 0, data4Len = 0, data5Len = 0, data6Len = 0, data7Len = 0, data8Len = 0;
             int strLen;
 
 
@@ -499,7 +499,7 @@ namespace zoo
                 return ret;
             }
 
-            ret = srcBuf.readUInt32(ref stead0);
+            ret = srcBuf.readUInt32(ref keyWordLen);
             if (TdrError.ErrorType.TDR_NO_ERROR != ret)
             {
                 return ret;
@@ -507,32 +507,32 @@ namespace zoo
 
             // The prefix comes from the input, so it is checked against the bytes actually left
             // before anything is copied.
-            if (stead0 > srcBuf.getLeftSize())
+            if (keyWordLen > srcBuf.getLeftSize())
             {
                 return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
             }
 
             // A prefix above 256 would overrun the fixed array, so it is refused rather than
             // growing the array.
-            if (stead0 > szKeyWord.GetLength(0))
+            if (keyWordLen > szKeyWord.GetLength(0))
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
             }
             // A length of 0 is refused because every packed string has at least its terminator;
-            // this also keeps the stead0 - 1 index below from going negative.
-            if (1 > stead0)
+            // this also keeps the keyWordLen - 1 index below from going negative.
+            if (1 > keyWordLen)
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
             }
 
-            ret = srcBuf.readCString(ref szKeyWord, (int)stead0);
+            ret = srcBuf.readCString(ref szKeyWord, (int)keyWordLen);
             if (TdrError.ErrorType.TDR_NO_ERROR != ret)
             {
                 return ret;
             }
 
             // The last counted byte must be the terminator written by pack.
-            if (0 != szKeyWord[stead0 - 1])
+            if (0 != szKeyWord[keyWordLen - 1])
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
             }
@@ -541,305 +541,305 @@ namespace zoo
             // with an embedded zero is rejected. Example: a prefix of 4 with bytes "a\0b\0" gives
             // cstrlen 1, so 2 does not equal 4.
             strLen = TdrTypeUtil.cstrlen(szKeyWord) + 1;
-            if (stead0 != strLen)
+            if (keyWordLen != strLen)
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
             }
 
             // Same checks as for szKeyWord: room left in the input, at most 256, at least 1,
             // ending in zero, and no earlier zero.
-            ret = srcBuf.readUInt32(ref stead1);
+            ret = srcBuf.readUInt32(ref data1Len);
             if (TdrError.ErrorType.TDR_NO_ERROR != ret)
             {
                 return ret;
             }
 
-            if (stead1 > srcBuf.getLeftSize())
+            if (data1Len > srcBuf.getLeftSize())
             {
                 return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
             }
 
-            if (stead1 > szData1.GetLength(0))
+            if (data1Len > szData1.GetLength(0))
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
             }
-            if (1 > stead1)
+            if (1 > data1Len)
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
             }
 
-            ret = srcBuf.readCString(ref szData1, (int)stead1);
+            ret = srcBuf.readCString(ref szData1, (int)data1Len);
             if (TdrError.ErrorType.TDR_NO_ERROR != ret)
             {
                 return ret;
             }
 
-            if (0 != szData1[stead1 - 1])
+            if (0 != szData1[data1Len - 1])
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
             }
 
             strLen = TdrTypeUtil.cstrlen(szData1) + 1;
-            if (stead1 != strLen)
+            if (data1Len != strLen)
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
             }
 
-            ret = srcBuf.readUInt32(ref stead2);
+            ret = srcBuf.readUInt32(ref data2Len);
             if (TdrError.ErrorType.TDR_NO_ERROR != ret)
             {
                 return ret;
             }
 
-            if (stead2 > srcBuf.getLeftSize())
+            if (data2Len > srcBuf.getLeftSize())
             {
                 return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
             }
 
-            if (stead2 > szData2.GetLength(0))
+            if (data2Len > szData2.GetLength(0))
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
             }
-            if (1 > stead2)
+            if (1 > data2Len)
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
             }
 
-            ret = srcBuf.readCString(ref szData2, (int)stead2);
+            ret = srcBuf.readCString(ref szData2, (int)data2Len);
             if (TdrError.ErrorType.TDR_NO_ERROR != ret)
             {
                 return ret;
             }
 
-            if (0 != szData2[stead2 - 1])
+            if (0 != szData2[data2Len - 1])
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
             }
 
             strLen = TdrTypeUtil.cstrlen(szData2) + 1;
-            if (stead2 != strLen)
+            if (data2Len != strLen)
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
             }
 
-            ret = srcBuf.readUInt32(ref stead3);
+            ret = srcBuf.readUInt32(ref data3Len);
             if (TdrError.ErrorType.TDR_NO_ERROR != ret)
             {
                 return ret;
             }
 
-            if (stead3 > srcBuf.getLeftSize())
+            if (data3Len > srcBuf.getLeftSize())
             {
                 return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
             }
 
-            if (stead3 > szData3.GetLength(0))
+            if (data3Len > szData3.GetLength(0))
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
             }
-            if (1 > stead3)
+            if (1 > data3Len)
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
             }
 
-            ret = srcBuf.readCString(ref szData3, (int)stead3);
+            ret = srcBuf.readCString(ref szData3, (int)data3Len);
             if (TdrError.ErrorType.TDR_NO_ERROR != ret)
             {
                 return ret;
             }
 
-            if (0 != szData3[stead3 - 1])
+            if (0 != szData3[data3Len - 1])
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
             }
 
             strLen = TdrTypeUtil.cstrlen(szData3) + 1;
-            if (stead3 != strLen)
+            if (data3Len != strLen)
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
             }
 
-            ret = srcBuf.readUInt32(ref stead4);
+            ret = srcBuf.readUInt32(ref data4Len);
             if (TdrError.ErrorType.TDR_NO_ERROR != ret)
             {
                 return ret;
             }
 
-            if (stead4 > srcBuf.getLeftSize())
+            if (data4Len > srcBuf.getLeftSize())
             {
                 return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
             }
 
-            if (stead4 > szData4.GetLength(0))
+            if (data4Len > szData4.GetLength(0))
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
             }
-            if (1 > stead4)
+            if (1 > data4Len)
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
             }
 
-            ret = srcBuf.readCString(ref szData4, (int)stead4);
+            ret = srcBuf.readCString(ref szData4, (int)data4Len);
             if (TdrError.ErrorType.TDR_NO_ERROR != ret)
             {
                 return ret;
             }
 
-            if (0 != szData4[stead4 - 1])
+            if (0 != szData4[data4Len - 1])
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
             }
 
             strLen = TdrTypeUtil.cstrlen(szData4) + 1;
-            if (stead4 != strLen)
+            if (data4Len != strLen)
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
             }
 
-            ret = srcBuf.readUInt32(ref stead5);
+            ret = srcBuf.readUInt32(ref data5Len);
             if (TdrError.ErrorType.TDR_NO_ERROR != ret)
             {
                 return ret;
             }
 
-            if (stead5 > srcBuf.getLeftSize())
+            if (data5Len > srcBuf.getLeftSize())
             {
                 return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
             }
 
-            if (stead5 > szData5.GetLength(0))
+            if (data5Len > szData5.GetLength(0))
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
             }
-            if (1 > stead5)
+            if (1 > data5Len)
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
             }
 
-            ret = srcBuf.readCString(ref szData5, (int)stead5);
+            ret = srcBuf.readCString(ref szData5, (int)data5Len);
             if (TdrError.ErrorType.TDR_NO_ERROR != ret)
             {
                 return ret;
             }
 
-            if (0 != szData5[stead5 - 1])
+            if (0 != szData5[data5Len - 1])
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
             }
 
             strLen = TdrTypeUtil.cstrlen(szData5) + 1;
-            if (stead5 != strLen)
+            if (data5Len != strLen)
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
             }
 
-            ret = srcBuf.readUInt32(ref stead6);
+            ret = srcBuf.readUInt32(ref data6Len);
             if (TdrError.ErrorType.TDR_NO_ERROR != ret)
             {
                 return ret;
             }
 
-            if (stead6 > srcBuf.getLeftSize())
+            if (data6Len > srcBuf.getLeftSize())
             {
                 return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
             }
 
-            if (stead6 > szData6.GetLength(0))
+            if (data6Len > szData6.GetLength(0))
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
             }
-            if (1 > stead6)
+            if (1 > data6Len)
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
             }
 
-            ret = srcBuf.readCString(ref szData6, (int)stead6);
+            ret = srcBuf.readCString(ref szData6, (int)data6Len);
             if (TdrError.ErrorType.TDR_NO_ERROR != ret)
             {
                 return ret;
             }
 
-            if (0 != szData6[stead6 - 1])
+            if (0 != szData6[data6Len - 1])
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
             }
 
             strLen = TdrTypeUtil.cstrlen(szData6) + 1;
-            if (stead6 != strLen)
+            if (data6Len != strLen)
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
             }
 
-            ret = srcBuf.readUInt32(ref stead7);
+            ret = srcBuf.readUInt32(ref data7Len);
             if (TdrError.ErrorType.TDR_NO_ERROR != ret)
             {
                 return ret;
             }
 
-            if (stead7 > srcBuf.getLeftSize())
+            if (data7Len > srcBuf.getLeftSize())
             {
                 return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
             }
 
-            if (stead7 > szData7.GetLength(0))
+            if (data7Len > szData7.GetLength(0))
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
             }
-            if (1 > stead7)
+            if (1 > data7Len)
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
             }
 
-            ret = srcBuf.readCString(ref szData7, (int)stead7);
+            ret = srcBuf.readCString(ref szData7, (int)data7Len);
             if (TdrError.ErrorType.TDR_NO_ERROR != ret)
             {
                 return ret;
             }
 
-            if (0 != szData7[stead7 - 1])
+            if (0 != szData7[data7Len - 1])
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
             }
 
             strLen = TdrTypeUtil.cstrlen(szData7) + 1;
-            if (stead7 != strLen)
+            if (data7Len != strLen)
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
             }
 
-            ret = srcBuf.readUInt32(ref stead8);
+            ret = srcBuf.readUInt32(ref data8Len);
             if (TdrError.ErrorType.TDR_NO_ERROR != ret)
             {
                 return ret;
             }
 
-            if (stead8 > srcBuf.getLeftSize())
+            if (data8Len > srcBuf.getLeftSize())
             {
                 return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
             }
 
-            if (stead8 > szData8.GetLength(0))
+            if (data8Len > szData8.GetLength(0))
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
             }
-            if (1 > stead8)
+            if (1 > data8Len)
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
             }
 
-            ret = srcBuf.readCString(ref szData8, (int)stead8);
+            ret = srcBuf.readCString(ref szData8, (int)data8Len);
             if (TdrError.ErrorType.TDR_NO_ERROR != ret)
             {
                 return ret;
             }
 
-            if (0 != szData8[stead8 - 1])
+            if (0 != szData8[data8Len - 1])
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
             }
 
             strLen = TdrTypeUtil.cstrlen(szData8) + 1;
-            if (stead8 != strLen)
+            if (data8Len != strLen)
             {
                 return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
             }
