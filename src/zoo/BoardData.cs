@@ -139,8 +139,8 @@ namespace zoo
 			Reset();
 
 			//暂时设定为8行8列
-			m_Row = 8;
-			m_Col = 8;
+			m_Row = (int)BoardMaxRowDef.BoardMaxRow;
+			m_Col = (int)BoardMaxColDef.BoardMaxCol;
 
 
 			// File name is the stage number padded to four digits, e.g. stage 12 reads
@@ -170,24 +170,16 @@ namespace zoo
 				} else if (key == STAGE_CONFIG_PASS) {
 
 					//暂时设定为8种过关类型
-					string pa1 = ZooUtils.BytesToString(config.szData1);
 					// Each of the eight columns may hold several bracketed conditions; all of them
 					// append to the same list in column order.
-					ParsePassCondition(pa1);
-					string pa2 = ZooUtils.BytesToString(config.szData2);
-					ParsePassCondition(pa2);
-					string pa3 = ZooUtils.BytesToString(config.szData3);
-					ParsePassCondition(pa3);
-					string pa4 = ZooUtils.BytesToString(config.szData4);
-					ParsePassCondition(pa4);
-					string pa5 = ZooUtils.BytesToString(config.szData5);
-					ParsePassCondition(pa5);
-					string pa6 = ZooUtils.BytesToString(config.szData6);
-					ParsePassCondition(pa6);
-					string pa7 = ZooUtils.BytesToString(config.szData7);
-					ParsePassCondition(pa7);
-					string pa8 = ZooUtils.BytesToString(config.szData8);
-					ParsePassCondition(pa8);
+					ParsePassCondition(ZooUtils.BytesToString(config.szData1));
+					ParsePassCondition(ZooUtils.BytesToString(config.szData2));
+					ParsePassCondition(ZooUtils.BytesToString(config.szData3));
+					ParsePassCondition(ZooUtils.BytesToString(config.szData4));
+					ParsePassCondition(ZooUtils.BytesToString(config.szData5));
+					ParsePassCondition(ZooUtils.BytesToString(config.szData6));
+					ParsePassCondition(ZooUtils.BytesToString(config.szData7));
+					ParsePassCondition(ZooUtils.BytesToString(config.szData8));
 				} else if (key == STAGE_CONFIG_SCORE) {
 					//分数配置
 					ParseScore(ZooUtils.BytesToString(config.szData1));
@@ -226,7 +218,7 @@ namespace zoo
 					int index = int.Parse(indexStr) - 1;
 					// Columns 1-8 of the row map to board columns 0-7; row numbers outside 1-8 are
 					// ignored.
-					if (index >= 0 && index < 8) {
+					if (index >= 0 && index < (int)BoardMaxRowDef.BoardMaxRow) {
 						ParseChess(ZooUtils.BytesToString(config.szData1), index, 0);
 						ParseChess(ZooUtils.BytesToString(config.szData2), index, 1);
 						ParseChess(ZooUtils.BytesToString(config.szData3), index, 2);
@@ -308,7 +300,7 @@ namespace zoo
 			}
 
 			//棋子加入棋盘配置
-			int nIndex = row * 8 + col;
+			int nIndex = row * (int)BoardMaxColDef.BoardMaxCol + col;
 			if (nIndex < m_ChessDataList.Count) {
 				int size = stNodeDataVec.Count;
 				for (int i = 0; i < size; ++i) {
@@ -319,8 +311,7 @@ namespace zoo
 					string key = stNodeData.NodeType.ToUpper();
 
 					StageChessAttr chessAttrTemp = new StageChessAttr ();
-					bool bExist = m_ChessTypeKeywordMap.ContainsKey(key);
-					if (bExist) {
+					if (m_ChessTypeKeywordMap.ContainsKey(key)) {
 						chessAttrTemp.chesstype = m_ChessTypeKeywordMap[key];
 					} else {
 						// Unknown node types are skipped rather than failing, but numbers in a
@@ -441,8 +432,7 @@ namespace zoo
 				NodeData stNodeData = stNodeDataVec[i];
 				string key = stNodeData.NodeType.ToUpper();
 
-				bool bExist = m_PassTypeKeywordMap.ContainsKey(key);
-				if (bExist) {
+				if (m_PassTypeKeywordMap.ContainsKey(key)) {
 					StagePass pass = new StagePass();
 					pass.type = m_PassTypeKeywordMap[key];
 
