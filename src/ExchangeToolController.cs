@@ -316,7 +316,7 @@ public class ExchangeToolController : CommonAnimationDialog
         MoveTabMarkToTarget(SilverTabToggle.gameObject);
         int silverKeyNumber = zooGame.Instance.CurrentPlayer.SilverKey;
         UpdateExchangeButtonPosition();
-        List<int> silverKeyPool = zooGame.Instance.CurrentPlayer.SolverKeyPool;
+        List<int> silverKeyPool = zooGame.Instance.CurrentPlayer.SilverKeyPool;
         if (ZooUtils.IsListEmpty(silverKeyPool))
         {
             zoo.GameNetHandler.Instance.ReqKeyRandom(cspb.KeyRandomType.rSilverKeyPool);
@@ -654,7 +654,7 @@ public class ExchangeToolController : CommonAnimationDialog
         }
         else if (mCurrentToolTab == ToolTab.Silver)
         {
-            keyPool = currentPlayer.SolverKeyPool;
+            keyPool = currentPlayer.SilverKeyPool;
         }
         HandlerRandonKeyPoolResult(keyPool);
     }

@@ -41,7 +41,7 @@ public class LoginUIScene : MonoBehaviour
             else
             {
                 zoo.GameNetHandler.Instance.ReqGetPetList();
-                zoo.GameNetHandler.Instance.ReqClipList();
+                zoo.GameNetHandler.Instance.ReqChipList();
                 zoo.GameNetHandler.Instance.ReqDailyLogin(0);
             }
         }

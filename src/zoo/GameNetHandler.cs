@@ -27,7 +27,7 @@ namespace zoo
 
         private readonly Dictionary<Int64, RequestInfo> m_RequestInfoMap = new Dictionary<Int64, RequestInfo>(); 
 
-        int m_index = 0;
+        int m_DailyLoginNtfCount = 0;
 
         private GameNetHandler()
         {
@@ -70,8 +70,7 @@ namespace zoo
             deploy.IPLIST config = GameConfig.Instance.ServerConfig.GetData(3);
             if (config != null)
             {
-                string addr = string.Format("Http://{0}:{1}/", config.ServerIp, config.ServerPort);
-                m_ServerAddr = addr;
+                m_ServerAddr = string.Format("Http://{0}:{1}/", config.ServerIp, config.ServerPort);
             }
 
             m_uri = new System.Uri(m_ServerAddr);
@@ -82,8 +81,8 @@ namespace zoo
             m_CallBackMap.Add(cspb.Command.kAttrNtf, AttributeNtf);
             m_CallBackMap.Add(cspb.Command.kPetNtf, PetNtfCallBack);
             m_CallBackMap.Add(cspb.Command.kPetListRes, GetPetListCallBack);
-            m_CallBackMap.Add(cspb.Command.kChipNtf, ClipNtfCallBack);
-            m_CallBackMap.Add(cspb.Command.kChipListRes, ClipListRes);
+            m_CallBackMap.Add(cspb.Command.kChipNtf, ChipNtfCallBack);
+            m_CallBackMap.Add(cspb.Command.kChipListRes, ChipListRes);
             
             m_CallBackMap.Add(cspb.Command.kKeyRandomRes, KeyRandomRes);
             m_CallBackMap.Add(cspb.Command.kPetLevelUpRes, PetLevelUpRes);
@@ -156,8 +155,8 @@ namespace zoo
             pkgs.s_account = zooGame.Instance.CurrentPlayer.Id_Server;
             pkgs.c_account = zooGame.Instance.CurrentPlayer.Id_Client;
             pkgs.uid = zooGame.Instance.CurrentPlayer.UID;
-            long sdeId = GetSeqId;
-            pkgs.seq = sdeId;
+            long seqId = GetSeqId;
+            pkgs.seq = seqId;
 
             CSHead head = new CSHead();
             pkg.head = head;
@@ -168,7 +167,7 @@ namespace zoo
             reqInfo.m_StartTime = System.DateTime.UtcNow.Ticks;
             reqInfo.m_CmdId = cmdId;
 
-            m_RequestInfoMap.Add(sdeId, reqInfo);
+            m_RequestInfoMap.Add(seqId, reqInfo);
 
             lock (m_pkgList) m_pkgList.Add(pkgs);
         }
@@ -245,7 +244,7 @@ namespace zoo
             {
                 ReqDailyLogin(0);
                 ReqGetPetList();
-                ReqClipList();
+                ReqChipList();
             }
             else
                 Debug.Log("register failed errorcode = " + response.ret);
@@ -311,7 +310,7 @@ namespace zoo
             CSPetListRes response = body.pet_list_res;
         }
         
-        public void ReqClipList()
+        public void ReqChipList()
         {
             CSBody body = new CSBody();
             CSChipListReq request = new CSChipListReq();
@@ -319,13 +318,13 @@ namespace zoo
             SendData(cspb.Command.kChipListReq, body);
         }
 
-        public void ClipNtfCallBack(CSBody body)
+        public void ChipNtfCallBack(CSBody body)
         {
             CSChipNtf response = body.chip_ntf;
             zooGame.Instance.CurrentPlayer.RefreshPetChipList(response.chip_list);
         }
 
-        public void ClipListRes(CSBody body)
+        public void ChipListRes(CSBody body)
         {
             CSChipListRes response = body.chip_list_res;
         }
@@ -365,11 +364,11 @@ namespace zoo
                 }
                 else if (response.random_type == (int)KeyRandomType.rSilverKeyPool)
                 {
-                    UpdateSolverKeyPool(response.goods_list);
+                    UpdateSilverKeyPool(response.goods_list);
                 }
                 else if (response.random_type == (int)KeyRandomType.rSilverKey || response.random_type == (int)KeyRandomType.rSilverKeyBatch)
                 {
-                    UpdateSolverKeyPool(response.next_goods_list);
+                    UpdateSilverKeyPool(response.next_goods_list);
                 }
 
                 zooGame.Instance.EventManager.RandomKeyComplete.Fire(response.goods_list);
@@ -400,14 +399,14 @@ namespace zoo
             zooGame.Instance.CurrentPlayer.GoldKeyPool = keyList;
         }
 
-        private void UpdateSolverKeyPool(List<int> keyList)
+        private void UpdateSilverKeyPool(List<int> keyList)
         {
             if (ZooUtils.IsListEmpty(keyList) || keyList.Count != 16)
             {
                 return;
             }
 
-            zooGame.Instance.CurrentPlayer.SolverKeyPool = keyList;
+            zooGame.Instance.CurrentPlayer.SilverKeyPool = keyList;
         }
 
         public void ReqPetLevelUp(int petid, List<PetLevelUpChipInfo> petchipinfolist)
@@ -446,7 +445,7 @@ namespace zoo
             CSRandomItemReq request = new CSRandomItemReq();
             if (free)
             {
-                request.use_random_item_id = 9;
+                request.use_random_item_id = (int)ChessToolType.RANDOMITEM;
             }
 
             body.random_item_req = request;
@@ -484,7 +483,7 @@ namespace zoo
         {
             CSSignInNtf response = body.sign_in_ntf;
             zooGame.Instance.CurrentPlayer.dailylogin.SetDailyInfo(response.cur_day,response.signin_day,response.consume,response.free_time);
-            m_index++;
+            m_DailyLoginNtfCount++;
         }
 
         private void DailyLoginRes(CSBody body)

@@ -280,7 +280,7 @@ namespace zoo
             }
         }
 
-        public List<int> SolverKeyPool
+        public List<int> SilverKeyPool
         {
             get { return m_SilverKeyPool; }
             set
@@ -360,7 +360,7 @@ namespace zoo
 
         public Player()
         {
-            for (int i = 1; i < 12; i++)
+            for (int i = 1; i < (int)ChessToolType.COUNT; i++)
             {
                 mPackItemList.Add(new PackItem(PackItemType.Item, (ChessToolType) i, i, 0));
             }
@@ -576,18 +576,18 @@ namespace zoo
                 return false;
             }
 
-            var num = GetToolCount(chessToolType);
-            num -= useToolCount;
-            SetUpdateToolCount(chessToolType, num);
+            var count = GetToolCount(chessToolType);
+            count -= useToolCount;
+            SetUpdateToolCount(chessToolType, count);
             SaveCurrentPlayer();
             return true;
         }
 
         public void AddTool(ChessToolType chessToolType, int addToolCount = 0)
         {
-            var n = GetToolCount(chessToolType);
-            n += addToolCount;
-            SetUpdateToolCount(chessToolType, n);
+            var count = GetToolCount(chessToolType);
+            count += addToolCount;
+            SetUpdateToolCount(chessToolType, count);
             SaveCurrentPlayer();
             zooGame.Instance.EventManager.GameToolCountUpdated.Fire(chessToolType);
         }

@@ -256,7 +256,7 @@ public class MapTests
         Assert.Equal(before[prize] + pool[prize].Num, Held(pool[prize]));
         exchange.CloseSixExchangedResult();
         exchange.OnSilverTabClick();
-        Until(() => Player.SolverKeyPool != null && Player.SolverKeyPool.Count == 16);
+        Until(() => Player.SilverKeyPool != null && Player.SilverKeyPool.Count == 16);
         exchange.RefreshTool();
         Until(() => Player.SilverKey == 0 && exchange.SixExchangedResulList.All(r => r.transform.childCount == 1));
     }

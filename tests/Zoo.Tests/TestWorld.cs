@@ -69,7 +69,7 @@ public static class TestWorld
     {
         zoo.Player player = zooGame.Instance.CurrentPlayer;
         player.Id_Server = string.Empty;
-        player.CopperKeyPool = player.SolverKeyPool = player.GoldKeyPool = null;
+        player.CopperKeyPool = player.SilverKeyPool = player.GoldKeyPool = null;
         player.dailylogin.SetDailyInfo(0, 0, 0, 0);
         player.PetChipList.Clear();
         zoo.GameNetHandler.Instance.ReqRegister();
