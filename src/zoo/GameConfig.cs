@@ -58,7 +58,7 @@ namespace zoo
         public BigStageUnlockConfig BigStageUnlock { get { return m_BigStageUnlock; } }
         public DailyLoginConfig DailyLogin { get { return m_DailyLoginConfig; } }
         public BranchStageUnlockConfig BranchStageUnlock { get { return m_BranchStageUnlockConfig; } }
-        public PetDialogConfig PETDIALOG { get { return m_PetDialogConfig; } }
+        public PetDialogConfig PetDialog { get { return m_PetDialogConfig; } }
         /// <summary>
         /// Always returns true, so a missing or unreadable table is not reported here. Calling it
         /// again reloads every table and replaces StarConfig with a new instance.
