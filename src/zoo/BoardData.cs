@@ -342,42 +342,42 @@ namespace zoo
 			data = data.Replace('（', '(');
 			data = data.Replace('）', ')');
 
-			string[] strArray1 = data.Split(')');
+			string[] groups = data.Split(')');
 
 			List<string> dataStrList = new List<string> ();
-			for (int i = 0; i < strArray1.Length; ++i) {
-				string[] strlist1 = strArray1 [i].Split ('(');
-				if (strlist1.Length > 1) {
-					dataStrList.Add(strlist1[1]);
+			for (int i = 0; i < groups.Length; ++i) {
+				string[] groupParts = groups [i].Split ('(');
+				if (groupParts.Length > 1) {
+					dataStrList.Add(groupParts[1]);
 				}
 			}
 
 			for (int i = 0; i < dataStrList.Count; ++i) {
 				NodeData stNodeData = new NodeData ();
 
-				string[] strlist1 = dataStrList [i].Split (',');
+				string[] fields = dataStrList [i].Split (',');
 
-				int nSize = strlist1.Length;
+				int nSize = fields.Length;
 				if (nSize > 0) {
-					stNodeData.NodeType = strlist1 [0];
+					stNodeData.NodeType = fields [0];
 					stNodeData.NodeType = stNodeData.NodeType.Trim();
 				}
 
 				if (nSize > 1) {
-					stNodeData.NodeVal1 = strlist1 [1];
+					stNodeData.NodeVal1 = fields [1];
 					stNodeData.NodeVal1 = stNodeData.NodeVal1.Trim();
 				}
 
 				if (nSize > 2) {
-					stNodeData.NodeVal2 = strlist1 [2];
+					stNodeData.NodeVal2 = fields [2];
 					stNodeData.NodeVal2 = stNodeData.NodeVal2.Trim();
 				}
 				if (nSize > 3) {
-					stNodeData.NodeVal3 = strlist1 [3];
+					stNodeData.NodeVal3 = fields [3];
 					stNodeData.NodeVal3 = stNodeData.NodeVal3.Trim();
 				}
 				if (nSize > 4) {
-					stNodeData.NodeVal4 = strlist1 [4];
+					stNodeData.NodeVal4 = fields [4];
 					stNodeData.NodeVal4 = stNodeData.NodeVal4.Trim();
 				}
 

@@ -105,11 +105,11 @@ namespace zoo
 
             foreach (KeyValuePair<long, RequestInfo> item in requestMap)
             {
-                TimeSpan sp = new TimeSpan(System.DateTime.UtcNow.Ticks - item.Value.m_StartTime);
+                TimeSpan elapsed = new TimeSpan(System.DateTime.UtcNow.Ticks - item.Value.m_StartTime);
 
-                long ss = (long)sp.TotalMilliseconds / 1000;
+                long elapsedSeconds = (long)elapsed.TotalMilliseconds / 1000;
 
-                if (ss >= TimeOut)
+                if (elapsedSeconds >= TimeOut)
                 {
                     m_RequestInfoMap.Remove(item.Key);
 
