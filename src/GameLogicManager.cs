@@ -160,15 +160,14 @@ public class GameLogicManager
 	private void GameStateChanged(object arg)
 	{
         BoardState boardState = (BoardState)((int)arg);
-        bool flag = boardState == BoardState.BS_BALANCE;
-        if (flag)
+        if (boardState == BoardState.BS_BALANCE)
         {
         }
 	}
 
 	private void ChessRealCrushing(object o)
 	{
-		MovingChess chess = (MovingChess)((object)o);
+		MovingChess chess = (MovingChess)o;
 		this.CrushStaticChess(chess);
 	}
 
@@ -218,18 +217,18 @@ public class GameLogicManager
 					// Only piece types 0 to 5 are candidates for booster upgrades. Each booster
 					// takes a distinct cell out of the list. If there are more upgrades than
 					// candidates, list.Count reaches zero and the modulo throws.
-					if ((int)movingChess.GetMovingChessType() >= 0 && (int)movingChess.GetMovingChessType() <= 5)
+					if (movingChess.GetMovingChessType() >= MovingChessType.MCT_0 && movingChess.GetMovingChessType() <= MovingChessType.MCT_5)
 					{
 						list.Add(movingChess.GetCurGrid());
 					}
 				}
 			}
 		}
-		foreach (ToolUseData current in beforeGameToolTypeList)
+		foreach (ToolUseData toolUseData in beforeGameToolTypeList)
 		{
-			for (int k = 0; k < current.mValue; k++)
+			for (int k = 0; k < toolUseData.mValue; k++)
 			{
-				if (current.mToolType == ChessToolType.BEFORE_SPECIALGLASS)
+				if (toolUseData.mToolType == ChessToolType.BEFORE_SPECIALGLASS)
 				{
 					MovingChessAttr attr = ((ZooUtils.Random() % 2 != 0) ? MovingChessAttr.CT_SpecialVerticalShockWave : MovingChessAttr.CT_SpecialHorizontalShockWave);
 					int index = ZooUtils.Random() % list.Count;
@@ -237,29 +236,29 @@ public class GameLogicManager
 					this.m_Board.SetMovingChessAttr(boardPos.m_Row, boardPos.m_Col, attr);
 					list.Remove(boardPos);
 				}
-				else if (current.mToolType == ChessToolType.BEFORE_ADD3STEPS)
+				else if (toolUseData.mToolType == ChessToolType.BEFORE_ADD3STEPS)
 				{
 					this.m_Computer.ApplyAddStepsProp(3);
 					this.mEventManager.StepsUpdated.Fire();
 				}
-				else if (current.mToolType == ChessToolType.BEFORE_ADDSTEPS)
+				else if (toolUseData.mToolType == ChessToolType.BEFORE_ADDSTEPS)
 				{
 					this.m_Computer.ApplyAddStepsProp(1);
 					this.mEventManager.StepsUpdated.Fire();
 				}
-				else if (current.mToolType == ChessToolType.BEFORE_SPECIALHURRICAN)
+				else if (toolUseData.mToolType == ChessToolType.BEFORE_SPECIALHURRICAN)
 				{
-					int index2 = ZooUtils.Random() % list.Count;
-					BoardPos boardPos2 = list[index2];
-					this.m_Board.SetMovingChessAttr(boardPos2.m_Row, boardPos2.m_Col, MovingChessAttr.CT_SpecialHurricane);
-					list.Remove(boardPos2);
+					int index = ZooUtils.Random() % list.Count;
+					BoardPos boardPos = list[index];
+					this.m_Board.SetMovingChessAttr(boardPos.m_Row, boardPos.m_Col, MovingChessAttr.CT_SpecialHurricane);
+					list.Remove(boardPos);
 				}
-				else if (current.mToolType == ChessToolType.BEFORE_SPECIALGAS)
+				else if (toolUseData.mToolType == ChessToolType.BEFORE_SPECIALGAS)
 				{
-					int index3 = ZooUtils.Random() % list.Count;
-					BoardPos boardPos3 = list[index3];
-					this.m_Board.SetMovingChessAttr(boardPos3.m_Row, boardPos3.m_Col, MovingChessAttr.CT_SpecialGas);
-					list.Remove(boardPos3);
+					int index = ZooUtils.Random() % list.Count;
+					BoardPos boardPos = list[index];
+					this.m_Board.SetMovingChessAttr(boardPos.m_Row, boardPos.m_Col, MovingChessAttr.CT_SpecialGas);
+					list.Remove(boardPos);
 				}
 			}
 		}
@@ -268,19 +267,19 @@ public class GameLogicManager
 		zooGame.Instance.CurrentPlayer.SetRandItem(0);
 	}
 
-	private void ChessmanStateChanged(object movingChess)
+	private void ChessmanStateChanged(object o)
 	{
-		MovingChess movingChess2 = (MovingChess)movingChess;
-		ChessState state = movingChess2.GetState();
+		MovingChess movingChess = (MovingChess)o;
+		ChessState state = movingChess.GetState();
 		if (state == ChessState.CS_Crush)
 		{
-			movingChess2.Crush(this.m_Controller.GetDelayType());
+			movingChess.Crush(this.m_Controller.GetDelayType());
 		}
 		else if (state == ChessState.CS_Stable || state == ChessState.CS_Walk)
 		{
-			if (movingChess2.IsSpecialChess())
+			if (movingChess.IsSpecialChess())
 			{
-				movingChess2.Refresh(this.m_Controller.GetDelayType());
+				movingChess.Refresh(this.m_Controller.GetDelayType());
 			}
 		}
 	}
@@ -290,23 +289,23 @@ public class GameLogicManager
 		List<StaticChess> staticChessList = this.m_Board.GetStaticLayer().GetStaticChessList(chess);
 		if (staticChessList.Count > 0)
 		{
-			foreach (StaticChess current in staticChessList)
+			foreach (StaticChess staticChess in staticChessList)
 			{
-				current.Crush();
-				if (current.GetType == StaticChessType.SCT_ICE)
+				staticChess.Crush();
+				if (staticChess.GetType == StaticChessType.SCT_ICE)
 				{
-					this.mEventManager.SoundEvents.PlaySound((object)VoiceType.G_icebroken);
+					this.mEventManager.SoundEvents.PlaySound(VoiceType.G_icebroken);
 				}
-				else if (current.GetType == StaticChessType.SCT_BOX)
+				else if (staticChess.GetType == StaticChessType.SCT_BOX)
 				{
-					this.mEventManager.SoundEvents.PlaySound((object)VoiceType.G_boxbroken);
+					this.mEventManager.SoundEvents.PlaySound(VoiceType.G_boxbroken);
 				}
-				else if (current.GetType == StaticChessType.SCT_CAGE)
+				else if (staticChess.GetType == StaticChessType.SCT_CAGE)
 				{
-					this.mEventManager.SoundEvents.PlaySound((object)VoiceType.G_lockbroken);
+					this.mEventManager.SoundEvents.PlaySound(VoiceType.G_lockbroken);
 				}
 			}
-			this.mEventManager.IceCountChanged.Fire((object)this.m_Computer.GetCurrentIceCount());
+			this.mEventManager.IceCountChanged.Fire(this.m_Computer.GetCurrentIceCount());
 		}
 	}
 
@@ -398,9 +397,9 @@ public class GameLogicManager
 			this.m_Controller.ClearDelateCount();
 			this.mCrushCount = 0;
 		}
-		int num = this.StartChessCrushAction(causeDelayCrush);
+		int crushCount = this.StartChessCrushAction(causeDelayCrush);
 		this.mGameStateManager.Operate(GameOperation.DROPEND);
-		if (num > 0)
+		if (crushCount > 0)
 		{
 			this.mGameStateManager.Operate(GameOperation.CHESSCRUSHING);
 			// When a special combination set a delay type and delayed pieces exist, the next crush
@@ -443,11 +442,10 @@ public class GameLogicManager
 
 	private void CheckActiveChessOnBoard()
 	{
-		List<BoardPos> list = new List<BoardPos>();
-		List<BoardPos> list2 = new List<BoardPos>();
+		List<BoardPos> activeItems = new List<BoardPos>();
+		List<BoardPos> targetList = new List<BoardPos>();
 		// The board is reshuffled when no valid move remains.
-		bool flag = this.m_Resolver.FindActiveChess(ref list, ref list2);
-		if (!flag)
+		if (!this.m_Resolver.FindActiveChess(ref activeItems, ref targetList))
 		{
 			this.RearrangeBoard(null);
 		}
@@ -559,16 +557,16 @@ public class GameLogicManager
 
 	public List<BoardPos> GetActiveChessList()
 	{
-		List<BoardPos> list = new List<BoardPos>();
-		List<BoardPos> list2 = new List<BoardPos>();
-		this.m_Resolver.FindActiveChess(ref list, ref list2);
-		List<BoardPos> list3 = new List<BoardPos>();
-		if (list.Count > 0)
+		List<BoardPos> activeItems = new List<BoardPos>();
+		List<BoardPos> targetList = new List<BoardPos>();
+		this.m_Resolver.FindActiveChess(ref activeItems, ref targetList);
+		List<BoardPos> result = new List<BoardPos>();
+		if (activeItems.Count > 0)
 		{
-			list3.Add(list[0]);
+			result.Add(activeItems[0]);
 		}
-		list3.AddRange(list2);
-		return list3;
+		result.AddRange(targetList);
+		return result;
 	}
 
 	private void StageComplete(bool result)
@@ -615,8 +613,7 @@ public class GameLogicManager
 		int col = movingChess.GetCurGrid().m_Col;
 		int movingChessResolverPack = this.m_Board.GetMovingChessResolverPack();
 		int movingChessCurJoinIndex = this.m_Board.GetMovingChessCurJoinIndex();
-		bool flag = this.m_Board.MarkMovingChessJoin(movingChessResolverPack, movingChessCurJoinIndex, row, col, true);
-		if (flag)
+		if (this.m_Board.MarkMovingChessJoin(movingChessResolverPack, movingChessCurJoinIndex, row, col, true))
 		{
 			this.m_Controller.MarkSpecialChessExplosion(movingChessResolverPack, movingChessCurJoinIndex, row, col, 0, MovingChessType.MCT_None);
 			this.CrushAndDoJoin(false);
@@ -679,34 +676,34 @@ public class GameLogicManager
 		int remainStep = this.m_Computer.GetRemainStep();
 		List<MovingChess> chessList = new List<MovingChess>();
 		List<GameObject> bubbleList = new List<GameObject>();
-		foreach (MovingChess current in lastChessList)
+		foreach (MovingChess movingChess in lastChessList)
 		{
-			chessList.Add(current);
-			this.EachStepRewardCrush(current, bubbleList);
+			chessList.Add(movingChess);
+			this.EachStepRewardCrush(movingChess, bubbleList);
 		}
 		lastChessList.Clear();
 		Loom.QueueOnMainThread(delegate()
 		{
 			this.mUIJointPack++;
-			foreach (MovingChess current2 in chessList)
+			foreach (MovingChess movingChess in chessList)
 			{
-				current2.SetState(ChessState.CS_Crush);
-				current2.SetJoin(this.m_Board.GetMovingChessCurJoinIndex());
-				this.AddCrushCount(current2);
+				movingChess.SetState(ChessState.CS_Crush);
+				movingChess.SetJoin(this.m_Board.GetMovingChessCurJoinIndex());
+				this.AddCrushCount(movingChess);
 				// Each rewarded piece is removed from the board before it is marked as a join,
 				// then scored under the last-pang compute type.
-				this.m_Board.SetMovingChess(current2.GetCurGrid().m_Row, current2.GetCurGrid().m_Col, null, true);
-				int row = current2.GetCurGrid().m_Row;
-				int col = current2.GetCurGrid().m_Col;
+				this.m_Board.SetMovingChess(movingChess.GetCurGrid().m_Row, movingChess.GetCurGrid().m_Col, null, true);
+				int row = movingChess.GetCurGrid().m_Row;
+				int col = movingChess.GetCurGrid().m_Col;
 				this.m_Board.MarkMovingChessJoin(-1, -1, row, col, true);
 				int movingChessResolverPack = this.m_Board.GetMovingChessResolverPack();
 				this.m_Board.GetMovingLayer().AdditionResolveDatasDirect(movingChessResolverPack, row, col, ComputeType.LASTPANG);
 				this.m_Computer.AddScore();
 			}
 			zooGame.Instance.EventManager.SoundEvents.PlaySound.Fire(VoiceType.A_combo3);
-			foreach (GameObject current3 in bubbleList)
+			foreach (GameObject bubble in bubbleList)
 			{
-				current3.Recycle();
+				bubble.Recycle();
 			}
 			Debug.Log("StepRewardCrush DoJoinSlide");
 		}, 2f);
@@ -757,7 +754,7 @@ public class GameLogicManager
 	{
 		DelayType delayType = this.m_Controller.GetDelayType();
 		int waveCount = 0;
-		float num = zooConst.LaterTimes.DelayCrushTime;
+		float delayTime = zooConst.LaterTimes.DelayCrushTime;
 		float lateTime = zooConst.LaterTimes.LastDelayCrushTime;
 		if (delayType == DelayType.DELAY_GAS2SHOCK_WAVE)
 		{
@@ -771,7 +768,7 @@ public class GameLogicManager
 		{
 			waveCount = this.m_Controller.MarkGas2GasDelay();
 			// The gas-on-gas combination uses its own pair of wait times.
-			num = zooConst.LaterTimes.DelayGasCrushTime;
+			delayTime = zooConst.LaterTimes.DelayGasCrushTime;
 			lateTime = zooConst.LaterTimes.LastDelayGasCrushTime;
 		}
 		// With a single wave left, the next pass runs as delay-triggered and crushes the held
@@ -789,7 +786,7 @@ public class GameLogicManager
 			Loom.QueueOnMainThread(delegate()
 			{
 				this.CrushAndDoJoin(false);
-			}, num);
+			}, delayTime);
 		}
 	}
 
@@ -823,8 +820,8 @@ public class GameLogicManager
 	public void RearrangeBoard(Action onComplete = null)
 	{
 		zooGame.Instance.CurrentGameScene.RearrangeStart();
-		List<MovingChess> list = new List<MovingChess>();
-		List<MovingChess> list2 = new List<MovingChess>();
+		List<MovingChess> collectList = new List<MovingChess>();
+		List<MovingChess> otherList = new List<MovingChess>();
 		for (int i = 0; i < this.m_Board.GetRow(); i++)
 		{
 			for (int j = 0; j < this.m_Board.GetCol(); j++)
@@ -835,11 +832,11 @@ public class GameLogicManager
 					// Collect pieces are recycled rather than hidden during a reshuffle.
 					if (movingChess.IsCollect1())
 					{
-						list.Add(movingChess);
+						collectList.Add(movingChess);
 					}
 					else
 					{
-						list2.Add(movingChess);
+						otherList.Add(movingChess);
 					}
 				}
 			}
@@ -847,13 +844,13 @@ public class GameLogicManager
 		this.m_Board.ReArrangeMovingLayer();
 		this.m_Generator.RearrangeBoard();
 		this.HideNewArrangedBoard();
-		foreach (MovingChess current in list2)
+		foreach (MovingChess movingChess in otherList)
 		{
-			current.ChessComp.RearrangeHide();
+			movingChess.ChessComp.RearrangeHide();
 		}
-		foreach (MovingChess current2 in list)
+		foreach (MovingChess movingChess in collectList)
 		{
-			current2.ChessComp.RecycleThis();
+			movingChess.ChessComp.RecycleThis();
 		}
 		Loom.QueueOnMainThread(new Action(this.ShowNewArrangedBoard), zooConst.LaterTimes.RearrangeStep1WaitTime);
 		Loom.QueueOnMainThread(delegate()
@@ -918,32 +915,30 @@ public class GameLogicManager
 	{
 		this.mEachCrushAttrs.Clear();
 		this.mUIJointPack++;
-		int num = 0;
+		int crushCount = 0;
 		// The crush scan uses a fixed 8x8 area rather than the board's own row and column counts,
 		// and walks rows from bottom to top.
-		int col = 8;
-		int row = 8;
+		int col = (int)BoardMaxColDef.BoardMaxCol;
+		int row = (int)BoardMaxRowDef.BoardMaxRow;
 		for (int i = row - 1; i >= 0; i--)
 		{
 			for (int j = 0; j < col; j++)
 			{
-				num += this.StartOneChessCrushAction(i, j, bCauseDelayCrush);
+				crushCount += this.StartOneChessCrushAction(i, j, bCauseDelayCrush);
 			}
 		}
-		return num;
+		return crushCount;
 	}
 
 	private int StartOneChessCrushAction(int row, int col, bool bCauseDelayCrush)
 	{
-		int num = 0;
+		int crushCount = 0;
 		MovingChess movingChess = this.m_Board.GetMovingChess(row, col);
 		if (movingChess == null)
 		{
-			return num;
+			return crushCount;
 		}
-		bool flag = movingChess.WasActive();
-		bool flag2 = movingChess.WasStable();
-		if (flag || flag2)
+		if (movingChess.WasActive() || movingChess.WasStable())
 		{
 			if (movingChess.GetJoin() > 0)
 			{
@@ -953,21 +948,21 @@ public class GameLogicManager
 				// (bCauseDelayCrush) actually crushes it.
 				if (delayCrush && !bCauseDelayCrush)
 				{
-					num++;
+					crushCount++;
 					this.AddCrushCount(movingChess);
 				}
 				else if (movingChess.GetCrushType() == MovingChessType.MCT_SpecialGas)
 				{
 					this.AddCrushCount(movingChess);
 					movingChess.SetState(ChessState.CS_Crush);
-					num++;
+					crushCount++;
 				}
 				else
 				{
 					this.AddCrushCount(movingChess);
 					movingChess.SetDelayCrush(false);
 					movingChess.SetState(ChessState.CS_Crush);
-					num++;
+					crushCount++;
 				}
 				// Only pieces that really entered the crush state are taken off the board and
 				// counted for crush sounds. Delayed pieces stay in place.
@@ -978,7 +973,7 @@ public class GameLogicManager
 				}
 			}
 		}
-		return num;
+		return crushCount;
 	}
 
 	/// <summary>
@@ -1061,39 +1056,39 @@ public class GameLogicManager
 			}
 		}
 		LinkedList<MovingChess> linkedList2 = new LinkedList<MovingChess>();
-		foreach (KeyValuePair<int, LinkedList<MovingChess>> current in dictionary)
+		foreach (KeyValuePair<int, LinkedList<MovingChess>> pair in dictionary)
 		{
-			int key = current.Key;
-			LinkedList<MovingChess> value = current.Value;
+			int key = pair.Key;
+			LinkedList<MovingChess> value = pair.Value;
 			if (value.Count != 0)
 			{
 				linkedList2.Clear();
-				foreach (MovingChess current2 in value)
+				foreach (MovingChess movingChess in value)
 				{
-					int col = current2.GetCurGrid().m_Col;
+					int col = movingChess.GetCurGrid().m_Col;
 					if (this.m_Board.GetStaticLayer().HasColDropPoint(col))
 					{
-						linkedList2.AddLast(current2);
+						linkedList2.AddLast(movingChess);
 					}
 				}
-				foreach (MovingChess current3 in linkedList2)
+				foreach (MovingChess movingChess in linkedList2)
 				{
-					value.Remove(current3);
+					value.Remove(movingChess);
 				}
-				foreach (MovingChess current4 in linkedList2)
+				foreach (MovingChess movingChess in linkedList2)
 				{
-					value.AddLast(current4);
+					value.AddLast(movingChess);
 				}
 				linkedList2.Clear();
 				int nextRowIndex = this.m_Board.GetStaticLayer().GetFirstRowHasDropPoint(key) - 1;
-				foreach (MovingChess current5 in value)
+				foreach (MovingChess movingChess in value)
 				{
-					current5.ChangeStartPoint(nextRowIndex, key);
-					current5.DropRowIndex = nextRowIndex;
-					current5.DropColIndex = key;
-					nextRowIndex = --nextRowIndex;
-					Debug.Log(current5.GetGenarateID() + " " + current5.GetDropPath()[1].m_Row + "," + current5.GetDropPath()[1].m_Col);
-					Debug.Log(current5.GetGenarateID() + " " + current5.DropRowIndex + "," + current5.DropColIndex);
+					movingChess.ChangeStartPoint(nextRowIndex, key);
+					movingChess.DropRowIndex = nextRowIndex;
+					movingChess.DropColIndex = key;
+					nextRowIndex--;
+					Debug.Log(movingChess.GetGenarateID() + " " + movingChess.GetDropPath()[1].m_Row + "," + movingChess.GetDropPath()[1].m_Col);
+					Debug.Log(movingChess.GetGenarateID() + " " + movingChess.DropRowIndex + "," + movingChess.DropColIndex);
 				}
 			}
 		}
@@ -1106,8 +1101,8 @@ public class GameLogicManager
 		{
 			dictionary.Add(i, new List<MovingChess>(Rows));
 		}
-		int num = this.m_Board.GetStaticLayer().GetFirstRowHasDropPoint() - 1;
-		int num2 = num;
+		int firstStartRow = this.m_Board.GetStaticLayer().GetFirstRowHasDropPoint() - 1;
+		int startRow = firstStartRow;
 		for (int j = 0; j < Cols; j++)
 		{
 			// The start-row counter resets only when both this column and the previous one have a
@@ -1115,7 +1110,7 @@ public class GameLogicManager
 			// drop point get distinct start rows.
 			if (j > 0 && this.m_Board.GetStaticLayer().HasColDropPoint(j) && this.m_Board.GetStaticLayer().HasColDropPoint(j - 1))
 			{
-				num2 = num;
+				startRow = firstStartRow;
 			}
 			for (int k = Rows - 1; k >= 0; k--)
 			{
@@ -1137,20 +1132,20 @@ public class GameLogicManager
 						{
 							col = this.m_Board.GetStaticLayer().GetClosedColHasDropPoint(col);
 						}
-						movingChess.ChangeStartPoint(num2, col);
-						movingChess.DropRowIndex = num2;
+						movingChess.ChangeStartPoint(startRow, col);
+						movingChess.DropRowIndex = startRow;
 						movingChess.DropColIndex = col;
-						num2--;
+						startRow--;
 						List<MovingChess> list = dictionary[col];
 						list.Add(movingChess);
 					}
 				}
 			}
 		}
-		foreach (KeyValuePair<int, List<MovingChess>> current in dictionary)
+		foreach (KeyValuePair<int, List<MovingChess>> pair in dictionary)
 		{
-			int dropCol = current.Key;
-			List<MovingChess> value = current.Value;
+			int dropCol = pair.Key;
+			List<MovingChess> value = pair.Value;
 			if (value.Count != 0)
 			{
 				value.Sort((MovingChess left, MovingChess right) => {
@@ -1230,8 +1225,7 @@ public class GameLogicManager
 				MovingChess movingChess = this.m_Board.GetMovingChess(i, j);
 				if (movingChess != null && movingChess.GetMovingChessType() == TippingType)
 				{
-					bool flag = this.m_Board.MarkMovingChessJoin(movingChessResolverPack, movingChessCurJoinIndex, i, j, true);
-					if (flag)
+					if (this.m_Board.MarkMovingChessJoin(movingChessResolverPack, movingChessCurJoinIndex, i, j, true))
 					{
 						// During a delayed combination, exploded pieces are marked with delay 1,
 						// otherwise -1.
@@ -1289,8 +1283,7 @@ public class GameLogicManager
 		}
 		int movingChessResolverPack = this.m_Board.GetMovingChessResolverPack();
 		int movingChessCurJoinIndex = this.m_Board.GetMovingChessCurJoinIndex();
-		bool flag = this.m_Board.MarkMovingChessJoin(movingChessResolverPack, movingChessCurJoinIndex, boardPos.m_Row, boardPos.m_Col, true);
-		if (flag)
+		if (this.m_Board.MarkMovingChessJoin(movingChessResolverPack, movingChessCurJoinIndex, boardPos.m_Row, boardPos.m_Col, true))
 		{
 			if (movingChess.IsSpecialChess())
 			{
@@ -1356,14 +1349,14 @@ public class GameLogicManager
 		// Two join packs count as one UI batch when they were recorded under the same mUIJointPack
 		// value. The batch counts as finished only when every pack in it has no live generate IDs
 		// left. This throws if joinPack was never passed through AddCrushCount.
-		int num = this.mUIJoinPackDic[joinPack];
-		foreach (KeyValuePair<int, int> current in this.mUIJoinPackDic)
+		int uiJoinPack = this.mUIJoinPackDic[joinPack];
+		foreach (KeyValuePair<int, int> pair in this.mUIJoinPackDic)
 		{
-			if (current.Value == num)
+			if (pair.Value == uiJoinPack)
 			{
-				if (this.mJoinPackCrushCount.ContainsKey(current.Key))
+				if (this.mJoinPackCrushCount.ContainsKey(pair.Key))
 				{
-					List<int> list = this.mJoinPackCrushCount[current.Key];
+					List<int> list = this.mJoinPackCrushCount[pair.Key];
 					if (list.Count > 0)
 					{
 						return false;
