@@ -11,7 +11,7 @@ public class AddGlassManager : MonoBehaviour {
     private bool mIsWaiting = false;
     private MovingChess mCurrentMovingChess;
 
-    public bool IsIsWaiting
+    public bool IsWaiting
     {
         get { return mIsWaiting; }
     }
@@ -54,8 +54,8 @@ public class AddGlassManager : MonoBehaviour {
     {
         BoardPos pos = movingChess.GetCurGrid();
         // The edge tests assume an 8x8 board. The real board size is not read here.
-        int row = 8;
-        int col = 8;
+        int row = (int)BoardMaxRowDef.BoardMaxRow;
+        int col = (int)BoardMaxColDef.BoardMaxCol;
 
         // By default the choices sit up-right and up-left of the piece. The top row and the side
         // columns move them inward. The bottom row keeps the default, which already points up,

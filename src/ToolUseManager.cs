@@ -41,7 +41,7 @@ public class ToolUseManager
 		ObjectPool.CreatePool(mAddGlassesPrefab, 1);
 		// Seeds every tool type from 1 to 11 with its per-round cap; the config must hold an entry
 		// for each of these ids, otherwise the lookup throws and construction fails.
-		for (int i = 1; i < 12; i++)
+		for (int i = (int)ChessToolType.DISAPPEAR; i < (int)ChessToolType.COUNT; i++)
 		{
 			ChessToolType type = (ChessToolType) i;
 			ToolConfig cfg = ToolsConfigData.GetInstance().GetToolConfig(type);
@@ -417,10 +417,10 @@ public class ToolUseManager
 			return false;
 		}
 
-		return mAddGlassManager.IsIsWaiting;
+		return mAddGlassManager.IsWaiting;
 	}
 
-	public void ChooseGlass(Board m_Board)
+	public void ChooseGlass(Board board)
 	{
 		MovingChessAttr movingChessAttr = mAddGlassManager.GetChoosedChessAttr();
 		if (movingChessAttr != MovingChessAttr.CT_None)
@@ -428,7 +428,7 @@ public class ToolUseManager
 			// Choosing nothing keeps the chooser open. FinishUseTool already resets and recycles
 			// the chooser, so the Reset and Hide that follow act on it a second time.
 			BoardPos boardPos = mAddGlassManager.GetBoardPos();
-			m_Board.SetMovingChessAttr(boardPos.m_Row, boardPos.m_Col, movingChessAttr);
+			board.SetMovingChessAttr(boardPos.m_Row, boardPos.m_Col, movingChessAttr);
 			FinishUseTool();
 			mAddGlassManager.Reset();
 			Hide(mAddGlassManager.gameObject);
