@@ -132,16 +132,16 @@ public class PetFightMonsterController : MonoBehaviour {
     {
 		// Slot 0 always shows, slot 1 above half, slot 2 above three quarters and slot 3 only when
 		// the heart is full, so FruitFailList needs at least four entries.
-		float animacy = HeartInside.fillAmount;
+		float fillAmount = HeartInside.fillAmount;
 		ShowFruitFailList (0);
-		if ( animacy > 0.5){
+		if ( fillAmount > 0.5){
 			ShowFruitFailList(1);
 		}
-		if (animacy > 0.75f) {
+		if (fillAmount > 0.75f) {
 			ShowFruitFailList(2);
 		}
 
-		if (animacy >= 1f) {
+		if (fillAmount >= 1f) {
 			ShowFruitFailList(3);
 		}
     }

@@ -64,13 +64,13 @@ public class SoundSourceController : MonoBehaviour {
     /// </summary>
     private void ComboCrush(object arg1)
     {
-        int v = (int)arg1;
-        if (v < 3)
+        int combo = (int)arg1;
+        if (combo < 3)
             return;
 
-        if (mComboVoice.ContainsKey(v))
+        if (mComboVoice.ContainsKey(combo))
         {
-            this.PlaySound(mComboVoice[v]);
+            this.PlaySound(mComboVoice[combo]);
         }
         else
         {

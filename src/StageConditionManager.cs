@@ -188,12 +188,12 @@ public class StageConditionManager {
 		}
 		
 		// 需要重制Grid里面的数据
-		UITable UITable = condition.GetComponentInChildren<UITable>();
+		UITable table = condition.GetComponentInChildren<UITable>();
 		int gridCount = 0;
 		// Children named "Chess" plus an index must exist for each entry in ChessCounts, and an
 		// "Ice" child must also exist.
 		for(int i = 0; i < mStageConditionData.ChessCounts.Length; i++){
-			GameObject chessCount = ZooUtils.FindChild(UITable.gameObject, "Chess" + i);
+			GameObject chessCount = ZooUtils.FindChild(table.gameObject, "Chess" + i);
 			int actualCount = mStageConditionData.ChessCounts[i];
 			if(actualCount > 0){
 				chessCount.SetActive(true);
@@ -203,7 +203,7 @@ public class StageConditionManager {
 			}
 		}
 		
-		GameObject iceCount = ZooUtils.FindChild(UITable.gameObject, "Ice");
+		GameObject iceCount = ZooUtils.FindChild(table.gameObject, "Ice");
 		if(mStageConditionData.Ice > 0){
 			iceCount.SetActive(true);
 			gridCount ++;
@@ -213,8 +213,8 @@ public class StageConditionManager {
 		
 		// Columns are set to the number of visible goals so they fit on one row. For example two
 		// chess goals and ice gives 3.
-		UITable.columns = gridCount;
-		UITable.Reposition();
+		table.columns = gridCount;
+		table.Reposition();
 		
 		ZooUtils.RemoveChildren(container.gameObject);
 		ZooUtils.AttachParent(condition, container.gameObject);

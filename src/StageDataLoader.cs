@@ -81,13 +81,13 @@ public class StageDataLoader
 
 	private List<uint> CopyPassScoreList (List<uint> passScoreList)
 	{
-		List<uint> newMPassScoreList = new List<uint> ();
+		List<uint> newPassScoreList = new List<uint> ();
 		
 		foreach (uint item in passScoreList) {
-			newMPassScoreList.Add (item);	
+			newPassScoreList.Add (item);	
 		}
 		
-		return newMPassScoreList;
+		return newPassScoreList;
 	}
 	
 	private List<zoo.StageLevel> CopyPassLevelList (List<zoo.StageLevel> stageLevels)

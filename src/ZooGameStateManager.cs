@@ -63,11 +63,11 @@ public class ZooGameStateManager
 	private void InitRule()
 	{
 		mRules = new Dictionary<ZooGameState, Dictionary<ZooGameOperation, Action>>();
-		foreach (var i in Enum.GetValues(typeof(ZooGameState)))
+		foreach (ZooGameState state in Enum.GetValues(typeof(ZooGameState)))
 		{
 			// Every state gets an empty rule table, so the only failure on lookup is a missing
 			// operation.
-			mRules[(ZooGameState) (int) i] = new Dictionary<ZooGameOperation, Action>();
+			mRules[state] = new Dictionary<ZooGameOperation, Action>();
 		}
 	}
 

@@ -146,8 +146,8 @@ public class zooPoolManager {
             return null;
         }
 
-        var fruitHandle = RandomItemPrefabs[(int)itemId];
-        return fruitHandle.Spawn();
+        var itemHandle = RandomItemPrefabs[(int)itemId];
+        return itemHandle.Spawn();
     }
 
     public GameObject CreateChoosePetItem(uint itemId) {
@@ -155,8 +155,8 @@ public class zooPoolManager {
             return null;
         }
 
-        var fruitHandler = ChoosePetItemPrefabs[(int)itemId];
-        return fruitHandler.Spawn();
+        var itemHandle = ChoosePetItemPrefabs[(int)itemId];
+        return itemHandle.Spawn();
     }
 
     /// <summary>

@@ -42,9 +42,9 @@ public class zooTween : MonoBehaviour {
     /// Takes an absolute target position. Steps are targetFrameRate times time, for example 30 ×
     /// 0.1 = 3 steps; a result of zero divides by zero and yields infinite or NaN deltas.
     /// </summary>
-    public void MoveTo(Vector3 distance, float time = 0.1f) {
+    public void MoveTo(Vector3 targetPos, float time = 0.1f) {
         mMoveSteps = (int)(Application.targetFrameRate * time);
-        mDeltaPos = new Vector3((distance.x - this.transform.position.x) / mMoveSteps, (distance.y - this.transform.position.y) / mMoveSteps, (distance.z - this.transform.position.z) / mMoveSteps);
+        mDeltaPos = new Vector3((targetPos.x - this.transform.position.x) / mMoveSteps, (targetPos.y - this.transform.position.y) / mMoveSteps, (targetPos.z - this.transform.position.z) / mMoveSteps);
         mIsRunning = true;
         mCurrentStep = 0;
     }
