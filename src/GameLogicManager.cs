@@ -1055,31 +1055,31 @@ public class GameLogicManager
 				}
 			}
 		}
-		LinkedList<MovingChess> linkedList2 = new LinkedList<MovingChess>();
+		LinkedList<MovingChess> dropPointChess = new LinkedList<MovingChess>();
 		foreach (KeyValuePair<int, LinkedList<MovingChess>> pair in dictionary)
 		{
 			int key = pair.Key;
 			LinkedList<MovingChess> value = pair.Value;
 			if (value.Count != 0)
 			{
-				linkedList2.Clear();
+				dropPointChess.Clear();
 				foreach (MovingChess movingChess in value)
 				{
 					int col = movingChess.GetCurGrid().m_Col;
 					if (this.m_Board.GetStaticLayer().HasColDropPoint(col))
 					{
-						linkedList2.AddLast(movingChess);
+						dropPointChess.AddLast(movingChess);
 					}
 				}
-				foreach (MovingChess movingChess in linkedList2)
+				foreach (MovingChess movingChess in dropPointChess)
 				{
 					value.Remove(movingChess);
 				}
-				foreach (MovingChess movingChess in linkedList2)
+				foreach (MovingChess movingChess in dropPointChess)
 				{
 					value.AddLast(movingChess);
 				}
-				linkedList2.Clear();
+				dropPointChess.Clear();
 				int nextRowIndex = this.m_Board.GetStaticLayer().GetFirstRowHasDropPoint(key) - 1;
 				foreach (MovingChess movingChess in value)
 				{
@@ -1149,23 +1149,23 @@ public class GameLogicManager
 			if (value.Count != 0)
 			{
 				value.Sort((MovingChess left, MovingChess right) => {
-	                BoardPos boardPos = left.GetDropPath()[left.GetDropPath().Count - 1];
-	                BoardPos boardPos2 = right.GetDropPath()[right.GetDropPath().Count - 1];
+	                BoardPos leftLanding = left.GetDropPath()[left.GetDropPath().Count - 1];
+	                BoardPos rightLanding = right.GetDropPath()[right.GetDropPath().Count - 1];
 	                // Sort key favours pieces whose landing cell is lower and nearer the drop
 	                // column: one column of horizontal distance weighs as much as eight rows.
 	                // Example: landing at row 6, col 2 with dropCol 0 gives 6 + 2*8 = 22.
 	                // Comparing right to left sorts by descending key, so the lowest, nearest
 	                // landing gets index 0.
-	                int i = boardPos.m_Row + Mathf.Abs(boardPos.m_Col - dropCol) * 8;
-	                return (boardPos2.m_Row + Mathf.Abs(boardPos2.m_Col - dropCol) * 8).CompareTo(i);
+	                int leftKey = leftLanding.m_Row + Mathf.Abs(leftLanding.m_Col - dropCol) * 8;
+	                return (rightLanding.m_Row + Mathf.Abs(rightLanding.m_Col - dropCol) * 8).CompareTo(leftKey);
 	            });
 				for (int i = 0; i < value.Count; i++)
 				{
-					MovingChess movingChess2 = value[i];
+					MovingChess movingChess = value[i];
 					// Start rows sit above the board: the first piece in the sorted list starts at
 					// row -1, the next at -2 and so on, so pieces queue up in landing order.
-					movingChess2.DropRowIndex = -1 - i;
-					movingChess2.ChangeStartPoint();
+					movingChess.DropRowIndex = -1 - i;
+					movingChess.ChangeStartPoint();
 				}
 			}
 		}
