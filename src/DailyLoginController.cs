@@ -126,7 +126,7 @@ public class DailyLoginController : CommonAnimationDialog {
            foreach (DAILYLOGIN.Goods goods in data.GoodsList) {
                if (goods.Type == (int)DailyLoginItemData.DailyItemType.ITEM)
                {
-                   AddItem((int)goods.SubType, goods.Num);
+                   AddItem(goods.SubType, goods.Num);
                }
                else if (goods.Type == (int)DailyLoginItemData.DailyItemType.FLOWER)
                {

@@ -49,7 +49,7 @@ public class DailyLoginItem : MonoBehaviour {
         }
         SignedSprite.gameObject.SetActive(false);
         ItemBackground.gameObject.SetActive(false);
-        GameObject child  = Instantiate(prefab) as GameObject;
+        GameObject child  = Instantiate(prefab);
         // Old children are cleared first so that repeated refreshes do not stack previews.
         ZooUtils.RemoveChildren(Container);
         ZooUtils.AttachParent(child, Container);

@@ -212,7 +212,7 @@ public class MainSenceUI : MonoBehaviour
         {
             return;
         }
-        PetHeadSprite.spriteName = ZooUtils.ToPetHeadSpriteName((int)pet.PetId);
+        PetHeadSprite.spriteName = ZooUtils.ToPetHeadSpriteName(pet.PetId);
     }
 
     private void InitKeyRedPoint()

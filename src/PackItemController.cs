@@ -46,7 +46,7 @@ public class PackItemController : MonoBehaviour {
 			return;
 		}
         // The new instance gets its ids set before it is attached, so the slot holds one item.
-        GameObject instance = (GameObject)(Instantiate (prefab));
+        GameObject instance = Instantiate (prefab);
 		
 		//初始化某些特殊物品的数据
 		InitItemDataSpecially(instance);

@@ -124,7 +124,7 @@ public class UIUserGuide : MonoBehaviour
 
         // The clone is made before it is reparented, so it keeps the original's components and
         // settings.
-        mClonedGameObject = (GameObject)GameObject.Instantiate(CurrentButton);
+        mClonedGameObject = GameObject.Instantiate(CurrentButton);
         HandleSpecial();
         AttachToButtonPanel(mClonedGameObject);
         // The clone stays hidden until the end of the frame, so it never appears at the panel

@@ -89,7 +89,7 @@ public class ZToolTip : MonoBehaviour
     {
         var ToolTipMultiple = Resources.Load<GameObject>("ZToolTipMultiple");
 
-        GameObject singleItem = Instantiate(ToolTipMultiple) as GameObject;
+        GameObject singleItem = Instantiate(ToolTipMultiple);
         singleItem.transform.parent = ContentContainer.transform;
         singleItem.transform.localScale = new Vector3(1, 1, 1);
         singleItem.transform.localPosition = Vector3.zero;
@@ -113,7 +113,7 @@ public class ZToolTip : MonoBehaviour
             prefav = Resources.Load<GameObject>("ZToolTipEachItem");
         }
 
-        GameObject singleItem = Instantiate(prefav) as GameObject;
+        GameObject singleItem = Instantiate(prefav);
         singleItem.transform.parent = ContentContainer.transform;
         singleItem.transform.localScale = new Vector3(1, 1, 1);
         singleItem.transform.localPosition = Vector3.zero;

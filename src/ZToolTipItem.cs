@@ -124,7 +124,7 @@ public class ZToolTipItem : MonoBehaviour
             // attaching so the table controls the layout.
             foreach (var packItemData in giftContent)
             {
-                var item = Instantiate(PackItemToolTip) as GameObject;
+                var item = Instantiate(PackItemToolTip);
                 var toolItem = item.GetComponent<TipSingleItem>();
 
                 toolItem.UpdateData(packItemData);
@@ -155,7 +155,7 @@ public class ZToolTipItem : MonoBehaviour
 
         foreach (var packItemData in packItems)
         {
-            var item = Instantiate(PackItemToolTip) as GameObject;
+            var item = Instantiate(PackItemToolTip);
             var toolItem = item.GetComponent<TipSingleItem>();
 
             toolItem.UpdateData(packItemData);
