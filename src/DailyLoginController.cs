@@ -37,9 +37,8 @@ public class DailyLoginController : CommonAnimationDialog {
         int LoginDay = zooGame.Instance.CurrentPlayer.dailylogin.LoginDay;
         // Number of missed days that can still be bought; zero when every day up to CurDay is
         // signed.
-        int RetroactiveDay = SignDay - LoginDay;        
+        RetroactiveDay = SignDay - LoginDay;        
         CurrentSignedDay = SignDay;
-        this.RetroactiveDay = RetroactiveDay;
 
         // Cells must be filled before the first refresh, otherwise UpdateDailyLoginList has
         // nothing to mark.
@@ -107,9 +106,9 @@ public class DailyLoginController : CommonAnimationDialog {
         int SignDay = zooGame.Instance.CurrentPlayer.dailylogin.LoginDay;
         UpdateDailyLoginList(SignDay);
 
-        int SignDay2 = zooGame.Instance.CurrentPlayer.dailylogin.CurDay;
-        int LoginDay2 = zooGame.Instance.CurrentPlayer.dailylogin.LoginDay;
-        if (SignDay2 == LoginDay2)
+        int CurDay = zooGame.Instance.CurrentPlayer.dailylogin.CurDay;
+        int LoginDay = zooGame.Instance.CurrentPlayer.dailylogin.LoginDay;
+        if (CurDay == LoginDay)
         {
             ZooUtils.MarkGrey(m_AddBtn.GetComponent<UISprite>());
         }

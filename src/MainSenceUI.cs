@@ -126,11 +126,11 @@ public class MainSenceUI : MonoBehaviour
         ResetPos(dailyLogin, uiRoot);
     }
 
-    private static void ResetPos(GameObject exchangeTool, UIRoot uiRoot)
+    private static void ResetPos(GameObject panel, UIRoot uiRoot)
     {
-        exchangeTool.transform.parent = uiRoot.transform;
-        exchangeTool.transform.localScale = new Vector3(1, 1, 1);
-        exchangeTool.transform.localPosition = Vector3.zero;
+        panel.transform.parent = uiRoot.transform;
+        panel.transform.localScale = new Vector3(1, 1, 1);
+        panel.transform.localPosition = Vector3.zero;
     }
 
     private void LoadStages()

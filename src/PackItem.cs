@@ -42,9 +42,9 @@ public class PackItem
 		this.PackItemSubType = (zoo.ChessToolType)packItemId;
 	}
 	
-	public PackItem (PackItemType mPackItemType, zoo.ChessToolType packItemSubType, int packItemId, int packItemNumber )
+	public PackItem (PackItemType packItemType, zoo.ChessToolType packItemSubType, int packItemId, int packItemNumber )
 	{
-		this.mPackItemType = mPackItemType;
+		this.mPackItemType = packItemType;
 		this.mPackItemId = packItemId;
 		this.mPackItemNumber = new IntCrypto(packItemNumber);
 		this.PackItemSubType = packItemSubType;

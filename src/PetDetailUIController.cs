@@ -275,10 +275,10 @@ public class PetDetailUIController : CommonAnimationDialog
             var chipIndex = GetPetIndex(petChip.ChipId, result);
             if (chipIndex < 0)
             {
-                var densityEvent = new cspb.PetLevelUpChipInfo();
-                densityEvent.chip_id = petChip.ChipId;
-                densityEvent.chip_num = 1;
-                result.Add(densityEvent);
+                var chipInfo = new cspb.PetLevelUpChipInfo();
+                chipInfo.chip_id = petChip.ChipId;
+                chipInfo.chip_num = 1;
+                result.Add(chipInfo);
             }
             else
             {

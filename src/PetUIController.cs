@@ -128,10 +128,10 @@ public class PetUIController : MonoBehaviour {
     public void OnPetDetailClick()
     {
         PetDetailGameObject.SetActive(true);
-        PetDetailUIController mPetNestUIController = PetDetailGameObject.GetComponent<PetDetailUIController>();
-        if (mPetNestUIController != null)
+        PetDetailUIController petDetailUIController = PetDetailGameObject.GetComponent<PetDetailUIController>();
+        if (petDetailUIController != null)
         {
-            mPetNestUIController.CurrentPet = Pet.GetCurrentPet();
+            petDetailUIController.CurrentPet = Pet.GetCurrentPet();
         }
     }
 
@@ -144,13 +144,13 @@ public class PetUIController : MonoBehaviour {
 	{
 		// Coins are checked and spent locally; the new total is sent to listeners through
 		// UserConsumeGoodChanged.
-		long num = CurrentPlayer.CoinNumber;
+		long coinNumber = CurrentPlayer.CoinNumber;
 		uint upgradeCoinNumber = NextLevelFruit.dwCost;
-		if (num >= upgradeCoinNumber)
+		if (coinNumber >= upgradeCoinNumber)
 		{
 			// The int casts limit the total to the int range; a negative difference is held at
 			// zero.
-			int currentCoin = ((int) num - (int)upgradeCoinNumber) >= 0 ? (int) num - (int)upgradeCoinNumber : 0;
+			int currentCoin = ((int) coinNumber - (int)upgradeCoinNumber) >= 0 ? (int) coinNumber - (int)upgradeCoinNumber : 0;
 			CurrentPlayer.CoinNumber = currentCoin;
 			CurrentPlayer.FruitLevel = (CurrentPlayer.FruitLevel + 1);
 			UpdateFruitData();

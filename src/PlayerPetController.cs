@@ -82,11 +82,11 @@ public class PlayerPetController : CommonAnimationDialog
     {
         gameObject.SetActive(false);
         PetDetailGameObject.SetActive(true);
-        PetDetailUIController mPetNestUIController = PetDetailGameObject.GetComponent<PetDetailUIController>();
-        if (mPetNestUIController != null)
+        PetDetailUIController petDetailUIController = PetDetailGameObject.GetComponent<PetDetailUIController>();
+        if (petDetailUIController != null)
         {
             // The argument is ignored by the setter; assigning only starts the detail refresh.
-            mPetNestUIController.CurrentPet = Pet.GetCurrentPet();
+            petDetailUIController.CurrentPet = Pet.GetCurrentPet();
         }
     }
 

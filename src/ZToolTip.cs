@@ -134,11 +134,11 @@ public class ZToolTip : MonoBehaviour
     /// </summary>
     private bool IsInScree(Vector2 point)
     {
-        var n = UiCamera.WorldToViewportPoint(point);
+        var viewportPoint = UiCamera.WorldToViewportPoint(point);
         
 
 
-        if (n.x > 1 || n.x < 0 || n.y > 1 || n.y < 0)
+        if (viewportPoint.x > 1 || viewportPoint.x < 0 || viewportPoint.y > 1 || viewportPoint.y < 0)
         {
             return false;
         }
@@ -154,19 +154,19 @@ public class ZToolTip : MonoBehaviour
     /// </summary>
     private void RePosition()
     {
-        var n = mTarget.transform.position;
+        var targetPosition = mTarget.transform.position;
 
         var targetWight = mTarget.GetComponent<UIWidget>();
 
         // Target corners in world space: l1 bottom-left, l2 bottom-right, l3 top-left, l4
         // top-right. width/2 is integer division, so 101 becomes 50.
-        var l1 = new Vector2(n.x - targetWight.width/2 * mTarget.transform.lossyScale.x, n.y - targetWight.height/2 *mTarget.transform.lossyScale.y);
+        var l1 = new Vector2(targetPosition.x - targetWight.width/2 * mTarget.transform.lossyScale.x, targetPosition.y - targetWight.height/2 *mTarget.transform.lossyScale.y);
 
-        var l2 = new Vector2(n.x + targetWight.width / 2 * mTarget.transform.lossyScale.x, n.y - targetWight.height / 2 * mTarget.transform.lossyScale.y);
+        var l2 = new Vector2(targetPosition.x + targetWight.width / 2 * mTarget.transform.lossyScale.x, targetPosition.y - targetWight.height / 2 * mTarget.transform.lossyScale.y);
 
-        var l3 = new Vector2(n.x - targetWight.width / 2 * mTarget.transform.lossyScale.x, n.y + targetWight.height / 2 * mTarget.transform.lossyScale.y);
+        var l3 = new Vector2(targetPosition.x - targetWight.width / 2 * mTarget.transform.lossyScale.x, targetPosition.y + targetWight.height / 2 * mTarget.transform.lossyScale.y);
 
-        var l4 = new Vector2(n.x + targetWight.width / 2 * mTarget.transform.lossyScale.x, n.y + targetWight.height / 2 * mTarget.transform.lossyScale.y);
+        var l4 = new Vector2(targetPosition.x + targetWight.width / 2 * mTarget.transform.lossyScale.x, targetPosition.y + targetWight.height / 2 * mTarget.transform.lossyScale.y);
 
 
         // The placements below treat the tooltip position as its top-left corner.

@@ -428,14 +428,14 @@ public class zooGame : MonoBehaviour {
     }
 
     public void ShowExitDialog() {
-        var revivalTransform = FindTransformByName("ExitDialog");
+        var exitDialogTransform = FindTransformByName("ExitDialog");
 
-        if (revivalTransform == null) {
+        if (exitDialogTransform == null) {
             Debug.LogWarning("can not find ExitDialog");
             return;
         }
 
-        NGUITools.SetActive(revivalTransform.gameObject, true);
+        NGUITools.SetActive(exitDialogTransform.gameObject, true);
     }
 
     /// <summary>
