@@ -106,7 +106,7 @@ public class ExchangeToolController : CommonAnimationDialog
         int cmd = (int)arg1;
         // Only a timeout for command 10 clears the mask. Other timed-out commands leave the dialog
         // blocked.
-        if (cmd == 10)
+        if (cmd == (int)Command.kKeyRandomReq)
         {
             MaskGameObject.SetActive(false);
         }
