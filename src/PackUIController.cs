@@ -102,7 +102,7 @@ public class PackUIController : CommonAnimationDialog {
 		if(chipCount > 0){
 			foreach(zoo.PetChip chip in player.PetChipList){
 				// Chip type 0 is an experience chip; any other type is a pet chip.
-				if(chip.ChipType == 0){
+				if(chip.ChipType == (int)cspb.PetChipType.PET_CHIP_TYPE_EXP_CARD){
 					packItemList.Add(new PackItem(PackItemType.ExpChip, chip.ChipId, chip.ChipNum));
 				}else {
 					packItemList.Add(new PackItem(PackItemType.PetChip, chip.ChipId, chip.ChipNum));
