@@ -126,11 +126,11 @@ public class MainSenceUI : MonoBehaviour
         ResetPos(dailyLogin, uiRoot);
     }
 
-    private static void ResetPos(GameObject exchangeTool, UIRoot uiRoot)
+    private static void ResetPos(GameObject panel, UIRoot uiRoot)
     {
-        exchangeTool.transform.parent = uiRoot.transform;
-        exchangeTool.transform.localScale = new Vector3(1, 1, 1);
-        exchangeTool.transform.localPosition = Vector3.zero;
+        panel.transform.parent = uiRoot.transform;
+        panel.transform.localScale = new Vector3(1, 1, 1);
+        panel.transform.localPosition = Vector3.zero;
     }
 
     private void LoadStages()
@@ -212,7 +212,7 @@ public class MainSenceUI : MonoBehaviour
         {
             return;
         }
-        PetHeadSprite.spriteName = ZooUtils.ToPetHeadSpriteName((int)pet.PetId);
+        PetHeadSprite.spriteName = ZooUtils.ToPetHeadSpriteName(pet.PetId);
     }
 
     private void InitKeyRedPoint()
